@@ -16,7 +16,8 @@ namespace GTFSApp.Base
             ADD,
             UPDATE,
             DELETE,
-            VIEW
+            VIEW,
+            NO_OPERATION
         }
 
         public bool isModify;
