@@ -510,7 +510,7 @@ namespace GTFSApp.Forms
                 using (BaseConnection conn = new BaseConnection())
                 {
                     GTFSAccess100 p100DatasetAccess = new GTFSAccess100(conn);
-                    var dto = p100DatasetAccess.GetTimeTableList(key: null, timetableId: this.timetableId)[0];
+                    var dto = p100DatasetAccess.GetTimeTableList(representationId: null, timetableId: this.timetableId)[0];
                     dto.ReleaseStatus = dto.ReleaseStatus.GetEnumFromValue<StatusDescription>().GetDescription();
                     dto.StartDate = DateTimeUtils.ToDisplayDate(dto.StartDate);
                     dto.EndDate = DateTimeUtils.ToDisplayDate(dto.EndDate);

@@ -65,7 +65,7 @@ namespace GTFSApp.Utility
         /// </summary>
         /// <param name="str">入力文字列</param>
         /// <returns>変換後</returns>
-        public static string TrimmingInputText(string str)
+        public static string TrimmingInputText(this string str)
         {
             return str?.Trim(' ', '　', '\t', '\r', '\n');
         }
@@ -75,7 +75,7 @@ namespace GTFSApp.Utility
         /// </summary>
         /// <param name="str">変換元</param>
         /// <returns>ひらがな</returns>
-        public static string GetConvertKana(string str)
+        public static string GetConvertKana(this string str)
         {
             if (string.IsNullOrEmpty(str))
             {
@@ -89,7 +89,7 @@ namespace GTFSApp.Utility
         /// </summary>
         /// <param name="str">ひらがな</param>
         /// <returns>ローマ字</returns>
-        public static string GetConvertAlphabet(string str)
+        public static string GetConvertAlphabet(this string str)
         {
             if (string.IsNullOrEmpty(str))
             {
