@@ -11,7 +11,6 @@ using GTFSApp.DTO;
 using System.Data.SQLite;
 using System.Linq;
 using static GTFSApp.DTO.Timetables;
-using GTFSApp.DTO.Row;
 using System.Data;
 
 namespace GTFSApp.Forms
