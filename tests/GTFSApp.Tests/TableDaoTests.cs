@@ -1,0 +1,69 @@
+using System.Data.SQLite;
+using System.Linq;
+using GTFSApp.Base;
+using GTFSApp.DAO;
+using GTFSApp.DAO.Table;
+using GTFSApp.DTO.Table;
+using GTFSApp.Utility;
+using Xunit;
+
+namespace GTFSApp.Tests
+{
+    /// <summary>
+    /// テーブルDAO（事業者・公開期間の登録、更新、削除）
+    /// </summary>
+    public class TableDaoTests
+    {
+        public TableDaoTests()
+        {
+            TestDb.Reset();
+        }
+
+        [Fact]
+        public void Agency_InsertSelectUpdate()
+        {
+            using (var conn = new BaseConnection())
+            {
+                var access = new TAgencyAccess(conn);
+                access.Insert(new TAgency { AgencyId = "A1", AgencyName = "テストバス", AgencyUrl = "http://example.jp", AgencyTimezone = "Asia/Tokyo", AgencyLang = "ja", RepresentationId = "A1" });
+                access.Insert(new TAgency { AgencyId = "A2", AgencyName = "子会社", RepresentationId = "A1" });
+
+                var agency = access.Select("A1").Single();
+                agency.AgencyName = "新テストバス";
+                access.Update(agency);
+
+                Assert.Equal("新テストバス", access.Select("A1").Single().AgencyName);
+                Assert.Equal(2, access.Select().Count);
+                Assert.Equal(new[] { "A1", "A2" }, access.SelectByRepresentationId("A1").Select(a => a.AgencyId).OrderBy(id => id));
+                // 同じIDの二重登録はDBが拒む
+                Assert.Throws<SQLiteException>(() => access.Insert(new TAgency { AgencyId = "A1" }));
+            }
+        }
+
+        [Fact]
+        public void Timetable_NumberingAndDeleteOfAllItsRows()
+        {
+            using (var conn = new BaseConnection())
+            {
+                var timetables = new TTimetableAccess(conn);
+                decimal first = timetables.GetNextTimetableId();
+                timetables.Insert(new TTimetable(first, "2026冬", "A1", "20261201", "20270331"));
+                decimal second = timetables.GetNextTimetableId();
+                timetables.Insert(new TTimetable(second, "2027春", "A1", "20270401", "20270930"));
+
+                Assert.Equal(first + 1, second);
+                Assert.EndsWith("001", first.ToString());
+
+                new TStopsAccess(conn).Insert(new TStops { TimetableId = first, StopId = "S1", StopName = "駅前", StopLat = 35.1m, StopLon = 139.1m, LocationType = "0" });
+                new TStopsAccess(conn).Insert(new TStops { TimetableId = second, StopId = "S1", StopName = "駅前", StopLat = 35.1m, StopLon = 139.1m, LocationType = "0" });
+
+                Utils.DeleteAllForTimetable(conn, first);
+
+                Assert.Empty(timetables.Select(first.ToString()));
+                Assert.Empty(new TStopsAccess(conn).Select(first.ToString(), null));
+                Assert.Single(timetables.Select(second.ToString()));
+                Assert.Single(new TStopsAccess(conn).Select(second.ToString(), null));
+            }
+        }
+    }
+}
