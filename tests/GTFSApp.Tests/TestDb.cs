@@ -8,16 +8,10 @@ using Xunit;
 namespace GTFSApp.Tests
 {
     /// <summary>
-    /// テスト用のDB：ローカルのアプリフォルダを一時フォルダに向け、ビルドが作った空のGTFS.DBを置く
+    /// テスト用のDB：ビルドが作った空のGTFS.DBを置く（ローカルのアプリフォルダは test.runsettings で一時フォルダ）
     /// </summary>
     internal static class TestDb
     {
-        static TestDb()
-        {
-            // Const のフォルダはこの値から決まるので、Const より先に設定する
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "GTFSAppTests-" + Guid.NewGuid().ToString("N")));
-        }
-
         /// <summary>
         /// 空のGTFS.DBに戻す
         /// </summary>
