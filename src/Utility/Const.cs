@@ -31,7 +31,7 @@ namespace GTFSApp.Utility
         /// <summary>
         /// ルート図GUIのパス
         /// </summary>
-        public static readonly string ROUTE_VIEWER_PAHT = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RouteViewer", "RouteViewer.exe");
+        public static readonly string ROUTE_VIEWER_PAHT = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RouteViewer.exe");
 
         /// <summary>
         /// 改行コード
