@@ -380,7 +380,7 @@ namespace GTFSApp.Forms
                 //チュートリアル
                 if (!Properties.Settings.Default.tutorialHide)
                 {
-                    TutorialForm.ShowTutorial(TutorialForm.TutorialFile.Frm198);
+                    GTFSFrm020.ShowTutorial(GTFSFrm020.TutorialFile.Frm198);
                 }
                 logger.Info("END");
             }
@@ -965,7 +965,7 @@ namespace GTFSApp.Forms
                 else
                 {
                     //標柱選択画面ではなく標柱登録へ
-                    using (StopRegisterForm form = new StopRegisterForm(TimetableId, null, stopName))
+                    using (GTFSFrm181 form = new GTFSFrm181(TimetableId, null, stopName))
                     {
                         if (form.ShowDialog() != DialogResult.OK)
                         {
@@ -2619,12 +2619,12 @@ namespace GTFSApp.Forms
                 logger.Info("START");
 
                 IDataObject cboardData = Clipboard.GetDataObject();
-                if (!cboardData.GetDataPresent(DataFormats.Text))
+                if (!cboardData.GetDataPresent(DataFormats.UnicodeText))
                 {
                     return;
                 }
 
-                string data = (string)cboardData.GetData(DataFormats.Text);
+                string data = (string)cboardData.GetData(DataFormats.UnicodeText);
                 DataGridView dgv = SelectedDGV;
 
                 using (BaseConnection conn = new BaseConnection())
@@ -2745,7 +2745,7 @@ namespace GTFSApp.Forms
             try
             {
                 logger.Info("START");
-                TutorialForm.ShowTutorial(TutorialForm.TutorialFile.Frm198);
+                GTFSFrm020.ShowTutorial(GTFSFrm020.TutorialFile.Frm198);
                 logger.Info("END");
             }
             catch (Exception ex)
@@ -2949,7 +2949,7 @@ namespace GTFSApp.Forms
         /// <param name="route">設定結果</param>
         /// <param name="translations">設定結果</param>
         /// <returns></returns>
-        private DialogResult ShowRouteEditForm(string defaultRouteName, out TRoutes route, out List<TTranslationsV3> translations)
+        protected virtual DialogResult ShowRouteEditForm(string defaultRouteName, out TRoutes route, out List<TTranslationsV3> translations)
         {
             route = null;
             translations = new List<TTranslationsV3>();

@@ -1,0 +1,117 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using GTFSApp.Base;
+using GTFSApp.DAO.Table;
+using GTFSApp.DTO;
+using GTFSApp.DTO.Table;
+using GTFSApp.Forms;
+using Xunit;
+
+namespace GTFSApp.Tests
+{
+    /// <summary>
+    /// 経路・時刻表作成画面（RoutePatternForm）：時刻表貼付から登録まで、標柱選択
+    /// </summary>
+    public class RouteEditorTests
+    {
+        private readonly decimal id;
+
+        public RouteEditorTests()
+        {
+            TestDb.Reset();
+            using (var conn = new BaseConnection())
+            {
+                id = new TTimetableAccess(conn).GetNextTimetableId();
+                new TTimetableAccess(conn).Insert(new TTimetable(id, "2026冬", "A1", "20261201", "20270331"));
+                var stops = new TStopsAccess(conn);
+                stops.Insert(new TStops { TimetableId = id, StopId = "P1", StopName = "駅前", StopLat = 35.5m, StopLon = 139.5m, LocationType = "1", ParentStation = "" });
+                foreach (var (stopId, name, parent) in new[] { ("S1", "駅前 1番", "P1"), ("S2", "市役所", ""), ("S3", "病院", "") })
+                {
+                    stops.Insert(new TStops { TimetableId = id, StopId = stopId, StopName = name, StopLat = 35.5m, StopLon = 139.5m, LocationType = "0", ParentStation = parent });
+                }
+            }
+        }
+
+        /// <summary>
+        /// 新規経路の画面。登録の確認は「はい」、エラー表示は例外、経路編集画面（RouteRegistForm）は経路R1を返す
+        /// </summary>
+        private class NewRouteForm : RoutePatternForm
+        {
+            public NewRouteForm(decimal timetableId) : base(timetableId, "A1", "平日") { }
+            public override DialogResult ShowComfirm(string message) => DialogResult.Yes;
+            public override DialogResult ShowInfo(string message) => DialogResult.OK;
+            public override DialogResult ShowError(string message) => throw new InvalidOperationException(message);
+            protected override DialogResult ShowRouteEditForm(string defaultRouteName, out TRoutes route, out List<TTranslationsV3> translations)
+            {
+                route = new TRoutes(TimetableId, "R1", AgencyId, "", defaultRouteName, "3", "FFFFFF", "000000", "", null, null);
+                translations = new List<TTranslationsV3>();
+                return DialogResult.OK;
+            }
+        }
+
+        /// <summary>
+        /// 時刻表を貼り付けて登録する（標柱名、便ごとの時刻をタブ区切り）
+        /// </summary>
+        private void PasteAndRegister(params string[] lines)
+        {
+            using (var frm = new NewRouteForm(id))
+            {
+                // 基底クラスの非公開メソッド
+                void Call(string method, params object[] args) => typeof(RoutePatternForm).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(frm, args);
+                Call("CreateService", "平日");
+                Clipboard.SetText(string.Join(Environment.NewLine, lines));
+                Call("BtnPasteTimeTable_Click", null, EventArgs.Empty);
+                Call("BtnRegist_Click", null, EventArgs.Empty);
+            }
+        }
+
+        [Fact]
+        public void Register_WritesTheRouteItsTripsAndTheirStopTimes()
+        {
+            // 便2は市役所に停まらない
+            PasteAndRegister("駅前 1番\t7:00\t8:00", "市役所\t7:10\t", "病院\t7:20\t8:15");
+
+            using (var conn = new BaseConnection())
+            {
+                Assert.Equal("駅前 1番～病院", new TRoutesAccess(conn).Select(id.ToString(), "R1", null).Single().RouteLongName);
+                var trips = new TTripsAccess(conn).SelectForRouteId(id.ToString(), "R1");
+                Assert.Equal(new[] { "R1_平日_0700", "R1_平日_0800" }, trips.Select(t => t.TripId));
+                Assert.All(trips, t => Assert.Equal("平日", t.ServiceId));
+                string StopTimes(string tripId) => string.Join(" ", new TStopTimesAccess(conn).Select(id.ToString(), tripId).OrderBy(st => st.StopSequence)
+                    .Select(st => $"{st.StopSequence}:{st.StopId}:{st.ArrivalTime}:{st.PickupType}{st.DropOffType}"));
+                // 始発は降車不可（drop_off_type 1）、終点は乗車不可（pickup_type 1）、時刻のない停留所は飛ばして通過順を振り直す
+                Assert.Equal("1:S1:07:00:00:01 2:S2:07:10:00:00 3:S3:07:20:00:10", StopTimes("R1_平日_0700"));
+                Assert.Equal("1:S1:08:00:00:01 2:S3:08:15:00:10", StopTimes("R1_平日_0800"));
+            }
+        }
+
+        [Fact]
+        public void Register_RefusesTwoTripsWithTheSameStopsAndFirstTime()
+        {
+            var ex = Assert.Throws<TargetInvocationException>(() => PasteAndRegister("駅前 1番\t7:00\t7:00", "病院\t7:20\t7:30"));
+            Assert.Equal("一経路内で始発時刻が同一の便が存在します。", ex.InnerException.Message);
+            using (var conn = new BaseConnection())
+            {
+                Assert.Empty(new TRoutesAccess(conn).Select(id.ToString(), "R1", null));
+            }
+        }
+
+        [Fact]
+        public void PillarSelect_ListsThePillarsMatchingTheStopNameWithTheirParentStation()
+        {
+            using (var frm = new PillarSelectForm(id, "駅前"))
+            {
+                PeriodJobTests.Call(frm, "PillarSelectForm_Load", frm, EventArgs.Empty);
+                var dgv = PeriodJobTests.Control<DataGridView>(frm, "dgvPillars");
+                Assert.Equal(new[] { "S1" }, dgv.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
+                dgv.Rows[0].Selected = true;
+                PeriodJobTests.Call(frm, "BtnOK_Click", frm, EventArgs.Empty);
+                Pillar pillar = frm.SelectedPillar;
+                Assert.Equal("S1/駅前 1番/P1/駅前", $"{pillar.StopId}/{pillar.StopName}/{pillar.ParentStationId}/{pillar.ParentStationName}");
+            }
+        }
+    }
+}
