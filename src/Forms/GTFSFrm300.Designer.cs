@@ -1,10 +1,8 @@
 using System;
 using System.Windows.Forms;
 using GTFSApp.Base;
-using GTFSApp.Constant;
 using GTFSApp.DAO; 
 using GTFSApp.DAO.Table;
-using GTFSApp.Design.Print;
 using GTFSApp.DTO;
 using GTFSApp.DTO.Table;
 using GTFSApp.Utility;
