@@ -29,7 +29,6 @@ namespace GTFSApp.DTO
 
         public decimal TimetableId { get; set; }
         public string FeedVersion { get; set; }
-        public string RepresentationId { get; set; }
         public string StartDate { get; set; }
         public string EndDate { get; set; }
         public string ReleaseStatus { get; set; }

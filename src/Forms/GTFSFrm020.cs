@@ -141,7 +141,7 @@ namespace GTFSApp.Forms
             // The handler is detached so this programmatic selection does not re-enter SetFile and
             // navigate a second time.
             cmbTutorialFile.SelectedIndexChanged -= CmbTutorialFile_SelectedIndexChanged;
-            cmbTutorialFile.SelectedItem = tutorialFile;
+            cmbTutorialFile.SelectedValue = tutorialFile.GetValue();
             cmbTutorialFile.SelectedIndexChanged += CmbTutorialFile_SelectedIndexChanged;
         }
         /// <summary>
