@@ -297,8 +297,9 @@ namespace GTFSApp.Forms
                 // 経路ID単位に、運賃を適用
                 foreach (TFareRules tFareRules in getTFareRulesByRouteId(targetRouteId))
                 {
-                    string originId = tFareRules.OriginId;      // 乗車口のStopId
-                    string destinationId = tFareRules.DestinationId;    // 降車口のStopId
+                    // 運賃ルールはゾーンIDを持つので、時刻表内でそのゾーンの停留所IDに置き換える
+                    string originId = stopInfos.Find(s => !string.IsNullOrEmpty(s.ZoneId) && s.ZoneId == tFareRules.OriginId)?.StopId;      // 乗車口のStopId
+                    string destinationId = stopInfos.Find(s => !string.IsNullOrEmpty(s.ZoneId) && s.ZoneId == tFareRules.DestinationId)?.StopId;    // 降車口のStopId
                     string FareId = tFareRules.FareId;  // フェアID
                     // 乗車口停留所が、時刻表内に存在するか
                     int originIndex = stopInfos.FindIndex(stopInfo => stopInfo.StopId == originId);

@@ -1,0 +1,248 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using GTFSApp.Base;
+using GTFSApp.DAO.Table;
+using GTFSApp.DTO.Table;
+using GTFSApp.Forms;
+using Xunit;
+
+namespace GTFSApp.Tests
+{
+    /// <summary>
+    /// 経路一覧から開く設定画面：運賃設定（GTFSFrm165）、描画データ（GTFSFrm200）、経路名設定（GTFSFrm140）
+    /// </summary>
+    public class RouteSettingsTests
+    {
+        private readonly decimal id;
+
+        /// <summary>
+        /// 経路R1（便2本）とR2（便1本）：駅前→市役所→病院
+        /// </summary>
+        public RouteSettingsTests()
+        {
+            TestDb.Reset();
+            using (var conn = new BaseConnection())
+            {
+                id = new TTimetableAccess(conn).GetNextTimetableId();
+                new TTimetableAccess(conn).Insert(new TTimetable(id, "2026冬", "A1", "20261201", "20270331"));
+                new TRoutesAccess(conn).Insert(new TRoutes(id, "R1", "A1", "1", "駅前～病院", "3", "FFFFFF", "000000", "", null, null));
+                new TRoutesAccess(conn).Insert(new TRoutes(id, "R2", "A1", "2", "駅前～病院", "3", "FFFFFF", "000000", "", null, null));
+                string[] stopIds = { "S1", "S2", "S3" };
+                string[] names = { "駅前", "市役所", "病院" };
+                for (int i = 0; i < 3; i++)
+                {
+                    new TStopsAccess(conn).Insert(new TStops { TimetableId = id, StopId = stopIds[i], StopName = names[i], StopLat = 35.5m, StopLon = 139.5m, ZoneId = "", LocationType = "0", ParentStation = "" });
+                }
+                foreach (string trip in new[] { "T1", "T2", "T3" })
+                {
+                    new TTripsAccess(conn).Insert(new TTrips(id, trip, "", trip == "T3" ? "R2" : "R1", "0", "", "", "平日", "", null, null));
+                    for (int i = 0; i < 3; i++)
+                    {
+                        string time = $"0{6 + trip[1] - '0'}:{i}0:00";
+                        new TStopTimesAccess(conn).Insert(new TStopTimes { TimetableId = id, TripId = trip, StopId = stopIds[i], StopSequence = i + 1, StopHeadsign = "", ArrivalTime = time, DepartureTime = time, PickupType = "0", DropOffType = "0" });
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// 確認は「はい」、エラー表示は例外
+        /// </summary>
+        private class FareForm : GTFSFrm165
+        {
+            public FareForm(decimal id, string routeId) : base(id, "A1", routeId) { }
+            public override DialogResult ShowComfirm(string message) => DialogResult.Yes;
+            public override DialogResult ShowInfo(string message) => DialogResult.OK;
+            public override DialogResult ShowError(string message) => throw new InvalidOperationException(message);
+        }
+
+        private class ShapeForm : GTFSFrm200
+        {
+            public ShapeForm(decimal id) : base(id, "R1", "") { }
+            public override DialogResult ShowComfirm(string message) => DialogResult.Yes;
+            public override DialogResult ShowInfo(string message) => DialogResult.OK;
+            public override DialogResult ShowError(string message) => throw new InvalidOperationException(message);
+        }
+
+        private class NameForm : GTFSFrm140
+        {
+            public NameForm(decimal id) : base(id, "R1") { }
+            public override DialogResult ShowComfirm(string message) => DialogResult.Yes;
+            public override DialogResult ShowInfo(string message) => DialogResult.OK;
+            public override DialogResult ShowError(string message) => throw new InvalidOperationException(message);
+        }
+
+        /// <summary>
+        /// 画面クラス（基底）の非公開メソッドを呼ぶ
+        /// </summary>
+        private static void Call<TForm>(TForm form, string method, params object[] args)
+        {
+            try
+            {
+                typeof(TForm).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
+            }
+            catch (TargetInvocationException ex)
+            {
+                throw ex.InnerException;
+            }
+        }
+
+        private static T Control<TForm, T>(TForm form, string name)
+        {
+            return (T)typeof(TForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+        }
+
+        [Fact]
+        public void Fare_IndividualAndUniformFaresRegisteredAndShownAgain()
+        {
+            using (GTFSFrm165 frm = new FareForm(id, "R1"))
+            {
+                Call(frm, "GTFSFrm165_Load", frm, EventArgs.Empty);
+                var fares = Control<GTFSFrm165, DataGridView>(frm, "dgvFareAttribute");
+                var table = Control<GTFSFrm165, DataGridView>(frm, "dgvTriangularTable");
+                Assert.True(Control<GTFSFrm165, RadioButton>(frm, "rdoIndividual").Checked);
+
+                // 運賃200と300を追加し、駅前→市役所・市役所→病院に200、駅前→病院に300
+                foreach (string price in new[] { "200", "300" })
+                {
+                    Call(frm, "BtnAddFare_Click", frm, EventArgs.Empty);
+                    fares.EditingControl.Text = price;
+                    fares.EndEdit();
+                }
+                void Apply(int fareRow, params (int row, string col)[] cells)
+                {
+                    fares.ClearSelection();
+                    fares.Rows[fareRow].Selected = true;
+                    table.ClearSelection();
+                    foreach (var (row, col) in cells)
+                    {
+                        table[col, row].Selected = true;
+                    }
+                    Call(frm, "BtnFareApply_Click", frm, EventArgs.Empty);
+                }
+                Apply(0, (0, "colS3_2"), (1, "colS2_1"));
+                Apply(1, (1, "colS3_2"));
+                Call(frm, "BtnRegist_Click", frm, EventArgs.Empty);
+            }
+
+            using (var conn = new BaseConnection())
+            {
+                var rules = new TFareRulesAccess(conn).Select(id.ToString(), null, "R1", null, null);
+                Assert.Equal("ZS1-ZS2:IF_200_0 ZS1-ZS3:IF_300_0 ZS2-ZS3:IF_200_0",
+                    string.Join(" ", rules.OrderBy(r => r.OriginId + r.DestinationId).Select(r => $"{r.OriginId}-{r.DestinationId}:{r.FareId}")));
+            }
+
+            // 開き直すと運賃属性と同じ運賃IDの規則から表に出る。同じ停留所を通る経路R2には既存運賃（R1）として適用できる
+            foreach (string route in new[] { "R1", "R2" })
+            {
+                using (GTFSFrm165 frm = new FareForm(id, route))
+                {
+                    Call(frm, "GTFSFrm165_Load", frm, EventArgs.Empty);
+                    var table = Control<GTFSFrm165, DataGridView>(frm, "dgvTriangularTable");
+                    if (route == "R2")
+                    {
+                        Control<GTFSFrm165, ComboBox>(frm, "cmbExistingFare").SelectedValue = "R1";
+                        Call(frm, "BtnExistingFareApply_Click", frm, EventArgs.Empty);
+                    }
+                    Assert.Equal("300/200/200", $"{table["colS3_2", 1].Value}/{table["colS3_2", 0].Value}/{table["colS2_1", 1].Value}");
+                }
+            }
+
+            // 均一運賃に切り替えると区間ごとの規則は消え、経路に1件の規則。開き直すと均一運賃
+            using (GTFSFrm165 frm = new FareForm(id, "R1"))
+            {
+                Call(frm, "GTFSFrm165_Load", frm, EventArgs.Empty);
+                Control<GTFSFrm165, RadioButton>(frm, "rdoUniform").Checked = true;
+                Control<GTFSFrm165, TextBox>(frm, "txtUniformFare").Text = "210";
+                Call(frm, "BtnRegist_Click", frm, EventArgs.Empty);
+            }
+            using (var conn = new BaseConnection())
+            {
+                var rule = new TFareRulesAccess(conn).Select(id.ToString(), null, "R1", null, null).Single();
+                Assert.Equal("UF_210_0_0//", $"{rule.FareId}/{rule.OriginId}/{rule.DestinationId}");
+            }
+            using (GTFSFrm165 frm = new FareForm(id, "R1"))
+            {
+                Call(frm, "GTFSFrm165_Load", frm, EventArgs.Empty);
+                Assert.True(Control<GTFSFrm165, RadioButton>(frm, "rdoUniform").Checked);
+                Assert.Equal("210", Control<GTFSFrm165, TextBox>(frm, "txtUniformFare").Text);
+            }
+        }
+
+        [Fact]
+        public void Shape_KmlImportedPointsRegisteredOnTheTripsAndPasteReplacesThem()
+        {
+            string kml = Path.GetTempFileName();
+            File.WriteAllText(kml, "<?xml version=\"1.0\"?><kml xmlns=\"http://www.opengis.net/kml/2.2\"><Document><Placemark><LineString>" +
+                "<coordinates>139.1,35.1,0 139.2,35.2,0 139.3,35.3,0</coordinates></LineString></Placemark></Document></kml>");
+            string Points(GTFSFrm200 frm) => string.Join(" ", ((IEnumerable<ShapesInfo>)Control<GTFSFrm200, DataGridView>(frm, "dgvShapes").DataSource)
+                .Select(p => $"{p.ShapePtSeq}:{p.ShapePtLat},{p.ShapePtLon}"));
+            using (GTFSFrm200 frm = new ShapeForm(id))
+            {
+                Call(frm, "GTFSFrm201_Load", frm, EventArgs.Empty);
+                Control<GTFSFrm200, TextBox>(frm, "txtPath").Text = kml;
+                Call(frm, "BtnImport_Click", frm, EventArgs.Empty);
+                // 2点目を直す
+                Control<GTFSFrm200, DataGridView>(frm, "dgvShapes")["colShapePtLon", 1].Value = "139.25";
+                Call(frm, "BtnRegist_Click", frm, EventArgs.Empty);
+            }
+            using (var conn = new BaseConnection())
+            {
+                Assert.All(new TTripsAccess(conn).SelectForRouteId(id.ToString(), "R1"), t => Assert.Equal("10", t.ShapeId));
+                Assert.Equal(new[] { 35.1m, 35.2m, 35.3m }, new TShapesAccess(conn).Select(id.ToString(), "10").OrderBy(p => p.ShapePtSequence).Select(p => p.ShapePtLat));
+            }
+
+            using (GTFSFrm200 frm = new ShapeForm(id))
+            {
+                Call(frm, "GTFSFrm201_Load", frm, EventArgs.Empty);
+                Assert.Equal("1:35.1,139.1 2:35.2,139.25 3:35.3,139.3", Points(frm));
+                // 貼り付け（コピーボタンと同じ「順序,緯度,経度」も可）で置き換え、緯度の範囲外は登録しない
+                Clipboard.SetText("35.4,139.4\r\n9,95.0,139.5\r\n");
+                Call(frm, "btnPaste_Click", frm, EventArgs.Empty);
+                Assert.Equal("1:35.4,139.4 2:95.0,139.5", Points(frm));
+                var ex = Assert.Throws<InvalidOperationException>(() => Call(frm, "BtnRegist_Click", frm, EventArgs.Empty));
+                Assert.Equal("緯度は-90～90の範囲で入力してください。(2行目)", ex.Message);
+                Control<GTFSFrm200, DataGridView>(frm, "dgvShapes")["colShapePtLat", 1].Value = "35.5";
+                Call(frm, "BtnRegist_Click", frm, EventArgs.Empty);
+            }
+            using (var conn = new BaseConnection())
+            {
+                Assert.Equal("35.4,139.4 35.5,139.5", string.Join(" ", new TShapesAccess(conn).Select(id.ToString(), "10").OrderBy(p => p.ShapePtSequence).Select(p => $"{p.ShapePtLat},{p.ShapePtLon}")));
+            }
+        }
+
+        [Fact]
+        public void RouteName_NameColoursTranslationsAndDirectionSaved()
+        {
+            using (GTFSFrm140 frm = new NameForm(id))
+            {
+                Call(frm, "GTFSFrm140_Load", frm, EventArgs.Empty);
+                var name = Control<GTFSFrm140, TextBox>(frm, "txtRouteName");
+                Assert.Equal("駅前～病院", name.Text);
+                // カタカナの経路名を入れて離れると、よみがなと英語が補われる
+                name.Text = "エキマエセン";
+                Call(frm, "TxtRouteName_Validated", frm, EventArgs.Empty);
+                var trans = Control<GTFSFrm140, DataGridView>(frm, "dgvTrans");
+                Assert.Equal("ja-Hrkt:えきまえせん en:Ekimaesen", string.Join(" ", trans.Rows.Cast<DataGridViewRow>().Select(r => $"{r.Cells["colLanguage"].Value}:{r.Cells["colTranslation"].Value}")));
+                trans.Rows[1].Cells["colTranslation"].Value = "Ekimae Line";
+                Control<GTFSFrm140, Label>(frm, "lblSample").BackColor = System.Drawing.Color.FromArgb(0x12, 0x34, 0x56);
+                // 便は復路（0）、往路（1）にする
+                Assert.True(Control<GTFSFrm140, RadioButton>(frm, "rdoReturn").Checked);
+                Control<GTFSFrm140, RadioButton>(frm, "rdoOutward").Checked = true;
+                Call(frm, "BtnRegist_Click", frm, EventArgs.Empty);
+            }
+            using (var conn = new BaseConnection())
+            {
+                TRoutes route = new TRoutesAccess(conn).Select(id.ToString(), "R1", null).Single();
+                Assert.Equal("エキマエセン/123456/000000", $"{route.RouteLongName}/{route.RouteColor}/{route.RouteTextColor}");
+                Assert.Equal("en:Ekimae Line ja:エキマエセン ja-Hrkt:えきまえせん", string.Join(" ", new TTranslationsAccess(conn).SelectV3(id, "routes", "route_long_name", "R1")
+                    .OrderBy(t => t.Language).Select(t => $"{t.Language}:{t.Translation}")));
+                Assert.All(new TTripsAccess(conn).SelectForRouteId(id.ToString(), "R1"), t => Assert.Equal("1", t.DirectionId));
+            }
+        }
+    }
+}
