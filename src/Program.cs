@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using GTFSApp.Forms;
+using GTFSApp.Properties;
 using GTFSApp.Utility;
 
 namespace GTFSApp
@@ -30,6 +31,9 @@ namespace GTFSApp
             }
 
             Application.Run(new GTFSFrm100());
+
+            // チュートリアル表示の設定を保存する
+            Settings.Default.Save();
         }
     }
 }
