@@ -1928,7 +1928,8 @@ namespace GTFSApp.Forms
                     int selectedRowIndex = clst.OrderBy(c => c.RowIndex).First().RowIndex;
                     int selectedColIndex = clst.OrderBy(c => c.ColumnIndex).First().ColumnIndex;
 
-                    foreach (var selGroup in SelectedDGV.SelectedCells.Cast<DataGridViewCell>().GroupBy(g => g.RowIndex))
+                    //下の行から削除（上の行を先に削除すると後続の行番号がずれる）
+                    foreach (var selGroup in SelectedDGV.SelectedCells.Cast<DataGridViewCell>().GroupBy(g => g.RowIndex).OrderByDescending(g => g.Key))
                     {
                         foreach (KeyValuePair<string, DataGridView> dgvItem in dgvs)
                         {
@@ -2311,6 +2312,8 @@ namespace GTFSApp.Forms
             {
                 logger.Info("START");
 
+                //編集中のセルは先に確定する（後の確定でシフト後の時刻が編集前の値に戻らないように）
+                SelectedDGV.EndEdit();
                 if (SelectedDGV.SelectedCells.Count == 0)
                 {
                     return;

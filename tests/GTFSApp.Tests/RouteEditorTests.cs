@@ -21,7 +21,16 @@ namespace GTFSApp.Tests
 
         public RouteEditorTests()
         {
+            id = Seed();
+        }
+
+        /// <summary>
+        /// 空のDBに公開期間、停留所（駅前＝親停留所、標柱 駅前 1番・市役所・病院）と運行日を登録する
+        /// </summary>
+        internal static decimal Seed()
+        {
             TestDb.Reset();
+            decimal id;
             using (var conn = new BaseConnection())
             {
                 id = new TTimetableAccess(conn).GetNextTimetableId();
@@ -32,15 +41,21 @@ namespace GTFSApp.Tests
                 {
                     stops.Insert(new TStops { TimetableId = id, StopId = stopId, StopName = name, StopLat = 35.5m, StopLon = 139.5m, LocationType = "0", ParentStation = parent });
                 }
+                foreach (string service in new[] { "平日", "土日祝日", "全日" })
+                {
+                    new TCalendarAccess(conn).Insert(new TCalendar { TimetableId = id, ServiceId = service, StartDate = "20261201", EndDate = "20270331" });
+                }
             }
+            return id;
         }
 
         /// <summary>
-        /// 新規経路の画面。登録の確認は「はい」、エラー表示は例外、経路編集画面（RouteRegistForm）は経路R1を返す
+        /// 経路・時刻表作成画面。登録の確認は「はい」、エラー表示は例外、経路編集画面（RouteRegistForm）は経路R1を返す
         /// </summary>
-        private class NewRouteForm : RoutePatternForm
+        internal class Editor : RoutePatternForm
         {
-            public NewRouteForm(decimal timetableId) : base(timetableId, "A1", "平日") { }
+            public Editor(decimal timetableId) : base(timetableId, "A1", "平日") { }
+            public Editor(decimal timetableId, string routeId, string mode) : base(timetableId, "A1", routeId, "", "", mode) { }
             public override DialogResult ShowComfirm(string message) => DialogResult.Yes;
             public override DialogResult ShowInfo(string message) => DialogResult.OK;
             public override DialogResult ShowError(string message) => throw new InvalidOperationException(message);
@@ -53,18 +68,33 @@ namespace GTFSApp.Tests
         }
 
         /// <summary>
-        /// 時刻表を貼り付けて登録する（標柱名、便ごとの時刻をタブ区切り）
+        /// RoutePatternFormの非公開メソッドを呼ぶ
+        /// </summary>
+        internal static object Call(RoutePatternForm frm, string method, params object[] args)
+        {
+            return typeof(RoutePatternForm).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(frm, args);
+        }
+
+        /// <summary>
+        /// 新規経路の画面（運行日「平日」）に時刻表を貼り付ける（標柱名、便ごとの時刻をタブ区切り）
+        /// </summary>
+        internal static Editor Pasted(decimal id, params string[] lines)
+        {
+            var frm = new Editor(id);
+            Call(frm, "CreateService", "平日");
+            Clipboard.SetText(string.Join(Environment.NewLine, lines));
+            Call(frm, "BtnPasteTimeTable_Click", null, EventArgs.Empty);
+            return frm;
+        }
+
+        /// <summary>
+        /// 時刻表を貼り付けて登録する
         /// </summary>
         private void PasteAndRegister(params string[] lines)
         {
-            using (var frm = new NewRouteForm(id))
+            using (var frm = Pasted(id, lines))
             {
-                // 基底クラスの非公開メソッド
-                void Call(string method, params object[] args) => typeof(RoutePatternForm).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(frm, args);
-                Call("CreateService", "平日");
-                Clipboard.SetText(string.Join(Environment.NewLine, lines));
-                Call("BtnPasteTimeTable_Click", null, EventArgs.Empty);
-                Call("BtnRegist_Click", null, EventArgs.Empty);
+                Call(frm, "BtnRegist_Click", null, EventArgs.Empty);
             }
         }
 
