@@ -227,11 +227,13 @@ namespace GTFSApp.Tests
             {
                 Handler(frm, "BtnRegist_Click");
             }
-            Properties.Settings.Default.tutorialHide = true;
             // 経路一覧の「停車パターン作成」：経路の標柱だけを読み込み、設定で停車パターンIDと便行先を入力する
             using (var frm = new Editor(id, "R1", "CREATE_PETTERN_JP"))
             {
+                // チュートリアルは出さずに画面ロード（設定は元に戻す）
+                Properties.Settings.Default.tutorialHide = true;
                 Call(frm, "RoutePatternForm_Load", frm, EventArgs.Empty);
+                Properties.Settings.Default.tutorialHide = false;
                 Assert.Equal("S1 | S2 | S3", Grid(frm));
                 AsUser(() => Handler(frm, "btnPatternJpSetting_Click"), d =>
                 {
