@@ -61,16 +61,27 @@ namespace GTFSApp.Forms
         {
             using (BaseConnection conn = new BaseConnection())
             {
-                var calendars = new GTFSAccess150(conn).GetCalendarList(timetableId);
-                foreach (var c in calendars)
+                this.dgvCalendar.Rows.Clear();
+                foreach (var c in new GTFSAccess150(conn).GetCalendarList(timetableId))
                 {
-                    c.StartDate = c.StartDate.ToDisplayDate();
-                    c.EndDate = c.EndDate.ToDisplayDate();
+                    var row = CalendarRow(c);
                     // 運行停止日・運行適用日があるときだけ値が入る
-                    c.ExceptionExists = string.IsNullOrEmpty(c.ExceptionExists) ? string.Empty : "有";
+                    row.Add(string.IsNullOrEmpty(c.ExceptionExists) ? string.Empty : "有");
+                    this.dgvCalendar.Rows.Add(row.ToArray());
                 }
-                this.dgvCalendar.DataSource = calendars;
             }
+        }
+
+        /// <summary>
+        /// 運行日一覧の1行の値（運行日ID、曜日、開始日、終了日）。
+        /// 曜日はServiceDayRegistFormと同じくチェックの有無（bool）で表示する
+        /// </summary>
+        /// <param name="c">運行日</param>
+        internal static List<object> CalendarRow(Calendars c)
+        {
+            string on = GTFSEnums.Service.On.GetValue();
+            return new List<object> { c.ServiceId, c.Monday == on, c.Tuesday == on, c.Wednesday == on, c.Thursday == on, c.Friday == on,
+                c.Saturday == on, c.Sunday == on, c.StartDate.ToDisplayDate(), c.EndDate.ToDisplayDate() };
         }
 
         /// <summary>

@@ -49,9 +49,10 @@ namespace GTFSApp.Forms
 
                 using (BaseConnection conn = new BaseConnection())
                 {
-                    var calendars = new GTFSAccess150(conn).GetCalendarList(timetableId);
-                    calendars.ForEach(c => { c.StartDate = c.StartDate.ToDisplayDate(); c.EndDate = c.EndDate.ToDisplayDate(); });
-                    this.dgvCalendar.DataSource = calendars;
+                    foreach (var c in new GTFSAccess150(conn).GetCalendarList(timetableId))
+                    {
+                        this.dgvCalendar.Rows.Add(GTFSFrm150.CalendarRow(c).ToArray());
+                    }
                 }
 
                 logger.Info("END");

@@ -134,7 +134,7 @@ namespace GTFSApp.Forms
             dtpException.Value = startDate;
 
             // 曜日の各列に「運行」としてTrueを代入する
-            dgvWeek.Rows.Add(bool.TrueString, bool.TrueString, bool.TrueString, bool.TrueString, bool.TrueString, bool.TrueString, bool.TrueString);
+            dgvWeek.Rows.Add(true, true, true, true, true, true, true);
 
             // New and edit modes both start with the removal-date list active. The radio button
             // decides which list Add, Delete and CSV import work on.
@@ -240,13 +240,13 @@ namespace GTFSApp.Forms
                 this.txtServiceId.Text = tCalendar.ServiceId;
                 this.dtpStartDate.Value = DateTime.ParseExact(tCalendar.StartDate, "yyyyMMdd", null);
                 this.dtpEndDate.Value = DateTime.ParseExact(tCalendar.EndDate, "yyyyMMdd", null);
-                dgvWeek.Rows.Add((tCalendar.Monday == GTFSEnums.Service.On.GetValue()).ToString(),
-                                 (tCalendar.Tuesday == GTFSEnums.Service.On.GetValue()).ToString(),
-                                 (tCalendar.Wednesday == GTFSEnums.Service.On.GetValue()).ToString(),
-                                 (tCalendar.Thursday == GTFSEnums.Service.On.GetValue()).ToString(),
-                                 (tCalendar.Friday == GTFSEnums.Service.On.GetValue()).ToString(),
-                                 (tCalendar.Saturday == GTFSEnums.Service.On.GetValue()).ToString(),
-                                 (tCalendar.Sunday == GTFSEnums.Service.On.GetValue()).ToString());
+                dgvWeek.Rows.Add((tCalendar.Monday == GTFSEnums.Service.On.GetValue()),
+                                 (tCalendar.Tuesday == GTFSEnums.Service.On.GetValue()),
+                                 (tCalendar.Wednesday == GTFSEnums.Service.On.GetValue()),
+                                 (tCalendar.Thursday == GTFSEnums.Service.On.GetValue()),
+                                 (tCalendar.Friday == GTFSEnums.Service.On.GetValue()),
+                                 (tCalendar.Saturday == GTFSEnums.Service.On.GetValue()),
+                                 (tCalendar.Sunday == GTFSEnums.Service.On.GetValue()));
 
                 // Exception dates are split by type into the two lists and sorted as display
                 // strings. Their order matches date order only while the display format is
@@ -312,9 +312,9 @@ namespace GTFSApp.Forms
                 ListBox targetList = this.rdoNonApply.Checked ? this.lstNonApply : this.lstApply;
                 ListBox sideList = this.rdoNonApply.Checked ? this.lstApply : this.lstNonApply;
 
-                // The date is added as its short date string. Contains compares strings, so
-                // duplicates are detected only when entries share the same format.
-                String selectedDate = dtpException.Value.ToShortDateString();
+                // The date is added in the yyyy/MM/dd form the lists use everywhere else. Contains
+                // compares strings, so duplicates are detected only when entries share the same format.
+                String selectedDate = dtpException.Value.ToString("yyyy/MM/dd");
                 if (sideList.Items.Contains(selectedDate))
                 {
                     ShowError("運行日停止と運行日に同じ日付は設定できません。");
@@ -738,7 +738,7 @@ namespace GTFSApp.Forms
         /// <returns></returns>
         private string ToServiceValue(object chked)
         {
-            // Anything Convert.ToBoolean reads as true, such as the "True" strings put in the grid
+            // Anything Convert.ToBoolean reads as true, such as the true values put in the grid
             // at load, becomes the On value. Anything else becomes Off.
             return Convert.ToBoolean(chked) ? GTFSEnums.Service.On.GetValue() : GTFSEnums.Service.Off.GetValue();
         }

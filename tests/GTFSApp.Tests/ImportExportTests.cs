@@ -19,7 +19,7 @@ namespace GTFSApp.Tests
     /// </summary>
     public class ImportExportTests
     {
-        private const string AGENCY = "1000020000001";
+        internal const string AGENCY = "1000020000001";
 
         /// <summary>小さなGTFS-JP（駅2つ・標柱2つ・1経路・2便）</summary>
         private static readonly Dictionary<string, string> Feed = new Dictionary<string, string>
@@ -93,6 +93,14 @@ namespace GTFSApp.Tests
             }
         }
 
+        /// <summary>小さなGTFS-JPをzipにして取り込む（他のテストの準備にも使う）。公開期間IDを返す</summary>
+        internal static decimal ImportFeed()
+        {
+            string zip = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".zip");
+            FileUtils.Compress(WriteFeed(Feed), zip);
+            return ImportZip(zip);
+        }
+
         [Fact]
         public void Importer_AcceptsGoodFeed_ReportsBrokenRules()
         {
@@ -113,9 +121,7 @@ namespace GTFSApp.Tests
         [Fact]
         public void Import_StoresTheFeedAsANewPeriod()
         {
-            string zip = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".zip");
-            FileUtils.Compress(WriteFeed(Feed), zip);
-            decimal id = ImportZip(zip);
+            decimal id = ImportFeed();
 
             using (var conn = new BaseConnection())
             {
@@ -140,9 +146,7 @@ namespace GTFSApp.Tests
         [Fact]
         public void Export_WritesAZipThatImportsAgain()
         {
-            string zip = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".zip");
-            FileUtils.Compress(WriteFeed(Feed), zip);
-            decimal id = ImportZip(zip);
+            decimal id = ImportFeed();
             string tid = id.ToString();
             string outDir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(outDir);
