@@ -23,16 +23,22 @@ namespace GTFSApp.Tests
         }
 
         /// <summary>
-        /// 操作の間に開いたモーダル画面にユーザーとして答える（ShowDialogの中でタイマーが動く）
+        /// 操作の間に開いたモーダル画面にユーザーとして答える（ShowDialogの中でタイマーが動く）。
+        /// 10秒たっても終わらないときは開いている画面を閉じていく（テストは止まらずに失敗する）
         /// </summary>
-        private static void AsUser(Action act, Action<Form> answer)
+        internal static void AsUser(Action act, Action<Form> answer)
         {
             var answered = new HashSet<Form>();
+            int ticks = 0;
             var user = new Timer { Interval = 200 };
             user.Tick += (s, e) =>
             {
                 Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-                if (dialog != null && answered.Add(dialog))
+                if (++ticks > 50)
+                {
+                    dialog?.Close();
+                }
+                else if (dialog != null && answered.Add(dialog))
                 {
                     answer(dialog);
                 }

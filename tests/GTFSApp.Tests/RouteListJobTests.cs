@@ -39,38 +39,20 @@ namespace GTFSApp.Tests
         }
 
         /// <summary>
-        /// 利用者の操作：work の間に開いた画面を一番上のものから1回ずつ act に渡す。
-        /// act が扱わないメッセージボックスには「はい」「OK」で答え、その表題と本文を返す。
-        /// 10秒たっても終わらないときは開いている画面を閉じていく（テストは止まらずに失敗する）
+        /// 利用者の操作（RouteEditorJobTests.AsUser）：開いた画面を act に渡し、act が扱わないメッセージボックスには
+        /// 「はい」「OK」で答えて、その表題と本文を返す
         /// </summary>
         private static List<string> User(Action work, Func<Form, bool> act)
         {
             var messages = new List<string>();
-            var done = new HashSet<Form>();
-            int ticks = 0;
-            var user = new Timer { Interval = 200 };
-            user.Tick += (s, e) =>
+            RouteEditorJobTests.AsUser(work, f =>
             {
-                Form top = Application.OpenForms.Cast<Form>().LastOrDefault();
-                if (++ticks > 50)
+                if (!act(f) && !(f is BaseForm))
                 {
-                    top?.Close();
+                    messages.Add(f.Text + ":" + f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f));
+                    f.AcceptButton?.PerformClick();
                 }
-                else if (top != null && done.Add(top) && !act(top) && !(top is BaseForm))
-                {
-                    messages.Add(top.Text + ":" + top.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(top));
-                    top.AcceptButton?.PerformClick();
-                }
-            };
-            user.Start();
-            try
-            {
-                work();
-            }
-            finally
-            {
-                user.Dispose();
-            }
+            });
             return messages;
         }
 
