@@ -3,6 +3,7 @@ using GTFSApp.DAO;
 using GTFSApp.Utility;
 using log4net;
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -22,6 +23,11 @@ namespace GTFSApp.Forms
         private readonly decimal timetableId;
 
         /// <summary>
+        /// 一覧から除く運行日（表示中の運行日タブ）
+        /// </summary>
+        private readonly List<string> headsigns;
+
+        /// <summary>
         /// 選択した運行日ID（OKで閉じたときに設定）
         /// </summary>
         public string SelectServiceId { get; private set; }
@@ -31,10 +37,12 @@ namespace GTFSApp.Forms
         /// </summary>
         /// <param name="timetableId">時刻表ID</param>
         /// <param name="direction">方向（呼び出し元はnullを渡す）</param>
-        public GTFSFrm151(decimal timetableId, GTFSEnums.DirectionId? direction)
+        /// <param name="headsigns">一覧から除く運行日</param>
+        public GTFSFrm151(decimal timetableId, GTFSEnums.DirectionId? direction, List<string> headsigns = null)
         {
             InitializeComponent();
             this.timetableId = timetableId;
+            this.headsigns = headsigns;
             logger.Info($"パラメータ（timetableId:{timetableId}, direction:{direction}）");
         }
 
@@ -49,7 +57,7 @@ namespace GTFSApp.Forms
 
                 using (BaseConnection conn = new BaseConnection())
                 {
-                    foreach (var c in new GTFSAccess150(conn).GetCalendarList(timetableId))
+                    foreach (var c in new GTFSAccess150(conn).GetCalendarList(timetableId, headsigns))
                     {
                         this.dgvCalendar.Rows.Add(GTFSFrm150.CalendarRow(c).ToArray());
                     }
@@ -67,7 +75,7 @@ namespace GTFSApp.Forms
         /// <summary>
         /// OKボタンクリック：選択した運行日を返して閉じる
         /// </summary>
-        private void BtnOk_Click(object sender, EventArgs e)
+        private void BtnOK_Click(object sender, EventArgs e)
         {
             try
             {

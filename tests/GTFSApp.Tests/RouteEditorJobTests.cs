@@ -182,14 +182,14 @@ namespace GTFSApp.Tests
             {
                 AsUser(() => Handler(frm, "BtnAddService_Click"), d =>
                 {
-                    listed.AddRange(Control<DataGridView>(d, "dgvServices").Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
-                    Choose(d, "dgvServices", "土日祝日");
+                    listed.AddRange(Control<DataGridView>(d, "dgvCalendar").Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
+                    Choose(d, "dgvCalendar", "土日祝日");
                 });
                 Assert.Equal("S1 | S3", Grid(frm));
                 Clipboard.SetText(string.Join(Environment.NewLine, "9:00", "9:20"));
                 Handler(frm, "BtnPasteTrip_Click");
 
-                AsUser(() => Handler(frm, "BtnAddService_Click"), d => Choose(d, "dgvServices", "全日"));
+                AsUser(() => Handler(frm, "BtnAddService_Click"), d => Choose(d, "dgvCalendar", "全日"));
                 Handler(frm, "BtnDelService_Click");
                 Handler(frm, "BtnRegist_Click");
             }

@@ -110,7 +110,7 @@ namespace GTFSApp.Tests
                 if (f is GTFSFrm151)
                 {
                     Control<DataGridView>(f, "dgvCalendar").Rows[0].Selected = true;
-                    Press(f, "btnOk");
+                    Press(f, "btnOK");
                 }
                 else if (f is RoutePatternForm editor)
                 {
