@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading.Tasks;
 using GTFSApp.Base;
 using GTFSApp.DAO.Table;
@@ -64,11 +63,6 @@ namespace GTFSApp.Tests
             return folder;
         }
 
-        private static object Call(object target, string method, params object[] args)
-        {
-            return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
-        }
-
         /// <summary>
         /// GTFSImporterで読んで検査する。フォームを作ったスレッドにはWinFormsの同期コンテキストが入り、
         /// メッセージループのないテストではawaitが戻らないため、スレッドプールで動かす
@@ -88,7 +82,7 @@ namespace GTFSApp.Tests
             Assert.Equal(AGENCY, GTFSImporter.ReadAgencyId(folder));
             using (var frm = new GTFSFrm600(AGENCY))
             {
-                Call(frm, "EntityToDB", importer.ImportedGTFS);
+                PeriodJobTests.Call(frm, "EntityToDB", importer.ImportedGTFS);
                 return frm.RegisterTimetableIds.Single();
             }
         }
@@ -161,7 +155,7 @@ namespace GTFSApp.Tests
                 var routes = new TRoutesAccess(conn).SelectExceptStopTimesDummy(tid, null, AGENCY);
                 var trips = routes.SelectMany(r => new TTripsAccess(conn).SelectExceptStopTimesDummy(tid, null, r.RouteId)).ToList();
                 var fareRules = routes.SelectMany(r => new TFareRulesAccess(conn).Select(tid, null, r.RouteId, null, null)).ToList();
-                string errors = (string)Call(frm, "CreateAllCsvFilesV3", timetable, agencies, new TAgencyJpAccess(conn).Select(AGENCY),
+                string errors = (string)PeriodJobTests.Call(frm, "CreateAllCsvFilesV3", timetable, agencies, new TAgencyJpAccess(conn).Select(AGENCY),
                     new TStopsAccess(conn).Select(tid, null), routes, trips,
                     trips.SelectMany(t => new TStopTimesAccess(conn).Select(tid, t.TripId, null)).ToList(),
                     new TCalendarAccess(conn).Select(tid, null), new TCalendarDatesAccess(conn).Select(tid, null),
@@ -170,7 +164,7 @@ namespace GTFSApp.Tests
                     new TShapesAccess(conn).Select(tid, null), new TTransfersAccess(conn).Select(tid, null, null),
                     new TPatternJpAccess(conn).Select(tid, null));
                 Assert.Equal("", errors);
-                string fileName = (string)Call(frm, "CreateZipFileName", agencies[0].AgencyName, timetable.FeedVersion);
+                string fileName = (string)PeriodJobTests.Call(frm, "CreateZipFileName", agencies[0].AgencyName, timetable.FeedVersion);
                 FileUtils.Compress(Const.TEMP_CSV_OUT, outDir + "\\" + fileName);
             }
 

@@ -21,21 +21,32 @@ namespace GTFSApp.Tests
         }
 
         /// <summary>
-        /// フォームの非公開メソッドを呼ぶ（確認ダイアログの下の処理）
+        /// フォーム（または基底クラス）の非公開メソッドを呼ぶ（確認ダイアログの下の処理）
         /// </summary>
         internal static object Call(object form, string method, params object[] args)
         {
-            return form.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
+            return Find(form, type => type.GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic)).Invoke(form, args);
         }
 
+        /// <summary>
+        /// フォーム（または基底クラス）の非公開フィールド（コントロール）
+        /// </summary>
         internal static T Control<T>(object form, string name)
         {
+            return (T)Find(form, type => type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic)).GetValue(form);
+        }
+
+        /// <summary>
+        /// 派生クラスから基底クラスへ順にメンバーを探す
+        /// </summary>
+        private static TMember Find<TMember>(object form, Func<Type, TMember> get) where TMember : class
+        {
             Type type = form.GetType();
-            while (type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic) == null)
+            while (get(type) == null)
             {
                 type = type.BaseType;
             }
-            return (T)type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+            return get(type);
         }
 
         [Fact]

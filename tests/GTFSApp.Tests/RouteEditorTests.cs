@@ -72,7 +72,7 @@ namespace GTFSApp.Tests
         /// </summary>
         internal static object Call(RoutePatternForm frm, string method, params object[] args)
         {
-            return typeof(RoutePatternForm).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(frm, args);
+            return PeriodJobTests.Call(frm, method, args);
         }
 
         /// <summary>

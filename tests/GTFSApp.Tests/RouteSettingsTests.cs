@@ -79,11 +79,11 @@ namespace GTFSApp.Tests
         /// <summary>
         /// 画面クラス（基底）の非公開メソッドを呼ぶ
         /// </summary>
-        private static void Call<TForm>(TForm form, string method, params object[] args)
+        private static void Call(object form, string method, params object[] args)
         {
             try
             {
-                typeof(TForm).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
+                PeriodJobTests.Call(form, method, args);
             }
             catch (TargetInvocationException ex)
             {
@@ -91,10 +91,7 @@ namespace GTFSApp.Tests
             }
         }
 
-        private static T Control<TForm, T>(TForm form, string name)
-        {
-            return (T)typeof(TForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-        }
+        private static T Control<T>(object form, string name) => PeriodJobTests.Control<T>(form, name);
 
         [Fact]
         public void Fare_IndividualAndUniformFaresRegisteredAndShownAgain()
@@ -102,9 +99,9 @@ namespace GTFSApp.Tests
             using (GTFSFrm165 frm = new FareForm(id, "R1"))
             {
                 Call(frm, "GTFSFrm165_Load", frm, EventArgs.Empty);
-                var fares = Control<GTFSFrm165, DataGridView>(frm, "dgvFareAttribute");
-                var table = Control<GTFSFrm165, DataGridView>(frm, "dgvTriangularTable");
-                Assert.True(Control<GTFSFrm165, RadioButton>(frm, "rdoIndividual").Checked);
+                var fares = Control<DataGridView>(frm, "dgvFareAttribute");
+                var table = Control<DataGridView>(frm, "dgvTriangularTable");
+                Assert.True(Control<RadioButton>(frm, "rdoIndividual").Checked);
 
                 // 運賃200と300を追加し、駅前→市役所・市役所→病院に200、駅前→病院に300
                 foreach (string price in new[] { "200", "300" })
@@ -142,10 +139,10 @@ namespace GTFSApp.Tests
                 using (GTFSFrm165 frm = new FareForm(id, route))
                 {
                     Call(frm, "GTFSFrm165_Load", frm, EventArgs.Empty);
-                    var table = Control<GTFSFrm165, DataGridView>(frm, "dgvTriangularTable");
+                    var table = Control<DataGridView>(frm, "dgvTriangularTable");
                     if (route == "R2")
                     {
-                        Control<GTFSFrm165, ComboBox>(frm, "cmbExistingFare").SelectedValue = "R1";
+                        Control<ComboBox>(frm, "cmbExistingFare").SelectedValue = "R1";
                         Call(frm, "BtnExistingFareApply_Click", frm, EventArgs.Empty);
                     }
                     Assert.Equal("300/200/200", $"{table["colS3_2", 1].Value}/{table["colS3_2", 0].Value}/{table["colS2_1", 1].Value}");
@@ -156,8 +153,8 @@ namespace GTFSApp.Tests
             using (GTFSFrm165 frm = new FareForm(id, "R1"))
             {
                 Call(frm, "GTFSFrm165_Load", frm, EventArgs.Empty);
-                Control<GTFSFrm165, RadioButton>(frm, "rdoUniform").Checked = true;
-                Control<GTFSFrm165, TextBox>(frm, "txtUniformFare").Text = "210";
+                Control<RadioButton>(frm, "rdoUniform").Checked = true;
+                Control<TextBox>(frm, "txtUniformFare").Text = "210";
                 Call(frm, "BtnRegist_Click", frm, EventArgs.Empty);
             }
             using (var conn = new BaseConnection())
@@ -168,8 +165,8 @@ namespace GTFSApp.Tests
             using (GTFSFrm165 frm = new FareForm(id, "R1"))
             {
                 Call(frm, "GTFSFrm165_Load", frm, EventArgs.Empty);
-                Assert.True(Control<GTFSFrm165, RadioButton>(frm, "rdoUniform").Checked);
-                Assert.Equal("210", Control<GTFSFrm165, TextBox>(frm, "txtUniformFare").Text);
+                Assert.True(Control<RadioButton>(frm, "rdoUniform").Checked);
+                Assert.Equal("210", Control<TextBox>(frm, "txtUniformFare").Text);
             }
         }
 
@@ -179,15 +176,15 @@ namespace GTFSApp.Tests
             string kml = Path.GetTempFileName();
             File.WriteAllText(kml, "<?xml version=\"1.0\"?><kml xmlns=\"http://www.opengis.net/kml/2.2\"><Document><Placemark><LineString>" +
                 "<coordinates>139.1,35.1,0 139.2,35.2,0 139.3,35.3,0</coordinates></LineString></Placemark></Document></kml>");
-            string Points(GTFSFrm200 frm) => string.Join(" ", ((IEnumerable<ShapesInfo>)Control<GTFSFrm200, DataGridView>(frm, "dgvShapes").DataSource)
+            string Points(GTFSFrm200 frm) => string.Join(" ", ((IEnumerable<ShapesInfo>)Control<DataGridView>(frm, "dgvShapes").DataSource)
                 .Select(p => $"{p.ShapePtSeq}:{p.ShapePtLat},{p.ShapePtLon}"));
             using (GTFSFrm200 frm = new ShapeForm(id))
             {
                 Call(frm, "GTFSFrm201_Load", frm, EventArgs.Empty);
-                Control<GTFSFrm200, TextBox>(frm, "txtPath").Text = kml;
+                Control<TextBox>(frm, "txtPath").Text = kml;
                 Call(frm, "BtnImport_Click", frm, EventArgs.Empty);
                 // 2点目を直す
-                Control<GTFSFrm200, DataGridView>(frm, "dgvShapes")["colShapePtLon", 1].Value = "139.25";
+                Control<DataGridView>(frm, "dgvShapes")["colShapePtLon", 1].Value = "139.25";
                 Call(frm, "BtnRegist_Click", frm, EventArgs.Empty);
             }
             using (var conn = new BaseConnection())
@@ -206,7 +203,7 @@ namespace GTFSApp.Tests
                 Assert.Equal("1:35.4,139.4 2:95.0,139.5", Points(frm));
                 var ex = Assert.Throws<InvalidOperationException>(() => Call(frm, "BtnRegist_Click", frm, EventArgs.Empty));
                 Assert.Equal("緯度は-90～90の範囲で入力してください。(2行目)", ex.Message);
-                Control<GTFSFrm200, DataGridView>(frm, "dgvShapes")["colShapePtLat", 1].Value = "35.5";
+                Control<DataGridView>(frm, "dgvShapes")["colShapePtLat", 1].Value = "35.5";
                 Call(frm, "BtnRegist_Click", frm, EventArgs.Empty);
             }
             using (var conn = new BaseConnection())
@@ -221,18 +218,18 @@ namespace GTFSApp.Tests
             using (GTFSFrm140 frm = new NameForm(id))
             {
                 Call(frm, "GTFSFrm140_Load", frm, EventArgs.Empty);
-                var name = Control<GTFSFrm140, TextBox>(frm, "txtRouteName");
+                var name = Control<TextBox>(frm, "txtRouteName");
                 Assert.Equal("駅前～病院", name.Text);
                 // カタカナの経路名を入れて離れると、よみがなと英語が補われる
                 name.Text = "エキマエセン";
                 Call(frm, "TxtRouteName_Validated", frm, EventArgs.Empty);
-                var trans = Control<GTFSFrm140, DataGridView>(frm, "dgvTrans");
+                var trans = Control<DataGridView>(frm, "dgvTrans");
                 Assert.Equal("ja-Hrkt:えきまえせん en:Ekimaesen", string.Join(" ", trans.Rows.Cast<DataGridViewRow>().Select(r => $"{r.Cells["colLanguage"].Value}:{r.Cells["colTranslation"].Value}")));
                 trans.Rows[1].Cells["colTranslation"].Value = "Ekimae Line";
-                Control<GTFSFrm140, Label>(frm, "lblSample").BackColor = System.Drawing.Color.FromArgb(0x12, 0x34, 0x56);
+                Control<Label>(frm, "lblSample").BackColor = System.Drawing.Color.FromArgb(0x12, 0x34, 0x56);
                 // 便は復路（0）、往路（1）にする
-                Assert.True(Control<GTFSFrm140, RadioButton>(frm, "rdoReturn").Checked);
-                Control<GTFSFrm140, RadioButton>(frm, "rdoOutward").Checked = true;
+                Assert.True(Control<RadioButton>(frm, "rdoReturn").Checked);
+                Control<RadioButton>(frm, "rdoOutward").Checked = true;
                 Call(frm, "BtnRegist_Click", frm, EventArgs.Empty);
             }
             using (var conn = new BaseConnection())
