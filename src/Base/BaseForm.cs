@@ -110,7 +110,7 @@ namespace GTFSApp.Base
         /// </summary>
         /// <param name="message">表示メッセージ</param>
         /// <returns>OK</returns>
-        public virtual DialogResult ShowInfo(string message)
+        public DialogResult ShowInfo(string message)
         {
             return MessageBox.Show(
                     message,
@@ -124,7 +124,7 @@ namespace GTFSApp.Base
         /// </summary>
         /// <param name="message">表示メッセージ</param>
         /// <returns>Yes or No</returns>
-        public virtual DialogResult ShowComfirm(string message)
+        public DialogResult ShowComfirm(string message)
         {
             return MessageBox.Show(
                     message,
@@ -138,7 +138,7 @@ namespace GTFSApp.Base
         /// </summary>
         /// <param name="message">表示メッセージ</param>
         /// <returns>OK</returns>
-        public virtual DialogResult ShowError(string message)
+        public DialogResult ShowError(string message)
         {
             return MessageBox.Show(
                     message,

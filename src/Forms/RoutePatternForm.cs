@@ -2952,7 +2952,7 @@ namespace GTFSApp.Forms
         /// <param name="route">設定結果</param>
         /// <param name="translations">設定結果</param>
         /// <returns></returns>
-        protected virtual DialogResult ShowRouteEditForm(string defaultRouteName, out TRoutes route, out List<TTranslationsV3> translations)
+        private DialogResult ShowRouteEditForm(string defaultRouteName, out TRoutes route, out List<TTranslationsV3> translations)
         {
             route = null;
             translations = new List<TTranslationsV3>();

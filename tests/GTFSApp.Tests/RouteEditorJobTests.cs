@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using GTFSApp.Base;
 using GTFSApp.DAO.Table;
@@ -23,11 +24,23 @@ namespace GTFSApp.Tests
         }
 
         /// <summary>
-        /// 操作の間に開いたモーダル画面にユーザーとして答える（ShowDialogの中でタイマーが動く）。
+        /// 操作中に答えている利用者がいるか（入れ子の操作はその利用者が答える）
+        /// </summary>
+        private static bool answering;
+
+        /// <summary>
+        /// 操作の間に開いたモーダル画面にユーザーとして答える（ShowDialogの中でタイマーが動く）。画面は answer に渡し、
+        /// メッセージボックスは「はい」「OK」で閉じてその表題と本文を返す。
         /// 10秒たっても終わらないときは開いている画面を閉じていく（テストは止まらずに失敗する）
         /// </summary>
-        internal static void AsUser(Action act, Action<Form> answer)
+        internal static List<string> AsUser(Action act, Action<Form> answer = null)
         {
+            var messages = new List<string>();
+            if (answering)
+            {
+                act();
+                return messages;
+            }
             var answered = new HashSet<Form>();
             int ticks = 0;
             var user = new Timer { Interval = 200 };
@@ -40,9 +53,18 @@ namespace GTFSApp.Tests
                 }
                 else if (dialog != null && answered.Add(dialog))
                 {
-                    answer(dialog);
+                    // メッセージボックス（MonoではmsgboxのFormで本文を持つ）
+                    FieldInfo text = dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    if (text == null)
+                    {
+                        answer?.Invoke(dialog);
+                        return;
+                    }
+                    messages.Add(dialog.Text + ":" + text.GetValue(dialog));
+                    dialog.AcceptButton?.PerformClick();
                 }
             };
+            answering = true;
             user.Start();
             try
             {
@@ -51,7 +73,9 @@ namespace GTFSApp.Tests
             finally
             {
                 user.Dispose();
+                answering = false;
             }
+            return messages;
         }
 
         private static T Control<T>(Form form, string name) => PeriodJobTests.Control<T>(form, name);
@@ -83,7 +107,13 @@ namespace GTFSApp.Tests
             Click(form, "btnOK");
         }
 
-        private static void Handler(RoutePatternForm frm, string handler) => Call(frm, handler, null, EventArgs.Empty);
+        /// <summary>
+        /// ボタンなどのハンドラーを呼ぶ（確認は「はい」、経路編集画面は経路R1、エラーが出たら失敗）
+        /// </summary>
+        private static void Handler(RoutePatternForm frm, string handler)
+        {
+            Assert.DoesNotContain(AsUser(() => Call(frm, handler, null, EventArgs.Empty), RouteR1), m => m.StartsWith("エラー:"));
+        }
 
         /// <summary>
         /// 選択中の時刻表の行ごとの「標柱ID 便1の時刻 便2の時刻…」

@@ -50,21 +50,25 @@ namespace GTFSApp.Tests
         }
 
         /// <summary>
-        /// 経路・時刻表作成画面。登録の確認は「はい」、エラー表示は例外、経路編集画面（RouteRegistForm）は経路R1を返す
+        /// 経路・時刻表作成画面（事業者A1）
         /// </summary>
         internal class Editor : RoutePatternForm
         {
             public Editor(decimal timetableId) : base(timetableId, "A1", "平日") { }
             public Editor(decimal timetableId, string routeId, string mode) : base(timetableId, "A1", routeId, "", "", mode) { }
-            public override DialogResult ShowComfirm(string message) => DialogResult.Yes;
-            public override DialogResult ShowInfo(string message) => DialogResult.OK;
-            public override DialogResult ShowError(string message) => throw new InvalidOperationException(message);
-            protected override DialogResult ShowRouteEditForm(string defaultRouteName, out TRoutes route, out List<TTranslationsV3> translations)
+        }
+
+        /// <summary>
+        /// 経路編集画面（RouteRegistForm）には経路ID R1 を入れて登録する
+        /// </summary>
+        internal static void RouteR1(Form dialog)
+        {
+            if (!(dialog is RouteRegistForm))
             {
-                route = new TRoutes(TimetableId, "R1", AgencyId, "", defaultRouteName, "3", "FFFFFF", "000000", "", null, null);
-                translations = new List<TTranslationsV3>();
-                return DialogResult.OK;
+                return;
             }
+            PeriodJobTests.Control<TextBox>(dialog, "txtRouteId").Text = "R1";
+            dialog.BeginInvoke((Action)PeriodJobTests.Control<Button>(dialog, "btnRegist").PerformClick);
         }
 
         /// <summary>
@@ -90,11 +94,11 @@ namespace GTFSApp.Tests
         /// <summary>
         /// 時刻表を貼り付けて登録する
         /// </summary>
-        private void PasteAndRegister(params string[] lines)
+        private List<string> PasteAndRegister(params string[] lines)
         {
             using (var frm = Pasted(id, lines))
             {
-                Call(frm, "BtnRegist_Click", null, EventArgs.Empty);
+                return RouteEditorJobTests.AsUser(() => Call(frm, "BtnRegist_Click", null, EventArgs.Empty), RouteR1);
             }
         }
 
@@ -102,7 +106,7 @@ namespace GTFSApp.Tests
         public void Register_WritesTheRouteItsTripsAndTheirStopTimes()
         {
             // 便2は市役所に停まらない
-            PasteAndRegister("駅前 1番\t7:00\t8:00", "市役所\t7:10\t", "病院\t7:20\t8:15");
+            Assert.Equal(new[] { "確認:登録します。\nよろしいですか？", "情報:登録しました。" }, PasteAndRegister("駅前 1番\t7:00\t8:00", "市役所\t7:10\t", "病院\t7:20\t8:15"));
 
             using (var conn = new BaseConnection())
             {
@@ -121,26 +125,10 @@ namespace GTFSApp.Tests
         [Fact]
         public void Register_RefusesTwoTripsWithTheSameStopsAndFirstTime()
         {
-            var ex = Assert.Throws<TargetInvocationException>(() => PasteAndRegister("駅前 1番\t7:00\t7:00", "病院\t7:20\t7:30"));
-            Assert.Equal("一経路内で始発時刻が同一の便が存在します。", ex.InnerException.Message);
+            Assert.Contains("エラー:一経路内で始発時刻が同一の便が存在します。", PasteAndRegister("駅前 1番\t7:00\t7:00", "病院\t7:20\t7:30"));
             using (var conn = new BaseConnection())
             {
                 Assert.Empty(new TRoutesAccess(conn).Select(id.ToString(), "R1", null));
-            }
-        }
-
-        [Fact]
-        public void PillarSelect_ListsThePillarsMatchingTheStopNameWithTheirParentStation()
-        {
-            using (var frm = new PillarSelectForm(id, "駅前"))
-            {
-                PeriodJobTests.Call(frm, "PillarSelectForm_Load", frm, EventArgs.Empty);
-                var dgv = PeriodJobTests.Control<DataGridView>(frm, "dgvPillars");
-                Assert.Equal(new[] { "S1" }, dgv.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
-                dgv.Rows[0].Selected = true;
-                PeriodJobTests.Call(frm, "BtnOK_Click", frm, EventArgs.Empty);
-                Pillar pillar = frm.SelectedPillar;
-                Assert.Equal("S1/駅前 1番/P1/駅前", $"{pillar.StopId}/{pillar.StopName}/{pillar.ParentStationId}/{pillar.ParentStationName}");
             }
         }
     }

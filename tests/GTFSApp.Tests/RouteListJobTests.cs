@@ -39,21 +39,12 @@ namespace GTFSApp.Tests
         }
 
         /// <summary>
-        /// 利用者の操作（RouteEditorJobTests.AsUser）：開いた画面を act に渡し、act が扱わないメッセージボックスには
+        /// 利用者の操作（RouteEditorJobTests.AsUser）：開いた画面を act に渡し、メッセージボックスには
         /// 「はい」「OK」で答えて、その表題と本文を返す
         /// </summary>
-        private static List<string> User(Action work, Func<Form, bool> act)
+        internal static List<string> User(Action work, Func<Form, bool> act)
         {
-            var messages = new List<string>();
-            RouteEditorJobTests.AsUser(work, f =>
-            {
-                if (!act(f) && !(f is BaseForm))
-                {
-                    messages.Add(f.Text + ":" + f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f));
-                    f.AcceptButton?.PerformClick();
-                }
-            });
-            return messages;
+            return RouteEditorJobTests.AsUser(work, f => act(f));
         }
 
         /// <summary>ボタンを後で押す（押した先のモーダルの間もタイマーが動くように）</summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using GTFSApp.Base;
 using GTFSApp.DAO.Table;
@@ -50,44 +49,14 @@ namespace GTFSApp.Tests
         }
 
         /// <summary>
-        /// 確認は「はい」、エラー表示は例外
-        /// </summary>
-        private class FareForm : GTFSFrm165
-        {
-            public FareForm(decimal id, string routeId) : base(id, "A1", routeId) { }
-            public override DialogResult ShowComfirm(string message) => DialogResult.Yes;
-            public override DialogResult ShowInfo(string message) => DialogResult.OK;
-            public override DialogResult ShowError(string message) => throw new InvalidOperationException(message);
-        }
-
-        private class ShapeForm : GTFSFrm200
-        {
-            public ShapeForm(decimal id) : base(id, "R1", "") { }
-            public override DialogResult ShowComfirm(string message) => DialogResult.Yes;
-            public override DialogResult ShowInfo(string message) => DialogResult.OK;
-            public override DialogResult ShowError(string message) => throw new InvalidOperationException(message);
-        }
-
-        private class NameForm : GTFSFrm140
-        {
-            public NameForm(decimal id) : base(id, "R1") { }
-            public override DialogResult ShowComfirm(string message) => DialogResult.Yes;
-            public override DialogResult ShowInfo(string message) => DialogResult.OK;
-            public override DialogResult ShowError(string message) => throw new InvalidOperationException(message);
-        }
-
-        /// <summary>
-        /// 画面クラス（基底）の非公開メソッドを呼ぶ
+        /// 画面クラス（基底）の非公開メソッドを呼ぶ。確認には「はい」で答え、エラー表示は例外にする
         /// </summary>
         private static void Call(object form, string method, params object[] args)
         {
-            try
+            string error = RouteEditorJobTests.AsUser(() => PeriodJobTests.Call(form, method, args)).FirstOrDefault(m => m.StartsWith("エラー:"));
+            if (error != null)
             {
-                PeriodJobTests.Call(form, method, args);
-            }
-            catch (TargetInvocationException ex)
-            {
-                throw ex.InnerException;
+                throw new InvalidOperationException(error.Substring("エラー:".Length));
             }
         }
 
@@ -96,7 +65,7 @@ namespace GTFSApp.Tests
         [Fact]
         public void Fare_IndividualAndUniformFaresRegisteredAndShownAgain()
         {
-            using (GTFSFrm165 frm = new FareForm(id, "R1"))
+            using (GTFSFrm165 frm = new GTFSFrm165(id, "A1", "R1"))
             {
                 Call(frm, "GTFSFrm165_Load", frm, EventArgs.Empty);
                 var fares = Control<DataGridView>(frm, "dgvFareAttribute");
@@ -136,7 +105,7 @@ namespace GTFSApp.Tests
             // 開き直すと運賃属性と同じ運賃IDの規則から表に出る。同じ停留所を通る経路R2には既存運賃（R1）として適用できる
             foreach (string route in new[] { "R1", "R2" })
             {
-                using (GTFSFrm165 frm = new FareForm(id, route))
+                using (GTFSFrm165 frm = new GTFSFrm165(id, "A1", route))
                 {
                     Call(frm, "GTFSFrm165_Load", frm, EventArgs.Empty);
                     var table = Control<DataGridView>(frm, "dgvTriangularTable");
@@ -150,7 +119,7 @@ namespace GTFSApp.Tests
             }
 
             // 均一運賃に切り替えると区間ごとの規則は消え、経路に1件の規則。開き直すと均一運賃
-            using (GTFSFrm165 frm = new FareForm(id, "R1"))
+            using (GTFSFrm165 frm = new GTFSFrm165(id, "A1", "R1"))
             {
                 Call(frm, "GTFSFrm165_Load", frm, EventArgs.Empty);
                 Control<RadioButton>(frm, "rdoUniform").Checked = true;
@@ -162,7 +131,7 @@ namespace GTFSApp.Tests
                 var rule = new TFareRulesAccess(conn).Select(id.ToString(), null, "R1", null, null).Single();
                 Assert.Equal("UF_210_0_0//", $"{rule.FareId}/{rule.OriginId}/{rule.DestinationId}");
             }
-            using (GTFSFrm165 frm = new FareForm(id, "R1"))
+            using (GTFSFrm165 frm = new GTFSFrm165(id, "A1", "R1"))
             {
                 Call(frm, "GTFSFrm165_Load", frm, EventArgs.Empty);
                 Assert.True(Control<RadioButton>(frm, "rdoUniform").Checked);
@@ -178,7 +147,7 @@ namespace GTFSApp.Tests
                 "<coordinates>139.1,35.1,0 139.2,35.2,0 139.3,35.3,0</coordinates></LineString></Placemark></Document></kml>");
             string Points(GTFSFrm200 frm) => string.Join(" ", ((IEnumerable<ShapesInfo>)Control<DataGridView>(frm, "dgvShapes").DataSource)
                 .Select(p => $"{p.ShapePtSeq}:{p.ShapePtLat},{p.ShapePtLon}"));
-            using (GTFSFrm200 frm = new ShapeForm(id))
+            using (GTFSFrm200 frm = new GTFSFrm200(id, "R1", ""))
             {
                 Call(frm, "GTFSFrm201_Load", frm, EventArgs.Empty);
                 Control<TextBox>(frm, "txtPath").Text = kml;
@@ -193,7 +162,7 @@ namespace GTFSApp.Tests
                 Assert.Equal(new[] { 35.1m, 35.2m, 35.3m }, new TShapesAccess(conn).Select(id.ToString(), "10").OrderBy(p => p.ShapePtSequence).Select(p => p.ShapePtLat));
             }
 
-            using (GTFSFrm200 frm = new ShapeForm(id))
+            using (GTFSFrm200 frm = new GTFSFrm200(id, "R1", ""))
             {
                 Call(frm, "GTFSFrm201_Load", frm, EventArgs.Empty);
                 Assert.Equal("1:35.1,139.1 2:35.2,139.25 3:35.3,139.3", Points(frm));
@@ -215,7 +184,7 @@ namespace GTFSApp.Tests
         [Fact]
         public void RouteName_NameColoursTranslationsAndDirectionSaved()
         {
-            using (GTFSFrm140 frm = new NameForm(id))
+            using (GTFSFrm140 frm = new GTFSFrm140(id, "R1"))
             {
                 Call(frm, "GTFSFrm140_Load", frm, EventArgs.Empty);
                 var name = Control<TextBox>(frm, "txtRouteName");
