@@ -363,7 +363,7 @@ namespace GTFSApp.Forms
                         null);
 
                     // 更新対象のレコードが存在しない場合は登録処理
-                    if (this.GetAgencyJp(this.prevAgencyId) == null)
+                    if (this.GetAgencyJp(string.IsNullOrEmpty(this.prevAgencyId) ? this.agency.AgencyId : this.prevAgencyId) == null)
                     {
                         tAgencyJpAccess.Insert(tAgencyJp);
                     }

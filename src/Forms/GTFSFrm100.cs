@@ -95,10 +95,8 @@ namespace GTFSApp.Forms
                             else
                             {
                                 ShowInfo(string.Format("試用期間が終了しました。\nアクティベーションを実施してください。"));                                
-                                // Application.Exit is requested once the trial is over. The rest
-                                // of this Load handler still runs after this call, because there
-                                // is no return here.
                                 Application.Exit();
+                                return;
                             }
                         }
                     }
@@ -481,7 +479,7 @@ namespace GTFSApp.Forms
                 logger.Info("START");
 
                 // 登録操作を行うため、時刻テーブルIDは指定しない。
-                using (GTFSFrm102 frm = new GTFSFrm102(SelectedAgencyId, -1))
+                using (GTFSFrm102 frm = new GTFSFrm102(SelectedRepresentationId, -1))
                 {
                     if (frm.ShowDialog() == DialogResult.OK)
                     {

@@ -349,12 +349,15 @@ namespace GTFSApp.Forms
                                             endDate: endDate
                                         );
 
+                    // 交通事業者で初めてのダイヤかどうか
+                    bool isFirstTimetable = tTimetableAccess.SelectByRepresentationId(representationId) == null;
+
                     // ダイヤテーブルに登録
                     tTimetableAccess.Insert(insStru);
 
                     // カレンダーテーブルにデフォルトデータをInsert（交通事業者で初めてダイヤを追加する場合）
                     TCalendarAccess tCalendarAccess = new TCalendarAccess(conn);                    
-                    if (tCalendarAccess.Select().Count == 0)
+                    if (isFirstTimetable)
                     {
                         foreach (var item in defaultCalendar)
                         {

@@ -547,6 +547,7 @@ namespace GTFSApp.Forms {
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(1084, 606);
+            this.ContextMenuStrip = this.cmsHelp;
             this.Controls.Add(this.pnlResult);
             this.Controls.Add(this.pnlSearch);
             this.Controls.Add(this.pnlUp);

@@ -547,6 +547,7 @@ namespace GTFSApp.Forms
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(861, 907);
+            this.ContextMenuStrip = this.cmsHelp;
             this.Controls.Add(this.panel1);
             this.Controls.Add(this.dgvTriangularTable);
             this.Controls.Add(this.btnRegist);

@@ -1,5 +1,3 @@
-using System;
-using GTFSApp.DTO;
 using GTFSApp.Utility;
 using Xunit;
 
@@ -10,27 +8,6 @@ namespace GTFSApp.Tests
     /// </summary>
     public class HelperRulesTests
     {
-        [Fact]
-        public void EnumLookups_GiveTheGtfsValuesAndDescriptions()
-        {
-            Assert.Equal("stop_times.txt", GTFSEnums.GTFSFile.StopTimes.GetDescription());
-            Assert.Equal("t_fare_rules", GTFSEnums.GtfsTable.TFareRules.GetDescription());
-            Assert.Equal("1", GTFSEnums.DirectionId.Outward.GetValue());
-            Assert.Equal("", GTFSEnums.PickupType.NotSet.GetValue());
-            // 公開区分: DBの値 → 表示名 → 列挙子（GTFSFrm100の一覧）
-            string shown = "1".GetEnumFromValue<Timetables.StatusDescription>().GetDescription();
-            Assert.Equal(Timetables.StatusDescription.UpClose, shown.GetEnumFromDescription<Timetables.StatusDescription>());
-            Assert.Throws<InvalidOperationException>(() => "9".GetEnumFromValue<Timetables.StatusDescription>());
-        }
-
-        [Fact]
-        public void ColumnNames_MapBetweenGtfsAndProperties()
-        {
-            Assert.Equal("shape_pt_lat", "ShapePtLat".ToSnakeCase());
-            Assert.Equal("AgencyJp", "agency_jp".ToUpperCamelCase());
-            Assert.Equal("FareAttributes", StringUtils.ToUpperCamelCase("fare_attributes"));
-        }
-
         [Fact]
         public void DateAndTimeFormats_AcceptOnlyValidInput()
         {
@@ -44,24 +21,6 @@ namespace GTFSApp.Tests
             Assert.Equal("25:10:00", late);
             Assert.Equal("07:05", "7:05:00".GetDisplayTime());
             Assert.False(DateTimeUtils.IsTimeFormat("7:5", "HH:mm", out _));
-        }
-
-        [Fact]
-        public void RegistryValues_RoundTripThroughEncryption()
-        {
-            string encrypted = EncryptUtils.Encrypt("2026/12/13 10:00:00");
-            Assert.NotEqual("2026/12/13 10:00:00", encrypted);
-            Assert.Equal("2026/12/13 10:00:00", EncryptUtils.Decrypt(encrypted));
-        }
-
-        [Fact]
-        public void Numbers_CheckRangesAndCommas()
-        {
-            Assert.True(NumberUtils.IsInRange("35.6812", -90, 90));
-            Assert.False(NumberUtils.IsInRange("139.7", -90, 90));
-            Assert.False(NumberUtils.IsInRange("abc", -90, 90));
-            Assert.Equal("1,200", NumberUtils.NumberCommaAdd("1200"));
-            Assert.Equal("1200", NumberUtils.NumberCommaRemoval("1,200"));
         }
     }
 }

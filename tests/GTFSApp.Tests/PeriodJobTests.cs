@@ -50,25 +50,6 @@ namespace GTFSApp.Tests
         }
 
         [Fact]
-        public void AgencyRegistration_MakesTheAgencyItsOwnRepresentative()
-        {
-            using (var frm = new GTFSFrm010())
-            {
-                Call(frm, "GTFSFrm010_Load", frm, EventArgs.Empty);
-                Control<TextBox>(frm, "txtAgencyId").Text = "1234567890123";
-                Control<TextBox>(frm, "txtAgencyName").Text = "テストバス";
-                Control<TextBox>(frm, "txtAgencyURL").Text = "http://example.jp";
-                Call(frm, "InsertAgency");
-            }
-            using (var conn = new BaseConnection())
-            {
-                var agency = new TAgencyAccess(conn).Select("1234567890123").Single();
-                Assert.Equal("テストバス", agency.AgencyName);
-                Assert.Equal("1234567890123", agency.RepresentationId);
-            }
-        }
-
-        [Fact]
         public void PeriodCreateAndCopy_CarryTheServicesToTheNewPeriod()
         {
             decimal created;

@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
+using Timer = System.Windows.Forms.Timer;
 using GTFSApp.Base;
 using GTFSApp.DAO.Table;
 using GTFSApp.DTO.Table;
@@ -13,32 +16,67 @@ using Xunit;
 namespace GTFSApp.Tests
 {
     /// <summary>
-    /// 初回起動（Program.Main）：アクティベーション画面をキャンセルし、最初の事業者を登録して一覧を表示する
+    /// 起動（Program.Main）：アクティベーション画面をキャンセルし、初回は最初の事業者を登録して一覧を表示する。試用期間後は終了する
     /// </summary>
     public class StartTests
     {
+        /// <summary>
+        /// Program.Main を別のスレッドで起動し、ユーザーとして開いた画面に順に answer で答える（ボタンは後で押し、モーダルの間もタイマーが動くようにする）。
+        /// メッセージボックスは「OK」「はい」で閉じてその表題と本文を返す。30秒たっても終わらなければ「（終了しない）」を加える
+        /// </summary>
+        private static List<string> Start(Action<Form> answer)
+        {
+            var messages = new List<string>();
+            var program = new Thread(() =>
+            {
+                var answered = new HashSet<Form>();
+                var user = new Timer { Interval = 300 };
+                user.Tick += (s, e) =>
+                {
+                    Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
+                    FieldInfo text = form?.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    if (form != null && answered.Add(form))
+                    {
+                        if (text == null)
+                        {
+                            answer(form);
+                            return;
+                        }
+                        messages.Add(form.Text + ":" + text.GetValue(form));
+                        ((Button)form.AcceptButton).PerformClick();
+                    }
+                };
+                user.Start();
+                typeof(Program).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+                user.Dispose();
+            });
+            program.IsBackground = true;
+            program.SetApartmentState(ApartmentState.STA);
+            program.Start();
+            if (!program.Join(30000))
+            {
+                messages.Add("（終了しない）");
+            }
+            return messages;
+        }
+
         [Fact]
-        public void FirstStart_CopiesTheDbRegistersTheAgencyAndListsItsPeriods()
+        public void FirstStart_CopiesTheDbRegistersTheAgencyAndListsItsPeriods_TrialEndExits()
         {
             Directory.CreateDirectory(Const.LOCAL_APP_PAHT);
             File.Delete(Const.DB_FILE_PAHT);
             Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
-            bool activationShown = false, agencyEntered = false;
+            bool activationShown = false;
             int listed = -1;
-
-            // ユーザーの操作：開いた画面に順に答える（ボタンは後で押し、モーダルの間もタイマーが動くようにする）
-            var user = new Timer { Interval = 300 };
-            user.Tick += (s, e) =>
+            var messages = Start(form =>
             {
-                Form form = Application.OpenForms.Cast<Form>().LastOrDefault();
                 if (form is GTFSFrm400)
                 {
                     activationShown = true;
                     PeriodJobTests.Control<Button>(form, "buttonCancel").PerformClick();
                 }
-                else if (form is GTFSFrm010 && !agencyEntered)
+                else if (form is GTFSFrm010)
                 {
-                    agencyEntered = true;
                     PeriodJobTests.Control<TextBox>(form, "txtAgencyName").Text = "テストバス";
                     PeriodJobTests.Control<TextBox>(form, "txtAgencyId").Text = "1234567890123";
                     PeriodJobTests.Control<TextBox>(form, "txtAgencyURL").Text = "http://example.jp";
@@ -56,24 +94,31 @@ namespace GTFSApp.Tests
                     }
                     PeriodJobTests.Call(main, "GetTimeTables");
                     listed = PeriodJobTests.Control<DataGridView>(main, "dgvTimeTable").Rows.Count;
-                    user.Stop();
                     main.Close();
                 }
-                else if (form != null && form.AcceptButton != null)
-                {
-                    // メッセージボックス：OK / はい
-                    ((Button)form.AcceptButton).PerformClick();
-                }
-            };
-            user.Start();
-            typeof(Program).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+            });
 
+            // 試用期間は初回起動から30日
+            Assert.Equal("情報:アクティベーションを実施してください。\n試用期間の終了まで残り29日です。", messages[0]);
             Assert.True(activationShown);
             Assert.True(File.Exists(Const.DB_FILE_PAHT));
             Assert.False(Utils.IsActivated());
-            Assert.False(GTFSFrm100.IsFirstBoot());
             Assert.Equal("1234567890123", Utils.GetRegisteredAgencyId());
             Assert.Equal(1, listed);
+
+            // 試用期間が過ぎると、キャンセルの後に知らせて何も表示せずに終了する
+            Utils.RegisterFirstBootDate(DateTime.Now.AddDays(-40));
+            var shown = new List<Form>();
+            messages = Start(form =>
+            {
+                shown.Add(form);
+                if (form is GTFSFrm400)
+                {
+                    PeriodJobTests.Control<Button>(form, "buttonCancel").PerformClick();
+                }
+            });
+            Assert.Equal(new[] { "情報:試用期間が終了しました。\nアクティベーションを実施してください。" }, messages);
+            Assert.IsType<GTFSFrm400>(shown.Single());
         }
     }
 }

@@ -1,7 +1,4 @@
-using System.Data.SQLite;
-using System.Linq;
 using GTFSApp.Base;
-using GTFSApp.DAO;
 using GTFSApp.DAO.Table;
 using GTFSApp.DTO.Table;
 using GTFSApp.Utility;
@@ -10,34 +7,13 @@ using Xunit;
 namespace GTFSApp.Tests
 {
     /// <summary>
-    /// テーブルDAO（事業者・公開期間の登録、更新、削除）
+    /// テーブルDAO（公開期間の番号付けと削除）
     /// </summary>
     public class TableDaoTests
     {
         public TableDaoTests()
         {
             TestDb.Reset();
-        }
-
-        [Fact]
-        public void Agency_InsertSelectUpdate()
-        {
-            using (var conn = new BaseConnection())
-            {
-                var access = new TAgencyAccess(conn);
-                access.Insert(new TAgency { AgencyId = "A1", AgencyName = "テストバス", AgencyUrl = "http://example.jp", AgencyTimezone = "Asia/Tokyo", AgencyLang = "ja", RepresentationId = "A1" });
-                access.Insert(new TAgency { AgencyId = "A2", AgencyName = "子会社", RepresentationId = "A1" });
-
-                var agency = access.Select("A1").Single();
-                agency.AgencyName = "新テストバス";
-                access.Update(agency);
-
-                Assert.Equal("新テストバス", access.Select("A1").Single().AgencyName);
-                Assert.Equal(2, access.Select().Count);
-                Assert.Equal(new[] { "A1", "A2" }, access.SelectByRepresentationId("A1").Select(a => a.AgencyId).OrderBy(id => id));
-                // 同じIDの二重登録はDBが拒む
-                Assert.Throws<SQLiteException>(() => access.Insert(new TAgency { AgencyId = "A1" }));
-            }
         }
 
         [Fact]

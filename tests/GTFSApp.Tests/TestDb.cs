@@ -1,9 +1,18 @@
 using System;
 using System.IO;
+using System.Runtime.CompilerServices;
 using GTFSApp.Utility;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace System.Runtime.CompilerServices
+{
+    /// <summary>
+    /// モジュール初期化子の属性（net48 にはないのでコンパイラーのために置く）
+    /// </summary>
+    internal sealed class ModuleInitializerAttribute : Attribute { }
+}
 
 namespace GTFSApp.Tests
 {
@@ -12,6 +21,21 @@ namespace GTFSApp.Tests
     /// </summary>
     internal static class TestDb
     {
+        /// <summary>
+        /// テストの実行ごとに、test.runsettings が一時フォルダにしたローカルのアプリフォルダとその中のホーム（レジストリ）を
+        /// 空にする（初回起動から始める）
+        /// </summary>
+        [ModuleInitializer]
+        internal static void ClearTemporaryHome()
+        {
+            string local = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            string home = Environment.GetEnvironmentVariable("HOME");
+            if (local != null && home != null && home.StartsWith(local + "/") && Directory.Exists(local))
+            {
+                Directory.Delete(local, true);
+            }
+        }
+
         /// <summary>
         /// 空のGTFS.DBに戻す
         /// </summary>
