@@ -1,4 +1,5 @@
 using GTFSApp.Utility;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace GTFSApp.Base
@@ -43,10 +44,8 @@ namespace GTFSApp.Base
                     return;
                 }
 
-                // SelectedCells[0] is not always the top-left cell of a multi-cell selection, so
-                // the paste anchor depends on the order of selection.
-                int iCol = dgv.SelectedCells[0].ColumnIndex;
-                int iRow = dgv.SelectedCells[0].RowIndex;
+                int iCol = dgv.SelectedCells.Cast<DataGridViewCell>().Min(c => c.ColumnIndex);
+                int iRow = dgv.SelectedCells.Cast<DataGridViewCell>().Min(c => c.RowIndex);
                 if (iCol == -1 && iRow == -1)
                 {
                     return;
@@ -66,7 +65,7 @@ namespace GTFSApp.Base
 
                         // Each line starts again from the anchor column, not from the column where
                         // the previous line stopped.
-                        iCol = dgv.SelectedCells[0].ColumnIndex;
+                        iCol = dgv.SelectedCells.Cast<DataGridViewCell>().Min(c => c.ColumnIndex);
 
                         foreach (string value in line.Split('\t'))
                         {

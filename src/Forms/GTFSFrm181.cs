@@ -126,6 +126,8 @@ namespace GTFSApp.Forms
                 {
                     this.Text = FORM_TEXT_REGIST;
                     InitData(stopsName);
+                    // 停留所名の指定あり（経路・時刻表編集画面からの標柱登録）は標柱で開始
+                    rdoLocationType0.Checked = !string.IsNullOrEmpty(stopsName);
                 }
                 else
                 {

@@ -1118,7 +1118,7 @@ namespace GTFSApp.Forms
                 {
                     //入力された停車パターンIDが登録済みである場合
                     TPatternJp t = GetTPatternJp(TimetableId, JpPatternId);
-                    if (t != null && string.IsNullOrEmpty(t.JpPatternId))
+                    if (t != null && !string.IsNullOrEmpty(JpPatternId) && JpPatternId != originJpPatternId)
                     {
                         if (ShowComfirm("同じIDの停車パターンが既に登録されています。\n同じ停車パターンIDの設定を上書きしてよろしいですか？") == DialogResult.No)
                         {

@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using GTFSApp.Base;
 using GTFSApp.DAO.Table;
+using GTFSApp.DTO.Table;
 using GTFSApp.Forms;
 using Xunit;
 using static GTFSApp.Tests.RouteEditorTests;
@@ -86,6 +88,15 @@ namespace GTFSApp.Tests
         private static void Handler(RoutePatternForm frm, string handler) => Call(frm, handler, null, EventArgs.Empty);
 
         /// <summary>
+        /// メッセージボックスの本文を記録して「はい」「OK」で答える（そのほかの画面は answer に任せる）
+        /// </summary>
+        private static void Reply(Form d, List<string> said, Action<Form> answer = null)
+        {
+            if (d is BaseForm) answer?.Invoke(d);
+            else { said.Add((string)d.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(d)); d.AcceptButton.PerformClick(); }
+        }
+
+        /// <summary>
         /// 選択中の時刻表の行ごとの「標柱ID 便1の時刻 便2の時刻…」
         /// </summary>
         private static string Grid(RoutePatternForm frm)
@@ -136,6 +147,23 @@ namespace GTFSApp.Tests
                 Assert.Equal("S3 ", Grid(frm));
                 Assert.Equal(1, frm.SelectedDGV["StopSequence", 0].Value);
             }
+            // 未登録の名前 →「標柱を新規登録」：停留所登録画面は標柱で開き、行には登録した標柱（location_type 0）が入る
+            using (var frm = Pasted(id, "図書館\t7:00"))
+            {
+                AsUser(() => Call(frm, "DataGridView_CellDoubleClick", frm.SelectedDGV, new DataGridViewCellEventArgs(frm.SelectedDGV.Columns["StopName"].Index, 0)),
+                    d => Reply(d, new List<string>(), f =>
+                    {
+                        if (f is ProcessSelectForm) { Click(f, "btnRegistPillar"); return; }
+                        var pole = Control<DataGridView>(f, "dgvPoles").Rows[0];
+                        pole.Cells["Latitude"].Value = pole.Cells["Longitude"].Value = "35.3";
+                        Control<DataGridView>(f, "dgvTrans").Rows.Cast<DataGridViewRow>().ToList().ForEach(r => r.Cells["colTranslation"].Value = "としょかん");
+                        Click(f, "btnSave");
+                    }));
+                using (var conn = new BaseConnection())
+                {
+                    Assert.Equal("0", new TStopsAccess(conn).Select(id.ToString(), (string)frm.SelectedDGV["StopId", 0].Value).Single().LocationType);
+                }
+            }
         }
 
         [Fact]
@@ -165,6 +193,12 @@ namespace GTFSApp.Tests
                 Clipboard.SetText(string.Join(Environment.NewLine, "8:00", "8:10", "8:20"));
                 Handler(frm, "BtnPasteTrip_Click");
                 Assert.Equal("S1 07:30 08:00 | S2 07:45 08:10 | S3 08:00 08:20", Grid(frm));
+
+                // 貼り付けは選択したセルの左上（最小の行・列）から始まる
+                Select(frm, ("colTrip2", 1), ("colTrip1", 2));
+                Clipboard.SetText(string.Join(Environment.NewLine, "7:50\t8:15", "8:05\t8:30"));
+                frm.PasteToClipboard(frm.SelectedDGV);
+                Assert.Equal("S1 07:30 08:00 | S2 7:50 8:15 | S3 8:05 8:30", Grid(frm));
 
                 Handler(frm, "BtnClearTrip_Click");
                 Assert.Equal("S1 | S2 | S3", Grid(frm));
@@ -256,7 +290,21 @@ namespace GTFSApp.Tests
                 Assert.Single(new TPatternJpAccess(conn).Select(id.ToString(), "P1"));
                 var trips = new TTripsAccess(conn).SelectForRouteId(id.ToString(), "R1");
                 Assert.Equal("R1_平日_0700:: R1_平日_0900_P1:P1:病院行", string.Join(" ", trips.OrderBy(t => t.TripId).Select(t => $"{t.TripId}:{t.JpPatternId}:{t.TripHeadsign}")));
+                new TPatternJpAccess(conn).Insert(new TPatternJp { TimetableId = id, JpPatternId = "P2" });
             }
+            // 停車パターン編集：そのまま登録では上書きの確認は出ず、他の停車パターンのID（P2）に変えると出る
+            var said = new List<string>();
+            using (var frm = new RoutePatternForm(id, "A1", "R1", "", "P1", "EDIT_PETTERN_JP"))
+            {
+                Properties.Settings.Default.tutorialHide = true;
+                Call(frm, "RoutePatternForm_Load", frm, EventArgs.Empty);
+                Properties.Settings.Default.tutorialHide = false;
+                AsUser(() => Handler(frm, "BtnRegist_Click"), d => Reply(d, said));
+                AsUser(() => Handler(frm, "btnPatternJpSetting_Click"), d => { Control<TextBox>(d, "txtJpPatternId").Text = "P2"; Click(d, "btnOK"); });
+                AsUser(() => Handler(frm, "BtnRegist_Click"), d => Reply(d, said));
+            }
+            Assert.Equal(new[] { "登録します。\nよろしいですか？", "登録しました。", "登録します。\nよろしいですか？",
+                "同じIDの停車パターンが既に登録されています。\n同じ停車パターンIDの設定を上書きしてよろしいですか？", "登録しました。" }, said);
         }
     }
 }
