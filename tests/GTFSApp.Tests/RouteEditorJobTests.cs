@@ -117,15 +117,6 @@ namespace GTFSApp.Tests
         }
 
         /// <summary>
-        /// メッセージボックスの本文を記録して「はい」「OK」で答える（そのほかの画面は answer に任せる）
-        /// </summary>
-        private static void Reply(Form d, List<string> said, Action<Form> answer = null)
-        {
-            if (d is BaseForm) answer?.Invoke(d);
-            else { said.Add((string)d.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(d)); d.AcceptButton.PerformClick(); }
-        }
-
-        /// <summary>
         /// 選択中の時刻表の行ごとの「標柱ID 便1の時刻 便2の時刻…」
         /// </summary>
         private static string Grid(RoutePatternForm frm)
@@ -180,14 +171,14 @@ namespace GTFSApp.Tests
             using (var frm = Pasted(id, "図書館\t7:00"))
             {
                 AsUser(() => Call(frm, "DataGridView_CellDoubleClick", frm.SelectedDGV, new DataGridViewCellEventArgs(frm.SelectedDGV.Columns["StopName"].Index, 0)),
-                    d => Reply(d, new List<string>(), f =>
+                    f =>
                     {
                         if (f is ProcessSelectForm) { Click(f, "btnRegistPillar"); return; }
                         var pole = Control<DataGridView>(f, "dgvPoles").Rows[0];
                         pole.Cells["Latitude"].Value = pole.Cells["Longitude"].Value = "35.3";
                         Control<DataGridView>(f, "dgvTrans").Rows.Cast<DataGridViewRow>().ToList().ForEach(r => r.Cells["colTranslation"].Value = "としょかん");
                         Click(f, "btnSave");
-                    }));
+                    });
                 using (var conn = new BaseConnection())
                 {
                     Assert.Equal("0", new TStopsAccess(conn).Select(id.ToString(), (string)frm.SelectedDGV["StopId", 0].Value).Single().LocationType);
@@ -328,12 +319,12 @@ namespace GTFSApp.Tests
                 Properties.Settings.Default.tutorialHide = true;
                 Call(frm, "RoutePatternForm_Load", frm, EventArgs.Empty);
                 Properties.Settings.Default.tutorialHide = false;
-                AsUser(() => Handler(frm, "BtnRegist_Click"), d => Reply(d, said));
+                said.AddRange(AsUser(() => Call(frm, "BtnRegist_Click", null, EventArgs.Empty)));
                 AsUser(() => Handler(frm, "btnPatternJpSetting_Click"), d => { Control<TextBox>(d, "txtJpPatternId").Text = "P2"; Click(d, "btnOK"); });
-                AsUser(() => Handler(frm, "BtnRegist_Click"), d => Reply(d, said));
+                said.AddRange(AsUser(() => Call(frm, "BtnRegist_Click", null, EventArgs.Empty)));
             }
-            Assert.Equal(new[] { "登録します。\nよろしいですか？", "登録しました。", "登録します。\nよろしいですか？",
-                "同じIDの停車パターンが既に登録されています。\n同じ停車パターンIDの設定を上書きしてよろしいですか？", "登録しました。" }, said);
+            Assert.Equal(new[] { "確認:登録します。\nよろしいですか？", "情報:登録しました。", "確認:登録します。\nよろしいですか？",
+                "確認:同じIDの停車パターンが既に登録されています。\n同じ停車パターンIDの設定を上書きしてよろしいですか？", "情報:登録しました。" }, said);
         }
     }
 }
