@@ -64,7 +64,7 @@ namespace GTFSApp.DAO
                     sql.Append("     ,IFNULL(LJ_TF.FareCnt,0) AS FareCnt ");
                     // AllFareCnt is n(n-1)/2 for n stops per trip, which is the number of
                     // unordered origin and destination pairs; 5 stops gives 10. When the route has
-                    // no fare rules, or their origin and destination IDs add up to 0, the value
+                    // no fare rules, or none of its rules has an origin or destination ID, the value
                     // falls back to 1.
                     sql.Append("     ,CASE WHEN (IFNULL(LJ_TF.CHK, 0)) = 0 THEN 1 ELSE (IFNULL(LJ_TCnt.BusStop, 0) - 1) * IFNULL(LJ_TCnt.BusStop, 0) / 2 END AS AllFareCnt ");
                     sql.Append(" FROM t_routes TR ");
@@ -140,7 +140,7 @@ namespace GTFSApp.DAO
                     sql.Append("         ,route_id ");
                     sql.Append("         ,route_id ");
                     sql.Append("         ,COUNT(*) AS FareCnt ");
-                    sql.Append("         ,MAX(origin_id) + MAX(destination_id) AS CHK ");
+                    sql.Append("         ,COUNT(NULLIF(origin_id, '')) + COUNT(NULLIF(destination_id, '')) AS CHK ");
                     sql.Append("      FROM t_fare_rules ");
                     sql.Append("      WHERE timetable_id = @TimetableId ");
                     sql.Append("      GROUP BY route_id ");

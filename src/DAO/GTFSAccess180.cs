@@ -149,10 +149,10 @@ namespace GTFSApp.DAO
                     sql.Append("    AND st.stop_id = stp.stop_id ");
                     sql.Append("WHERE ");
                     sql.Append("  stp.timetable_id = @TimetableId ");
-                    // This matches child stops through parent_station, so stopId should be a
-                    // parent station ID. A route is listed once for every stop-time row at those
-                    // children, so repeated rows are expected.
-                    sql.Append("  AND stp.parent_station = @StopId ");
+                    // This matches the stop itself (a pole) or its child stops through
+                    // parent_station (a station). A route is listed once for every stop-time row
+                    // at those stops, so repeated rows are expected.
+                    sql.Append("  AND (stp.parent_station = @StopId OR stp.stop_id = @StopId) ");
                     //2020.09 時刻表データと要件の見直し Version 1.0対応 End
              
             

@@ -133,7 +133,7 @@ namespace GTFSApp.DAO
                     sb.Append("  , @UpdatedDatetime ");
                     sb.Append("  , @CreatedDatetime ");
                     sb.Append("FROM ");
-                    sb.Append("  t_trips ");
+                    sb.Append("  t_trips t ");
                     sb.Append("WHERE ");
                     sb.Append("  NOT EXISTS ");
                     sb.Append("    ( ");
@@ -142,7 +142,6 @@ namespace GTFSApp.DAO
                     sb.Append("        , tp.jp_pattern_id ");
                     sb.Append("      FROM ");
                     sb.Append("        t_pattern_jp tp ");
-                    sb.Append("        , t_trips t ");
                     sb.Append("      WHERE ");
                     sb.Append("        tp.timetable_id = t.timetable_id ");
                     sb.Append("        AND tp.jp_pattern_id = t.jp_pattern_id ");

@@ -337,10 +337,10 @@ namespace GTFSApp.Forms {
                     strFilter += " AND ";
                 }
 
-                // The ServiceId column is matched with a trailing comma, so service "A" matches an
-                // entry "A," but not "AB,". An empty selection adds no condition and so shows all
-                // service days.
-                strFilter += $"ServiceId LIKE '%{EscapeLikeValue(selectServiceId + ",")}%'";
+                // The service ID with its trailing comma is matched at the start of the ServiceId
+                // column or after a comma, so service "A" matches "A," and "B,A," but not "AB," or
+                // "BA,". An empty selection adds no condition and so shows all service days.
+                strFilter += $"(ServiceId LIKE '{EscapeLikeValue(selectServiceId + ",")}%' OR ServiceId LIKE '%,{EscapeLikeValue(selectServiceId + ",")}%')";
             }
 
             bindingSource.Filter = strFilter;
@@ -660,33 +660,36 @@ namespace GTFSApp.Forms {
                     // 停留所パターンを削除を実施します
                     TPatternJpAccess daoPattern = new TPatternJpAccess(conn);
                     // Only the selected stop pattern is removed. Fares and the route row below are
-                    // removed for the whole route ID.
+                    // removed only when no trip of the route is left.
                     daoPattern.Delete(timetableId.ToString(), jpPatternId);
 
-                    TFareAttributesAccess daoFareAttributes = new TFareAttributesAccess(conn);
-                    List<TFareAttributes> dtoFareAttributesList = daoFareAttributes.SelectByTimeTableIdAndRouteId(timetableId.ToString(), routeId);
-                    foreach (TFareAttributes dtoFareAttributes in dtoFareAttributesList) {
-                        daoFareAttributes.Delete(dtoFareAttributes);
-                    }
-                    TFareRulesAccess daoFareRules = new TFareRulesAccess(conn);
-                    daoFareRules.Delete(timetableId.ToString(), routeId);
+                    if (new TTripsAccess(conn).SelectForRouteId(timetableId.ToString(), routeId).Count == 0) {
+                        TFareAttributesAccess daoFareAttributes = new TFareAttributesAccess(conn);
+                        List<TFareAttributes> dtoFareAttributesList = daoFareAttributes.SelectByTimeTableIdAndRouteId(timetableId.ToString(), routeId);
+                        TFareRulesAccess daoFareRules = new TFareRulesAccess(conn);
+                        daoFareRules.Delete(timetableId.ToString(), routeId);
+                        // A fare shared with other routes stays while a fare rule still uses it.
+                        foreach (TFareAttributes dtoFareAttributes in dtoFareAttributesList.Where(fa => daoFareRules.Select(timetableId.ToString(), fa.FareId).Count == 0)) {
+                            daoFareAttributes.Delete(dtoFareAttributes);
+                        }
 
-                    TRoutesAccess daoRoute = new TRoutesAccess(conn);
-                    // The route row is read before it is deleted, because its names are needed to
-                    // clear translations.
-                    TRoutes dtoRoute = daoRoute.Select(timetableId.ToString(), routeId).FirstOrDefault();
+                        TRoutesAccess daoRoute = new TRoutesAccess(conn);
+                        // The route row is read before it is deleted, because its names are needed to
+                        // clear translations.
+                        TRoutes dtoRoute = daoRoute.Select(timetableId.ToString(), routeId).FirstOrDefault();
 
-                    if (dtoRoute != null) {
-                        // 翻訳情報削除
-                        TTranslationsAccess daoTranse = new TTranslationsAccess(conn);
-                        // Translations keyed by the route ID are removed. Those keyed by a name
-                        // are removed only if no other row still uses that name.
-                        daoTranse.Delete(timetableId, TTranslationsAccess.TableName.Routes, TTranslationsAccess.FieldName.RouteLongName, dtoRoute.RouteId);
-                        daoTranse.DeleteIfUnused(timetableId, TTranslationsAccess.TableName.Routes, TTranslationsAccess.FieldName.RouteLongName, dtoRoute.RouteLongName);
-                        daoTranse.Delete(timetableId, TTranslationsAccess.TableName.Routes, TTranslationsAccess.FieldName.RouteShortName, dtoRoute.RouteId);
-                        daoTranse.DeleteIfUnused(timetableId, TTranslationsAccess.TableName.Routes, TTranslationsAccess.FieldName.RouteShortName, dtoRoute.RouteShortName);
-                        // Routesを削除を実施します
-                        daoRoute.Delete(dtoRoute);
+                        if (dtoRoute != null) {
+                            // 翻訳情報削除
+                            TTranslationsAccess daoTranse = new TTranslationsAccess(conn);
+                            // Translations keyed by the route ID are removed. Those keyed by a name
+                            // are removed only if no other row still uses that name.
+                            daoTranse.Delete(timetableId, TTranslationsAccess.TableName.Routes, TTranslationsAccess.FieldName.RouteLongName, dtoRoute.RouteId);
+                            daoTranse.DeleteIfUnused(timetableId, TTranslationsAccess.TableName.Routes, TTranslationsAccess.FieldName.RouteLongName, dtoRoute.RouteLongName);
+                            daoTranse.Delete(timetableId, TTranslationsAccess.TableName.Routes, TTranslationsAccess.FieldName.RouteShortName, dtoRoute.RouteId);
+                            daoTranse.DeleteIfUnused(timetableId, TTranslationsAccess.TableName.Routes, TTranslationsAccess.FieldName.RouteShortName, dtoRoute.RouteShortName);
+                            // Routesを削除を実施します
+                            daoRoute.Delete(dtoRoute);
+                        }
                     }
 
                     TTimetableAccess daoTimetable = new TTimetableAccess(conn);
@@ -729,12 +732,14 @@ namespace GTFSApp.Forms {
                         if (frm198.DialogResult == System.Windows.Forms.DialogResult.OK) {
                             this.Reload();
                             var tmpRouteId = frm198.RouteId;
-                            // The newly created route is selected after reload. First throws if
-                            // that route ID is not in the grid, and the catch shows the error.
-                            DataGridViewRow row = this.dgvRouteList.Rows.Cast<DataGridViewRow>().First(r => r.Cells[COL_ROUTE_ID].Value.Equals(tmpRouteId));
+                            // The newly created route is selected after reload, when it is in
+                            // the (filtered) grid.
+                            DataGridViewRow row = this.dgvRouteList.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => r.Cells[COL_ROUTE_ID].Value.Equals(tmpRouteId));
                             // The same index is passed as the first displayed row, so the new
                             // route scrolls to the top.
-                            this.SetIndex(row.Index, row.Index);
+                            if (row != null) {
+                                this.SetIndex(row.Index, row.Index);
+                            }
                         }
                     }
                 }
@@ -770,8 +775,10 @@ namespace GTFSApp.Forms {
                         if (frm198.DialogResult == System.Windows.Forms.DialogResult.OK) {
                             this.Reload();
                             var tmpRouteId = frm198.RouteId;
-                            DataGridViewRow row = this.dgvRouteList.Rows.Cast<DataGridViewRow>().First(r => r.Cells[COL_ROUTE_ID].Value.Equals(tmpRouteId));
-                            this.SetIndex(row.Index, row.Index);
+                            DataGridViewRow row = this.dgvRouteList.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => r.Cells[COL_ROUTE_ID].Value.Equals(tmpRouteId));
+                            if (row != null) {
+                                this.SetIndex(row.Index, row.Index);
+                            }
                         }
                     }
                 }
@@ -808,8 +815,10 @@ namespace GTFSApp.Forms {
                         if (frm198.DialogResult == System.Windows.Forms.DialogResult.OK) {
                             this.Reload();
                             var tmpRouteId = frm198.RouteId;
-                            DataGridViewRow row = this.dgvRouteList.Rows.Cast<DataGridViewRow>().First(r => r.Cells[COL_ROUTE_ID].Value.Equals(tmpRouteId));
-                            this.SetIndex(row.Index, row.Index);
+                            DataGridViewRow row = this.dgvRouteList.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => r.Cells[COL_ROUTE_ID].Value.Equals(tmpRouteId));
+                            if (row != null) {
+                                this.SetIndex(row.Index, row.Index);
+                            }
                         }
                     }
                 }

@@ -316,11 +316,11 @@ namespace GTFSApp.Forms
                     if (!string.IsNullOrEmpty(RouteId))
                     {
                         // The old translations are removed by record id, and then any translations
-                        // keyed by the new name that nothing uses are removed. Together with the
+                        // keyed by the old name that nothing uses are removed. Together with the
                         // inserts below, this replaces the route's translation set inside the same
                         // transaction.
                         transAccess.Delete(TimetableId, TTranslationsAccess.TableName.Routes, TTranslationsAccess.FieldName.RouteLongName, RouteId, null);
-                        transAccess.DeleteIfUnused(TimetableId, TTranslationsAccess.TableName.Routes, TTranslationsAccess.FieldName.RouteLongName, updRoutes.RouteLongName);
+                        transAccess.DeleteIfUnused(TimetableId, TTranslationsAccess.TableName.Routes, TTranslationsAccess.FieldName.RouteLongName, initRoute.RouteLongName);
                     }
 
                     // 翻訳情報追加
@@ -340,14 +340,12 @@ namespace GTFSApp.Forms
                         directionId = GTFSEnums.DirectionId.Return.GetValue();
                     }
 
-                    // The same direction and headsign are written to every trip of the route, so
-                    // per-trip values that differed before are overwritten. With "not set" chosen
-                    // the direction becomes an empty string, and the parent route id text is
-                    // copied into each trip's headsign.
+                    // The same direction is written to every trip of the route, so per-trip values
+                    // that differed before are overwritten. With "not set" chosen the direction
+                    // becomes an empty string. The trips' headsigns are kept.
                     foreach (var trips in tripAccess.SelectForRouteId(updRoutes.TimetableId.ToString(), updRoutes.RouteId))
                     {
                         trips.DirectionId = directionId;
-                        trips.TripHeadsign = txtJpParentRouteId.Text;
                         tripAccess.Update(trips);
                     }
 

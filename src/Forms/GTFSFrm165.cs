@@ -311,11 +311,11 @@ namespace GTFSApp.Forms
                         DataGridViewRow targetRow = dgvTriangularTable.Rows.Cast<DataGridViewRow>().ToList()
                             .Find(row => Convert.ToString(row.Cells[this.colStopId.Name].Value) == originId);
 
-                        // The return ends the whole copy, not just this rule, so rules after the
-                        // first unmatched row are not applied.
+                        // A rule with no row or cell in this route's table is skipped, and the
+                        // rules after it are still applied.
                         if (targetRow == null || targetRow.Cells == null || targetRow.Cells.Count == 0)
                         {
-                            return;
+                            continue;
                         }
 
                         // 反映先のdataGridViewCell検索
@@ -324,7 +324,7 @@ namespace GTFSApp.Forms
 
                         if (targetCell == null)
                         {
-                            return;
+                            continue;
                         }
 
                         // 反映先の運賃を取得
@@ -1158,9 +1158,7 @@ namespace GTFSApp.Forms
 
                     // 乗降の組み合わせから運賃取得
                     var rule = rules.Where(r => !string.IsNullOrEmpty(getOn) && string.Equals(r.OriginId, getOn) && !string.IsNullOrEmpty(getOff) && string.Equals(r.DestinationId, getOff)).FirstOrDefault();
-                    // Matched by prefix, so an attribute whose FareId begins the rule's FareId
-                    // also counts as a match.
-                    var atts = this.fareAttrinutes.Where(fa => !string.IsNullOrEmpty(rule?.FareId) && rule.FareId.StartsWith(fa.FareId)).FirstOrDefault();
+                    var atts = this.fareAttrinutes.Where(fa => !string.IsNullOrEmpty(rule?.FareId) && rule.FareId == fa.FareId).FirstOrDefault();
 
                     // Shown with separators ("#,0"), matching what the apply buttons write.
                     row.Cells[columnName].Value = atts?.Price.ToString("#,0");

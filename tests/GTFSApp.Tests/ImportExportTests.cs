@@ -135,6 +135,14 @@ namespace GTFSApp.Tests
                 Assert.Contains(new TTranslationsAccess(conn).SelectV3(id), t => t.Language == "ja-Hrkt" && t.Translation == "えきまえ");
                 Assert.Equal("テストバス株式会社", new TAgencyJpAccess(conn).Select(AGENCY).Single().AgencyOfficialName);
             }
+            // 別の期間の2本目の取込にも停車パターンが入る
+            string zip = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".zip");
+            FileUtils.Compress(WriteFeed(new Dictionary<string, string>(Feed) { ["feed_info.txt"] = Feed["feed_info.txt"].Replace("20260401", "20260501") }), zip);
+            decimal second = ImportZip(zip);
+            using (var conn = new BaseConnection())
+            {
+                Assert.Equal("P1", new TPatternJpAccess(conn).Select(second.ToString(), null).Single().JpPatternId);
+            }
         }
 
         [Fact]

@@ -81,7 +81,10 @@ namespace GTFSApp.Tests
             // 2本目の経路：土日だけの市役所線
             using (var conn = new BaseConnection())
             {
-                new TCalendarAccess(conn).Insert(new TCalendar { TimetableId = id, ServiceId = "土日", Monday = "0", Tuesday = "0", Wednesday = "0", Thursday = "0", Friday = "0", Saturday = "1", Sunday = "1", StartDate = "20260401", EndDate = "20270331" });
+                foreach (string service in new[] { "土日", "日" })
+                {
+                    new TCalendarAccess(conn).Insert(new TCalendar { TimetableId = id, ServiceId = service, Monday = "0", Tuesday = "0", Wednesday = "0", Thursday = "0", Friday = "0", Saturday = "1", Sunday = "1", StartDate = "20260401", EndDate = "20270331" });
+                }
                 new TRoutesAccess(conn).Insert(new TRoutes(id, "R2", AGENCY, "2", "市役所線", "3", "", "", "", null, null));
                 new TTripsAccess(conn).Insert(new TTrips { TimetableId = id, TripId = "T3", RouteId = "R2", ServiceId = "土日" });
             }
@@ -98,6 +101,8 @@ namespace GTFSApp.Tests
                 Assert.Equal("R1", Search("駅前", ""));
                 Assert.Equal("R2", Search("", "土日"));
                 Assert.Equal("", Search("駅前", "土日"));
+                // 「日」では「平日」「土日」の経路は出ない
+                Assert.Equal("", Search("", "日"));
             }
         }
 
@@ -116,15 +121,26 @@ namespace GTFSApp.Tests
                 {
                     opened.Add($"{Control<Label>(editor, "lblFrmMode").Text} {Control<Label>(editor, "lblRouteName").Text} {Control<TabControl>(editor, "tabSchedules").SelectedTab.Text} "
                         + string.Join(",", editor.SelectedDGV.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["StopId"].Value)));
-                    editor.DialogResult = DialogResult.Cancel;
+                    Press(editor, "btnRegist");
                 }
-                return f is GTFSFrm151 || f is RoutePatternForm;
+                else if (f is RouteRegistForm)
+                {
+                    Control<DataGridView>(f, "dgvTrans").Rows.Cast<DataGridViewRow>().ToList().ForEach(r => r.Cells["colTranslation"].Value = "びょういんせん");
+                    Press(f, "btnRegist");
+                }
+                return f is GTFSFrm151 || f is RoutePatternForm || f is RouteRegistForm;
             }
             using (var frm = OpenRouteList())
             {
-                Control<DataGridView>(frm, "dgvRouteList").Rows[0].Selected = true;
-                Assert.Empty(User(() => Call(frm, "BtnCreateReturn_Click", frm, EventArgs.Empty), Act));
-                Assert.Empty(User(() => Call(frm, "BtnCreateCopy_Click", frm, EventArgs.Empty), Act));
+                // 一覧を「駅前線」で絞り込んだまま登録：新しい経路は一覧に出ないが、エラーにならない
+                Control<TextBox>(frm, "txtRoute").Text = "駅前線";
+                Call(frm, "BtnSearch_Click", frm, EventArgs.Empty);
+                foreach (string handler in new[] { "BtnCreateReturn_Click", "BtnCreateCopy_Click" })
+                {
+                    Control<DataGridView>(frm, "dgvRouteList").Rows[0].Selected = true;
+                    Assert.Equal(new[] { "確認:登録します。\nよろしいですか？", "情報:登録しました。" }, User(() => Call(frm, handler, frm, EventArgs.Empty), Act));
+                }
+                Assert.Equal(1, Control<DataGridView>(frm, "dgvRouteList").Rows.Count);
             }
             // 復路は停留所の順が逆になる
             Assert.Equal(new[] { "復路 駅前線(R1:復路作成中) 平日 S2_01,S1_01", "複製 駅前線(R1:複製中) 平日 S1_01,S2_01" }, opened);
@@ -133,22 +149,35 @@ namespace GTFSApp.Tests
         [Fact]
         public void RouteDelete_RemovesTheRouteWithItsTripsStopTimesPatternAndFares()
         {
+            // R1の2つ目の停車パターンP2（便T3）、運賃F1を共有する経路R2
+            using (var conn = new BaseConnection())
+            {
+                new TTripsAccess(conn).Insert(new TTrips { TimetableId = id, TripId = "T3", RouteId = "R1", ServiceId = "平日", JpPatternId = "P2" });
+                new TStopTimesAccess(conn).Insert(new TStopTimes { TimetableId = id, TripId = "T3", StopId = "S1_01", StopSequence = 1, ArrivalTime = "09:00:00", DepartureTime = "09:00:00" });
+                new TRoutesAccess(conn).Insert(new TRoutes(id, "R2", AGENCY, "2", "市役所線", "3", "", "", "", null, null));
+                new TFareRulesAccess(conn).Insert(new TFareRules { TimetableId = id, FareId = "F1", RouteId = "R2", OriginId = "S1", DestinationId = "S2" });
+            }
             using (var frm = OpenRouteList())
             {
                 var grid = Control<DataGridView>(frm, "dgvRouteList");
-                grid.Rows[0].Selected = true;
-                Assert.Equal(new[] { "確認:「駅前線（経路ID:R1）」を削除します。\nよろしいですか？", "情報:削除しました。" },
-                    User(() => Call(frm, "BtnDeleteRoute_Click", frm, EventArgs.Empty), f => false));
-                Assert.Equal(0, grid.Rows.Count);
+                // P1の行を消しても経路R1はP2の行で残り、もう一度消すと経路ごと消える
+                foreach (string pattern in new[] { "P1", "P2" })
+                {
+                    Select(grid, "JpPatternId", pattern);
+                    Assert.Equal(new[] { "確認:「駅前線（経路ID:R1）」を削除します。\nよろしいですか？", "情報:削除しました。" },
+                        User(() => Call(frm, "BtnDeleteRoute_Click", frm, EventArgs.Empty), f => false));
+                    Assert.Equal(pattern == "P1" ? "R1,R2" : "R2", string.Join(",", grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["RouteId"].Value)));
+                }
             }
             using (var conn = new BaseConnection())
             {
-                Assert.Empty(new TRoutesAccess(conn).Select(tid));
+                Assert.Equal("R2", new TRoutesAccess(conn).Select(tid).Single().RouteId);
                 Assert.Empty(new TTripsAccess(conn).Select(tid, null, null));
                 Assert.Empty(new TStopTimesAccess(conn).Select(tid));
                 Assert.Empty(new TPatternJpAccess(conn).Select(tid));
-                Assert.Empty(new TFareRulesAccess(conn).Select(tid, null, null, null, null));
-                Assert.Empty(new TFareAttributesAccess(conn).Select(tid));
+                // R2の規則が使う運賃F1は残る
+                Assert.Equal("R2", new TFareRulesAccess(conn).Select(tid, null, null, null, null).Single().RouteId);
+                Assert.Equal("F1", new TFareAttributesAccess(conn).Select(tid).Single().FareId);
                 Assert.Equal(4, new TStopsAccess(conn).Select(tid).Count);
             }
         }
@@ -225,6 +254,8 @@ namespace GTFSApp.Tests
                     return User(() => Call(frm, "BtnDelete_Click", frm, EventArgs.Empty), f => false);
                 }
                 Assert.Equal(new[] { "確認:駅前を削除します。\nよろしいですか？", "エラー:経路（R1:駅前線）で使用されているため削除できません。" }, Delete("S1"));
+                // 経路が使う標柱も消せない
+                Assert.Equal(new[] { "確認:駅前を削除します。\nよろしいですか？", "エラー:経路（R1:駅前線）で使用されているため削除できません。" }, Delete("S1_01"));
                 Assert.Equal(new[] { "確認:病院を削除します。\nよろしいですか？", "情報:削除しました。" }, Delete("S3"));
 
                 // 使用経路一覧：標柱を使う経路

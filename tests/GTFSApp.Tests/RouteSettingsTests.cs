@@ -131,6 +131,13 @@ namespace GTFSApp.Tests
                 var rules = new TFareRulesAccess(conn).Select(id.ToString(), null, "R1", null, null);
                 Assert.Equal("ZS1-ZS2:IF_200_0 ZS1-ZS3:IF_300_0 ZS2-ZS3:IF_200_0",
                     string.Join(" ", rules.OrderBy(r => r.OriginId + r.DestinationId).Select(r => $"{r.OriginId}-{r.DestinationId}:{r.FareId}")));
+                // 経路一覧の運賃：3区間すべてに運賃がある（ゾーンIDは英字）
+                var routeRow = new DAO.GTFSAccess110(conn).SelectRouteList(id, "A1").Select("RouteId = 'R1'").Single();
+                Assert.Equal("3/3", $"{routeRow["FareCnt"]}/{routeRow["AllFareCnt"]}");
+                // 運賃ID「IF_3」（IF_300_0の頭）と、表にない逆向きの規則を元の規則より前に足す
+                new TFareAttributesAccess(conn).Insert(new TFareAttributes { TimetableId = id, FareId = "IF_3", Price = 100 });
+                var dao = new TFareRulesAccess(conn);
+                rules.ForEach(r => { dao.Update(r, new TFareRules { RouteId = "R1", OriginId = r.DestinationId, DestinationId = r.OriginId }); dao.Insert(r); });
             }
 
             // 開き直すと運賃属性と同じ運賃IDの規則から表に出る。同じ停留所を通る経路R2には既存運賃（R1）として適用できる
@@ -230,6 +237,13 @@ namespace GTFSApp.Tests
                 // 便は復路（0）、往路（1）にする
                 Assert.True(Control<RadioButton>(frm, "rdoReturn").Checked);
                 Control<RadioButton>(frm, "rdoOutward").Checked = true;
+                // 方面・路線IDは便行先にならない。元の名前で引く翻訳は、その名前の経路がなくなれば消える
+                Control<TextBox>(frm, "txtJpParentRouteId").Text = "P10X";
+                using (var conn = new BaseConnection())
+                {
+                    new TRoutesAccess(conn).Update(new TRoutes(id, "R2", "A1", "2", "市役所線", "3", "FFFFFF", "000000", "", null, null));
+                    new TTranslationsAccess(conn).Insert(new TTranslationsV3 { TimetableId = id, TableName = "routes", FieldName = "route_long_name", Language = "en", Translation = "Ekimae", FieldValue = "駅前～病院" });
+                }
                 Call(frm, "BtnRegist_Click", frm, EventArgs.Empty);
             }
             using (var conn = new BaseConnection())
@@ -239,6 +253,8 @@ namespace GTFSApp.Tests
                 Assert.Equal("en:Ekimae Line ja:エキマエセン ja-Hrkt:えきまえせん", string.Join(" ", new TTranslationsAccess(conn).SelectV3(id, "routes", "route_long_name", "R1")
                     .OrderBy(t => t.Language).Select(t => $"{t.Language}:{t.Translation}")));
                 Assert.All(new TTripsAccess(conn).SelectForRouteId(id.ToString(), "R1"), t => Assert.Equal("1", t.DirectionId));
+                Assert.All(new TTripsAccess(conn).SelectForRouteId(id.ToString(), "R1"), t => Assert.Equal("", t.TripHeadsign));
+                Assert.Empty(new TTranslationsAccess(conn).SelectByValue(id, "routes", "route_long_name", "駅前～病院"));
             }
         }
     }
