@@ -9,6 +9,7 @@ using GTFSApp.Base;
 using GTFSApp.DAO.Table;
 using GTFSApp.DTO.Table;
 using GTFSApp.Forms;
+using GTFSApp.Utility;
 using Xunit;
 using static GTFSApp.Tests.PeriodJobTests;
 
@@ -45,6 +46,18 @@ namespace GTFSApp.Tests
         internal static List<string> User(Action work, Func<Form, bool> act)
         {
             return RouteEditorJobTests.AsUser(work, f => act(f));
+        }
+
+        /// <summary>
+        /// 画面の右クリックメニューの help：開いたチュートリアル（GTFSFrm020）の選んだ画面の値を返して閉じる
+        /// </summary>
+        internal static object Help(Form frm)
+        {
+            frm.ContextMenuStrip.Items[0].PerformClick();
+            var tutorial = Application.OpenForms.OfType<GTFSFrm020>().Single();
+            object shown = Control<ComboBox>(tutorial, "cmbTutorialFile").SelectedValue;
+            tutorial.Close();
+            return shown;
         }
 
         /// <summary>ボタンを後で押す（押した先のモーダルの間もタイマーが動くように）</summary>
@@ -94,6 +107,7 @@ namespace GTFSApp.Tests
                 Assert.Equal("", Search("駅前", "土日"));
                 // 「日」では「平日」「土日」の経路は出ない
                 Assert.Equal("", Search("", "日"));
+                Assert.Equal(GTFSFrm020.TutorialFile.Frm110.GetValue(), Help(frm));
             }
         }
 

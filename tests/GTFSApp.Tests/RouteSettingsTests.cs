@@ -7,6 +7,7 @@ using GTFSApp.Base;
 using GTFSApp.DAO.Table;
 using GTFSApp.DTO.Table;
 using GTFSApp.Forms;
+using GTFSApp.Utility;
 using Xunit;
 
 namespace GTFSApp.Tests
@@ -68,6 +69,7 @@ namespace GTFSApp.Tests
             using (GTFSFrm165 frm = new GTFSFrm165(id, "A1", "R1"))
             {
                 Call(frm, "GTFSFrm165_Load", frm, EventArgs.Empty);
+                Assert.Equal(GTFSFrm020.TutorialFile.Frm165.GetValue(), RouteListJobTests.Help(frm));
                 var fares = Control<DataGridView>(frm, "dgvFareAttribute");
                 var table = Control<DataGridView>(frm, "dgvTriangularTable");
                 Assert.True(Control<RadioButton>(frm, "rdoIndividual").Checked);
