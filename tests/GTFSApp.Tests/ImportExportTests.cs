@@ -150,39 +150,21 @@ namespace GTFSApp.Tests
         {
             decimal id = ImportFeed();
             string tid = id.ToString();
-            string outDir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(outDir);
-            Directory.CreateDirectory(Const.TEMP_CSV_OUT);
-
-            // GTFSFrm610の出力（事業者単位・Ver3）：BtnExport_Clickと同じ読み出し
-            using (var conn = new BaseConnection())
+            // GTFSFrm610の出力（事業者単位・Ver3）：参照で出力フォルダ（初期フォルダ）を選んで出力
+            Directory.CreateDirectory(Const.INITIAL_DIR);
+            Array.ForEach(Directory.GetFiles(Const.INITIAL_DIR), File.Delete);
             using (var frm = new GTFSFrm610(id, AGENCY, "テストバス", AGENCY))
             {
-                var timetable = new TTimetableAccess(conn).Select(tid).Single();
-                var agencies = new TAgencyAccess(conn).Select(AGENCY);
-                var routes = new TRoutesAccess(conn).SelectExceptStopTimesDummy(tid, null, AGENCY);
-                var trips = routes.SelectMany(r => new TTripsAccess(conn).SelectExceptStopTimesDummy(tid, null, r.RouteId)).ToList();
-                var fareRules = routes.SelectMany(r => new TFareRulesAccess(conn).Select(tid, null, r.RouteId, null, null)).ToList();
-                string errors = (string)PeriodJobTests.Call(frm, "CreateAllCsvFilesV3", timetable, agencies, new TAgencyJpAccess(conn).Select(AGENCY),
-                    new TStopsAccess(conn).Select(tid, null), routes, trips,
-                    trips.SelectMany(t => new TStopTimesAccess(conn).Select(tid, t.TripId, null)).ToList(),
-                    new TCalendarAccess(conn).Select(tid, null), new TCalendarDatesAccess(conn).Select(tid, null),
-                    fareRules.Select(r => r.FareId).Distinct().SelectMany(f => new TFareAttributesAccess(conn).Select(tid, f)).ToList(), fareRules,
-                    new TTranslationsAccess(conn).SelectV3(id, null, null, null, null).Distinct().ToList(),
-                    new TShapesAccess(conn).Select(tid, null), new TTransfersAccess(conn).Select(tid, null, null),
-                    new TPatternJpAccess(conn).Select(tid, null));
-                Assert.Equal("", errors);
-                string fileName = (string)PeriodJobTests.Call(frm, "CreateZipFileName", agencies[0].AgencyName, timetable.FeedVersion);
-                FileUtils.Compress(Const.TEMP_CSV_OUT, outDir + "\\" + fileName);
+                RouteEditorJobTests.AsUser(() => PeriodJobTests.Call(frm, "BtnReference_Click", frm, EventArgs.Empty), d => d.AcceptButton.PerformClick());
+                Assert.Equal(new[] { "確認:出力を行います。\nよろしいですか？", "情報:出力が正常に終了しました。" },
+                    RouteEditorJobTests.AsUser(() => PeriodJobTests.Call(frm, "BtnExport_Click", frm, EventArgs.Empty)));
             }
 
-            // バックスラッシュのパスも一時フォルダの中の本当のファイルになる（MONO_IOMAP=all）
-            Assert.True(File.Exists(Path.Combine(Const.TEMP_CSV_OUT, "stop_times.txt")));
-            string exported = Directory.GetFiles(outDir).Single();
+            // バックスラッシュのパスもフォルダの中の本当のファイルになる（MONO_IOMAP=all）
+            string exported = Directory.GetFiles(Const.INITIAL_DIR).Single();
             Assert.StartsWith("テストバス_GTFS-JP_2026春_", Path.GetFileName(exported));
             Assert.Equal(Feed.Keys.Append("pattern_jp.txt").OrderBy(f => f),
                 Directory.GetFiles(FileUtils.Decompress(exported)).Select(Path.GetFileName).OrderBy(f => f));
-            Directory.Delete(Const.TEMP_CSV_OUT, true);
 
             // 出力したzipを取り込み直す（同じ期間なので置き換わる）
             Assert.Equal(id, ImportZip(exported));

@@ -1,13 +1,12 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 using GTFSApp.Base;
 using GTFSApp.DAO.Table;
 using GTFSApp.DTO;
 using GTFSApp.DTO.Table;
 using GTFSApp.Forms;
-using Microsoft.VisualBasic.FileIO;
 using Xunit;
 
 namespace GTFSApp.Tests
@@ -48,33 +47,21 @@ namespace GTFSApp.Tests
                 }
             }
 
+            // 停留所ファイル出力（GTFSFrm630）で保存先を選んで出力し、次の期間の停留所ファイル取込（GTFSFrm620）でそのファイルを選んで取り込む
             string path = Path.Combine(Path.GetTempPath(), "stops_roundtrip.csv");
+            File.Delete(path);
             using (var frm630 = new GTFSFrm630(from))
             {
-                PeriodJobTests.Call(frm630, "WriteStopsCsv", path);
+                RouteEditorJobTests.AsUser(() => PeriodJobTests.Call(frm630, "BtnReference_Click", frm630, EventArgs.Empty), f => RouteListJobTests.ChooseFile(f, path));
+                Assert.Equal(new[] { "確認:出力を行います。\nよろしいですか？", "情報:出力が正常に終了しました。" },
+                    RouteEditorJobTests.AsUser(() => PeriodJobTests.Call(frm630, "BtnExport_Click", frm630, EventArgs.Empty)));
             }
-
-            // GTFSFrm620の取込（BtnImport_Click）と同じ読み方：UTF-8、1行目はヘッダー、列は次の順
-            var rows = new List<StopsCsvExportInfo>();
-            using (var parser = new TextFieldParser(path, Encoding.UTF8) { TextFieldType = FieldType.Delimited, Delimiters = new[] { "," } })
-            {
-                string[] header = parser.ReadFields();
-                Assert.Equal(new[] { "StopId", "PillarId", "StopCode", "StopName", "PillarName", "StopLat", "StopLon", "ShortName", "EnglishName", "KanaName" }, header);
-                while (!parser.EndOfData)
-                {
-                    var vals = parser.ReadFields();
-                    var row = new StopsCsvExportInfo();
-                    for (int i = 0; i < header.Length; i++)
-                    {
-                        typeof(StopsCsvExportInfo).GetProperty(header[i]).SetValue(row, vals[i]);
-                    }
-                    rows.Add(row);
-                }
-            }
-            Assert.Equal(3, rows.Count);
+            Assert.Equal(4, File.ReadAllLines(path).Length);
             using (var frm620 = new GTFSFrm620(to))
             {
-                PeriodJobTests.Call(frm620, "EntityToDB", rows, to);
+                RouteEditorJobTests.AsUser(() => PeriodJobTests.Call(frm620, "BtnReference_Click", frm620, EventArgs.Empty), f => RouteListJobTests.ChooseFile(f, path));
+                Assert.Equal(new[] { "確認:取り込みを行います。\nよろしいですか？", "情報:取り込みが正常に終了しました。" },
+                    RouteEditorJobTests.AsUser(() => PeriodJobTests.Call(frm620, "BtnImport_Click", frm620, EventArgs.Empty)));
             }
 
             using (var conn = new BaseConnection())

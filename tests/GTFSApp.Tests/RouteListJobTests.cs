@@ -60,6 +60,15 @@ namespace GTFSApp.Tests
             return shown;
         }
 
+        /// <summary>
+        /// ファイル選択画面：ファイル名を入れて開く（保存する）
+        /// </summary>
+        internal static void ChooseFile(Form f, string path)
+        {
+            f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+            f.AcceptButton.PerformClick();
+        }
+
         /// <summary>ボタンを後で押す（押した先のモーダルの間もタイマーが動くように）</summary>
         private static void Press(Form form, params string[] buttons)
         {
@@ -322,9 +331,7 @@ namespace GTFSApp.Tests
                     }
                     else if (fileDialog)
                     {
-                        // ファイル選択画面：ファイル名を入れて開く
-                        f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = csv;
-                        f.AcceptButton.PerformClick();
+                        ChooseFile(f, csv);
                     }
                     return fileDialog || f is ServiceDayRegistForm;
                 });
