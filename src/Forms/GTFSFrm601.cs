@@ -49,7 +49,17 @@ namespace SQLiteSample.Forms
         /// </summary>
         private void BtnClose_Click(object sender, EventArgs e)
         {
-            this.Close();
+            try
+            {
+                logger.Info("START");
+                this.Close();
+                logger.Info("END");
+            }
+            catch (Exception ex)
+            {
+                logger.Error(ex);
+                ShowError(ex.Message);
+            }
         }
     }
 }

@@ -55,7 +55,17 @@ namespace SQLiteSample.Forms
         /// </summary>
         private void BtnClose_Click(object sender, EventArgs e)
         {
-            this.Close();
+            try
+            {
+                logger.Info("START");
+                this.Close();
+                logger.Info("END");
+            }
+            catch (Exception ex)
+            {
+                logger.Error(ex);
+                ShowError(ex.Message);
+            }
         }
     }
 }

@@ -117,9 +117,19 @@ namespace GTFSApp.Forms
         /// <param name="e"></param>
         private void DgvPillars_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
-            if (e.RowIndex >= 0)
+            try
             {
-                BtnOK_Click(sender, e);
+                logger.Info("START");
+                if (e.RowIndex >= 0)
+                {
+                    BtnOK_Click(sender, e);
+                }
+                logger.Info("END");
+            }
+            catch (Exception ex)
+            {
+                logger.Error(ex);
+                ShowError(ex.Message);
             }
         }
     }

@@ -127,9 +127,19 @@ namespace GTFSApp.Forms
         /// <param name="e"></param>
         private void DgvRoutes_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
-            if (e.RowIndex >= 0)
+            try
             {
-                BtnEdit_Click(sender, e);
+                logger.Info("START");
+                if (e.RowIndex >= 0)
+                {
+                    BtnEdit_Click(sender, e);
+                }
+                logger.Info("END");
+            }
+            catch (Exception ex)
+            {
+                logger.Error(ex);
+                ShowError(ex.Message);
             }
         }
     }

@@ -1,6 +1,6 @@
 // Stand-in for the SharpKml.Core package (not served by any registry here). It holds only the
 // members that GTFSApp.Logic.KmlImporter calls and parses real KML with System.Xml.Linq:
-// documents, folders and placemarks with their LineString and Point geometries.
+// documents, folders and placemarks with their LineString geometries.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -26,8 +26,6 @@ namespace SharpKml.Dom
     /// <summary>A KML feature.</summary>
     public abstract class Feature : Element
     {
-        /// <summary>The name element.</summary>
-        public string Name { get; set; }
     }
 
     /// <summary>A feature holding other features.</summary>
@@ -71,13 +69,6 @@ namespace SharpKml.Dom
         public CoordinateCollection Coordinates { get; set; } = new CoordinateCollection();
     }
 
-    /// <summary>The Point element.</summary>
-    public class Point : Geometry
-    {
-        /// <summary>The point.</summary>
-        public Base.Vector Coordinate { get; set; }
-    }
-
     /// <summary>The points of a coordinates element.</summary>
     public class CoordinateCollection : List<Base.Vector>
     {
@@ -86,12 +77,11 @@ namespace SharpKml.Dom
 
 namespace SharpKml.Base
 {
-    /// <summary>A point: latitude, longitude and optional altitude.</summary>
+    /// <summary>A point: latitude and longitude.</summary>
     public class Vector
     {
         public double Latitude { get; set; }
         public double Longitude { get; set; }
-        public double? Altitude { get; set; }
     }
 }
 
@@ -117,7 +107,6 @@ namespace SharpKml.Engine
 
         private static Feature ReadFeature(XElement e)
         {
-            Feature feature;
             switch (e.Name.LocalName)
             {
                 case "Document":
@@ -127,35 +116,26 @@ namespace SharpKml.Engine
                     {
                         container.AddFeature(child);
                     }
-                    feature = container;
-                    break;
+                    return container;
                 case "Placemark":
-                    feature = new Placemark { Geometry = e.Elements().Select(ReadGeometry).FirstOrDefault(g => g != null) };
-                    break;
+                    return new Placemark { Geometry = e.Elements().Select(ReadGeometry).FirstOrDefault(g => g != null) };
                 default:
                     return null;
             }
-            feature.Name = e.Elements().FirstOrDefault(c => c.Name.LocalName == "name")?.Value;
-            return feature;
         }
 
         private static Geometry ReadGeometry(XElement e)
         {
-            XElement coordinates = e.Elements().FirstOrDefault(c => c.Name.LocalName == "coordinates");
-            switch (e.Name.LocalName)
+            if (e.Name.LocalName != "LineString")
             {
-                case "LineString":
-                    var line = new LineString();
-                    line.Coordinates.AddRange(ReadCoordinates(coordinates));
-                    return line;
-                case "Point":
-                    return new Point { Coordinate = ReadCoordinates(coordinates).FirstOrDefault() };
-                default:
-                    return null;
+                return null;
             }
+            var line = new LineString();
+            line.Coordinates.AddRange(ReadCoordinates(e.Elements().FirstOrDefault(c => c.Name.LocalName == "coordinates")));
+            return line;
         }
 
-        /// <summary>Reads "lon,lat[,alt]" tuples separated by white space.</summary>
+        /// <summary>Reads "lon,lat[,alt]" tuples separated by white space (the altitude is not kept).</summary>
         private static IEnumerable<Base.Vector> ReadCoordinates(XElement coordinates)
         {
             if (coordinates == null)
@@ -165,7 +145,7 @@ namespace SharpKml.Engine
             foreach (string tuple in coordinates.Value.Split(new[] { ' ', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 double[] v = tuple.Split(',').Select(s => double.Parse(s, CultureInfo.InvariantCulture)).ToArray();
-                yield return new Base.Vector { Longitude = v[0], Latitude = v[1], Altitude = v.Length > 2 ? v[2] : (double?)null };
+                yield return new Base.Vector { Longitude = v[0], Latitude = v[1] };
             }
         }
     }
