@@ -79,7 +79,7 @@ namespace GTFSApp.Tests
             {
                 Control<Control>(f, name).Text = text;
             }
-            f.BeginInvoke((Action)Control<Button>(f, button).PerformClick);
+            RouteEditorJobTests.Click(f, button);
         }
 
         /// <summary>

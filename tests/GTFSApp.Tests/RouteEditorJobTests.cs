@@ -52,17 +52,9 @@ namespace GTFSApp.Tests
                 {
                     dialog?.Close();
                 }
-                else if (dialog != null && answered.Add(dialog))
+                else if (dialog != null && answered.Add(dialog) && !AnswerMessage(dialog, messages))
                 {
-                    // メッセージボックス（MonoではmsgboxのFormで本文を持つ）
-                    FieldInfo text = dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                    if (text == null)
-                    {
-                        answer?.Invoke(dialog);
-                        return;
-                    }
-                    messages.Add(dialog.Text + ":" + text.GetValue(dialog));
-                    dialog.AcceptButton?.PerformClick();
+                    answer?.Invoke(dialog);
                 }
             };
             answering = true;
@@ -79,12 +71,27 @@ namespace GTFSApp.Tests
             return messages;
         }
 
+        /// <summary>
+        /// メッセージボックス（MonoではmsgboxのFormで本文を持つ）なら、その表題と本文を messages に加えて「はい」「OK」で閉じる
+        /// </summary>
+        internal static bool AnswerMessage(Form dialog, List<string> messages)
+        {
+            FieldInfo text = dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (text == null)
+            {
+                return false;
+            }
+            messages.Add(dialog.Text + ":" + text.GetValue(dialog));
+            dialog.AcceptButton.PerformClick();
+            return true;
+        }
+
         private static T Control<T>(Form form, string name) => PeriodJobTests.Control<T>(form, name);
 
         /// <summary>
         /// ボタンを押す（ダイアログのイベントの後で）
         /// </summary>
-        private static void Click(Form form, string button) => form.BeginInvoke((Action)Control<Button>(form, button).PerformClick);
+        internal static void Click(Form form, string button) => form.BeginInvoke((Action)Control<Button>(form, button).PerformClick);
 
         /// <summary>
         /// 一覧画面で1列目が value の行を選んでOK

@@ -68,7 +68,7 @@ namespace GTFSApp.Tests
                 return;
             }
             PeriodJobTests.Control<TextBox>(dialog, "txtRouteId").Text = "R1";
-            dialog.BeginInvoke((Action)PeriodJobTests.Control<Button>(dialog, "btnRegist").PerformClick);
+            RouteEditorJobTests.Click(dialog, "btnRegist");
         }
 
         /// <summary>

@@ -12,6 +12,7 @@ using GTFSApp.Forms;
 using GTFSApp.Utility;
 using Xunit;
 using static GTFSApp.Tests.PeriodJobTests;
+using static GTFSApp.Tests.RouteEditorJobTests;
 
 namespace GTFSApp.Tests
 {
@@ -37,15 +38,6 @@ namespace GTFSApp.Tests
         public void Dispose()
         {
             Properties.Settings.Default.tutorialHide = false;
-        }
-
-        /// <summary>
-        /// 利用者の操作（RouteEditorJobTests.AsUser）：開いた画面を act に渡し、メッセージボックスには
-        /// 「はい」「OK」で答えて、その表題と本文を返す
-        /// </summary>
-        internal static List<string> User(Action work, Func<Form, bool> act)
-        {
-            return RouteEditorJobTests.AsUser(work, f => act(f));
         }
 
         /// <summary>
@@ -124,7 +116,7 @@ namespace GTFSApp.Tests
         public void ReturnRouteAndTimetableCopy_OpenTheEditorWithTheStopsOfTheSelectedRoute()
         {
             var opened = new List<string>();
-            bool Act(Form f)
+            void Act(Form f)
             {
                 if (f is GTFSFrm151)
                 {
@@ -142,7 +134,6 @@ namespace GTFSApp.Tests
                     Control<DataGridView>(f, "dgvTrans").Rows.Cast<DataGridViewRow>().ToList().ForEach(r => r.Cells["colTranslation"].Value = "びょういんせん");
                     Press(f, "btnRegist");
                 }
-                return f is GTFSFrm151 || f is RoutePatternForm || f is RouteRegistForm;
             }
             using (var frm = OpenRouteList())
             {
@@ -152,7 +143,7 @@ namespace GTFSApp.Tests
                 foreach (string handler in new[] { "BtnCreateReturn_Click", "BtnCreateCopy_Click" })
                 {
                     Control<DataGridView>(frm, "dgvRouteList").Rows[0].Selected = true;
-                    Assert.Equal(new[] { "確認:登録します。\nよろしいですか？", "情報:登録しました。" }, User(() => Call(frm, handler, frm, EventArgs.Empty), Act));
+                    Assert.Equal(new[] { "確認:登録します。\nよろしいですか？", "情報:登録しました。" }, AsUser(() => Call(frm, handler, frm, EventArgs.Empty), Act));
                 }
                 Assert.Equal(1, Control<DataGridView>(frm, "dgvRouteList").Rows.Count);
             }
@@ -179,7 +170,7 @@ namespace GTFSApp.Tests
                 {
                     Select(grid, "JpPatternId", pattern);
                     Assert.Equal(new[] { "確認:「駅前線（経路ID:R1）」を削除します。\nよろしいですか？", "情報:削除しました。" },
-                        User(() => Call(frm, "BtnDeleteRoute_Click", frm, EventArgs.Empty), f => false));
+                        AsUser(() => Call(frm, "BtnDeleteRoute_Click", frm, EventArgs.Empty)));
                     Assert.Equal(pattern == "P1" ? "R1,R2" : "R2", string.Join(",", grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["RouteId"].Value)));
                 }
             }
@@ -205,9 +196,9 @@ namespace GTFSApp.Tests
                 Call(frm, "GTFSFrm180_Load", frm, EventArgs.Empty);
                 var grid = Control<DataGridView>(frm, "dgvRecords");
                 // 新規：停留所名、緯度・経度、よみがな・英語を入れて登録
-                var messages = User(() => Call(frm, "BtnNew_Click", frm, EventArgs.Empty), f =>
+                var messages = AsUser(() => Call(frm, "BtnNew_Click", frm, EventArgs.Empty), f =>
                 {
-                    if (!(f is GTFSFrm181)) return false;
+                    if (!(f is GTFSFrm181)) return;
                     Control<TextBox>(f, "txtStopName").Text = "病院";
                     var pole = Control<DataGridView>(f, "dgvPoles").Rows[0];
                     pole.Cells["Latitude"].Value = "35.3";
@@ -217,7 +208,6 @@ namespace GTFSApp.Tests
                         r.Cells["colTranslation"].Value = "en".Equals(r.Cells["colLanguage"].Value) ? "Hospital" : "びょういん";
                     }
                     Press(f, "btnSave");
-                    return true;
                 });
                 Assert.Equal(new[] { "確認:登録します。\nよろしいですか？", "情報:登録しました。" }, messages);
                 using (var conn = new BaseConnection())
@@ -227,12 +217,11 @@ namespace GTFSApp.Tests
 
                 // 編集：名前を変えて更新
                 Select(grid, "colStopId", stopId);
-                messages = User(() => Call(frm, "BtnEdit_Click", frm, EventArgs.Empty), f =>
+                messages = AsUser(() => Call(frm, "BtnEdit_Click", frm, EventArgs.Empty), f =>
                 {
-                    if (!(f is GTFSFrm181)) return false;
+                    if (!(f is GTFSFrm181)) return;
                     Control<TextBox>(f, "txtStopName").Text = "総合病院";
                     Press(f, "btnSave");
-                    return true;
                 });
                 Assert.Equal(new[] { "確認:更新します。\nよろしいですか？", "情報:更新しました。" }, messages);
 
@@ -265,7 +254,7 @@ namespace GTFSApp.Tests
                 List<string> Delete(string stopId)
                 {
                     Select(grid, "colStopId", stopId);
-                    return User(() => Call(frm, "BtnDelete_Click", frm, EventArgs.Empty), f => false);
+                    return AsUser(() => Call(frm, "BtnDelete_Click", frm, EventArgs.Empty));
                 }
                 Assert.Equal(new[] { "確認:駅前を削除します。\nよろしいですか？", "エラー:経路（R1:駅前線）で使用されているため削除できません。" }, Delete("S1"));
                 // 経路が使う標柱も消せない
@@ -275,12 +264,11 @@ namespace GTFSApp.Tests
                 // 使用経路一覧：標柱を使う経路
                 var routes = new List<object>();
                 Select(grid, "colStopId", "S1_01");
-                User(() => Call(frm, "BtnRouteList_Click", frm, EventArgs.Empty), f =>
+                AsUser(() => Call(frm, "BtnRouteList_Click", frm, EventArgs.Empty), f =>
                 {
-                    if (!(f is StopRouteUseForm)) return false;
+                    if (!(f is StopRouteUseForm)) return;
                     routes.AddRange(Control<DataGridView>(f, "dgvRoutes").Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value + ":" + r.Cells[2].Value));
                     f.Close();
-                    return true;
                 });
                 Assert.Equal(new object[] { "R1:駅前線" }, routes);
             }
@@ -301,9 +289,9 @@ namespace GTFSApp.Tests
                 Call(frm, "GTFSFrm150_Load", frm, EventArgs.Empty);
                 var grid = Control<DataGridView>(frm, "dgvCalendar");
                 // 新規：土日だけ運行、運行停止日を1日
-                var messages = User(() => Call(frm, "BtnAdd_Click", frm, EventArgs.Empty), f =>
+                var messages = AsUser(() => Call(frm, "BtnAdd_Click", frm, EventArgs.Empty), f =>
                 {
-                    if (!(f is ServiceDayRegistForm)) return false;
+                    if (!(f is ServiceDayRegistForm)) return;
                     Control<TextBox>(f, "txtServiceId").Text = "土日";
                     for (int i = 0; i < 5; i++)
                     {
@@ -311,7 +299,6 @@ namespace GTFSApp.Tests
                     }
                     Control<DateTimePicker>(f, "dtpException").Value = new DateTime(2026, 12, 31);
                     Press(f, "btnAdd", "btnRegist");
-                    return true;
                 });
                 Assert.Equal(new[] { "確認:登録します。\nよろしいですか？", "情報:登録しました。" }, messages);
                 // 一覧の曜日はチェックの有無で出る
@@ -321,19 +308,18 @@ namespace GTFSApp.Tests
                 // 編集：読み込んだ曜日のまま、CSVから運行停止日を取り込んで登録
                 object[] week = null;
                 row.Selected = true;
-                messages = User(() => Call(frm, "BtnEdit_Click", frm, EventArgs.Empty), f =>
+                messages = AsUser(() => Call(frm, "BtnEdit_Click", frm, EventArgs.Empty), f =>
                 {
-                    bool fileDialog = f.GetType().Name == "DialogForm";
                     if (f is ServiceDayRegistForm)
                     {
                         week = Control<DataGridView>(f, "dgvWeek").Rows[0].Cells.Cast<DataGridViewCell>().Select(c => c.Value).ToArray();
                         Press(f, "btnImport", "btnRegist");
                     }
-                    else if (fileDialog)
+                    else if (f.GetType().Name == "DialogForm")
                     {
+                        // ファイル選択画面
                         ChooseFile(f, csv);
                     }
-                    return fileDialog || f is ServiceDayRegistForm;
                 });
                 Assert.Equal(new object[] { false, false, false, false, false, true, true }, week);
                 Assert.Equal(new[] { "確認:CSVファイルの取り込みを行います。\nよろしいですか？", "確認:登録します。\nよろしいですか？", "情報:登録しました。" }, messages);

@@ -34,16 +34,9 @@ namespace GTFSApp.Tests
                 user.Tick += (s, e) =>
                 {
                     Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
-                    FieldInfo text = form?.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                    if (form != null && answered.Add(form))
+                    if (form != null && answered.Add(form) && !RouteEditorJobTests.AnswerMessage(form, messages))
                     {
-                        if (text == null)
-                        {
-                            answer(form);
-                            return;
-                        }
-                        messages.Add(form.Text + ":" + text.GetValue(form));
-                        ((Button)form.AcceptButton).PerformClick();
+                        answer(form);
                     }
                 };
                 user.Start();
