@@ -44,7 +44,8 @@ namespace GTFSApp.Base
                     return;
                 }
 
-                int iCol = dgv.SelectedCells.Cast<DataGridViewCell>().Min(c => c.ColumnIndex);
+                int startCol = dgv.SelectedCells.Cast<DataGridViewCell>().Min(c => c.ColumnIndex);
+                int iCol = startCol;
                 int iRow = dgv.SelectedCells.Cast<DataGridViewCell>().Min(c => c.RowIndex);
                 if (iCol == -1 && iRow == -1)
                 {
@@ -65,7 +66,7 @@ namespace GTFSApp.Base
 
                         // Each line starts again from the anchor column, not from the column where
                         // the previous line stopped.
-                        iCol = dgv.SelectedCells.Cast<DataGridViewCell>().Min(c => c.ColumnIndex);
+                        iCol = startCol;
 
                         foreach (string value in line.Split('\t'))
                         {
