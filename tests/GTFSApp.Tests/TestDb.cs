@@ -1,10 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using GTFSApp.Utility;
 using Xunit;
+using Xunit.Abstractions;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: TestCollectionOrderer("GTFSApp.Tests.StartTestsFirst", "GTFSApp.Tests")]
 
 namespace System.Runtime.CompilerServices
 {
@@ -16,6 +20,17 @@ namespace System.Runtime.CompilerServices
 
 namespace GTFSApp.Tests
 {
+    /// <summary>
+    /// 起動のテスト（StartTests）を最初に実行する（他のテストが事業者を登録する前の、空のホームからの初回起動）。他のテストの順は変えない
+    /// </summary>
+    public class StartTestsFirst : ITestCollectionOrderer
+    {
+        public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
+        {
+            return testCollections.OrderBy(c => c.DisplayName.EndsWith("." + nameof(StartTests)) ? 0 : 1);
+        }
+    }
+
     /// <summary>
     /// テスト用のDB：ビルドが作った空のGTFS.DBを置く（ローカルのアプリフォルダは test.runsettings で一時フォルダ）
     /// </summary>
