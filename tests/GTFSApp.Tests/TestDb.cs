@@ -21,7 +21,7 @@ namespace System.Runtime.CompilerServices
 namespace GTFSApp.Tests
 {
     /// <summary>
-    /// 起動のテスト（StartTests）を最初に実行する（他のテストが事業者を登録する前の、空のホームからの初回起動）。他のテストの順は変えない
+    /// 起動のテスト（StartTests）を最初に実行する（他のテストが事業者を登録する前の、空のホームからの初回起動）。他のテストは見つかった順のまま（既定の並べ替えはしない）
     /// </summary>
     public class StartTestsFirst : ITestCollectionOrderer
     {
