@@ -61,11 +61,11 @@ namespace GTFSApp.DAO
                         "                                    , t.start_date AS StartDate \r\n" +
                         "                                    , t.end_date AS EndDate \r\n" +
                         "                                    , CASE \r\n" +
-                        "                                        WHEN strftime('%Y%m%d', 'now') < start_date \r\n" +
+                        "                                        WHEN strftime('%Y%m%d', 'now', 'localtime') < start_date \r\n" +
                         "                                            THEN '3' \r\n" +
-                        "                                        WHEN end_date < strftime('%Y%m%d', 'now') \r\n" +
+                        "                                        WHEN end_date < strftime('%Y%m%d', 'now', 'localtime') \r\n" +
                         "                                            THEN '0' \r\n" +
-                        "                                        WHEN end_date < strftime('%Y%m%d', 'now', @UpCloseModifier) \r\n" +
+                        "                                        WHEN end_date < strftime('%Y%m%d', 'now', 'localtime', @UpCloseModifier) \r\n" +
                         "                                            THEN '1' \r\n" +
                         "                                        ELSE '2' \r\n" +
                         "                                        END as ReleaseStatus \r\n" +
