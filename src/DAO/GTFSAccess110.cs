@@ -117,7 +117,7 @@ namespace GTFSApp.DAO
                     sql.Append("     GROUP BY TT.timetable_id, TT.route_id, TT.jp_pattern_id ");
                     // This join also matches on LJ_TS.jp_pattern_id, so the dummy count lines up
                     // with the pattern row that the route expanded into.
-                    sql.Append(" ) LJ_TSD ON LJ_TSD.timetable_id = TR.timetable_id AND LJ_TSD.route_id = TR.route_id AND LJ_TSD.jp_pattern_id = LJ_TS.jp_pattern_id ");
+                    sql.Append(" ) LJ_TSD ON LJ_TSD.timetable_id = TR.timetable_id AND LJ_TSD.route_id = TR.route_id AND LJ_TSD.jp_pattern_id IS LJ_TS.jp_pattern_id ");
                     sql.Append(" LEFT JOIN ( ");
                     // The appended comma makes every service name, including the last one, end
                     // with ",". A caller can then test for a name with its trailing comma
@@ -133,7 +133,7 @@ namespace GTFSApp.DAO
                     sql.Append("      GROUP BY timetable_id, route_id, jp_pattern_id ");
                     // This join is keyed on LJ_TS rather than TR, so a route with no trips gets
                     // TripsCnt and ShapesCnt of 0.
-                    sql.Append(" ) LJ_TT ON LJ_TT.timetable_id = LJ_TS.timetable_id AND LJ_TT.route_id = LJ_TS.route_id AND LJ_TT.jp_pattern_id = LJ_TS.jp_pattern_id ");
+                    sql.Append(" ) LJ_TT ON LJ_TT.timetable_id = LJ_TS.timetable_id AND LJ_TT.route_id = LJ_TS.route_id AND LJ_TT.jp_pattern_id IS LJ_TS.jp_pattern_id ");
                     sql.Append(" LEFT JOIN( ");
                     sql.Append("     SELECT ");
                     sql.Append("         timetable_id ");
