@@ -247,6 +247,7 @@ namespace GTFSApp.DAO.Table
                     sql.Append("WHERE ");
                     sql.Append("  timetable_id = @TimetableId ");
                     sql.Append("  AND service_id = @ServiceId ");
+                    sql.Append("  AND date = @Date ");
 
                     cmd.CommandText = sql.ToString();
 
