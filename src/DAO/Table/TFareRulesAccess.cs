@@ -421,9 +421,9 @@ namespace GTFSApp.DAO.Table
 
                     sql.Append("UPDATE t_fare_rules ");
                     sql.Append("SET ");
-                    // fare_id is not in the SET list, so an update can change route and zones but
-                    // never the fare; @FareId is bound but unused by the statement.
-                    sql.Append("  route_id = @RouteId ");
+                    // The SET list writes the fare, route and zones taken from entity.
+                    sql.Append("  fare_id = @FareId ");
+                    sql.Append("  , route_id = @RouteId ");
                     sql.Append("  , origin_id = @OriginId ");
                     sql.Append("  , destination_id = @DestinationId ");
                     sql.Append("  , updated_datetime = @UpdatedDatetime ");
