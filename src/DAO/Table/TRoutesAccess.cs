@@ -164,11 +164,11 @@ namespace GTFSApp.DAO.Table
                     buf.Append("    FROM t_trips ");
                     // A trip is excluded as soon as any one of its stop times carries the marker,
                     // not only when all of them do.
-                    buf.Append("    WHERE trip_id NOT IN ( ");
+                    buf.Append("    WHERE t_trips.timetable_id = t_routes.timetable_id AND trip_id NOT IN ( ");
                     buf.Append("      SELECT DISTINCT trip_id ");
                     buf.Append("      FROM t_stop_times ");
                     // In SQLite, == is the same comparison as =.
-                    buf.Append("      WHERE arrival_time == @StopTimesDummy ");
+                    buf.Append("      WHERE t_stop_times.timetable_id = t_trips.timetable_id AND arrival_time == @StopTimesDummy ");
                     buf.Append("    ) ");
                     buf.Append("  ) ");
 
