@@ -260,10 +260,11 @@ namespace GTFSApp.DAO.Table
                     // value.
                     sql.Append("  , updated_datetime = @UpdatedDatetime ");
                     sql.Append("WHERE ");
-                    // Rows are matched on timetable and shape id only. Every point of that shape
-                    // receives the same coordinates and sequence.
+                    // Rows are matched on timetable id, shape id and sequence, so only the one
+                    // point of that shape receives the new coordinates.
                     sql.Append("  timetable_id = @TimetableId ");
                     sql.Append("  AND shape_id = @ShapeId ");
+                    sql.Append("  AND shape_pt_sequence = @ShapePtSequence ");
                     cmd.CommandText = sql.ToString();
                     cmd.Parameters.Add(new SQLiteParameter("@TimetableId", entity.TimetableId));
                     cmd.Parameters.Add(new SQLiteParameter("@ShapeId", entity.ShapeId));
