@@ -847,9 +847,10 @@ namespace GTFSApp.DAO.Table
                     strSql.Append(" , CASE WHEN zone_id IS NULL OR zone_id = '' THEN '' ");
                     strSql.Append("   ELSE zone_id || '__' || timetable_id END AS ZoneId ");
                     strSql.Append(" , location_type AS LocationType ");
-                    // parent_station is not given the suffix here, so in this result it no longer
-                    // matches the suffixed StopId of its parent.
-                    strSql.Append(" , parent_station AS ParentStation ");
+                    // parent_station is given the same suffix, so in this result it still matches
+                    // the suffixed StopId of its parent; an empty or NULL value is kept as it is.
+                    strSql.Append(" , CASE WHEN parent_station IS NULL OR parent_station = '' THEN parent_station ");
+                    strSql.Append("   ELSE parent_station || '__' || timetable_id END AS ParentStation ");
                     strSql.Append("FROM ");
                     strSql.Append("  t_stops ");
 
