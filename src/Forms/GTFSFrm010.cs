@@ -215,7 +215,7 @@ namespace GTFSApp.Forms
                         {
                             RegisteredRepresentationId = txtAgencyId.Text.ToString();
                         }
-                        else if (initAgencyId.Equals(initRepresentationId))
+                        else if (!string.IsNullOrEmpty(agencyId) && initAgencyId.Equals(initRepresentationId))
                         {
                             RegisteredRepresentationId = txtAgencyId.Text.ToString();
                         }
@@ -305,7 +305,7 @@ namespace GTFSApp.Forms
                 {
                     RegisteredRepresentationId = txtAgencyId.Text.ToString();
                 }
-                else if (initAgencyId.Equals(initRepresentationId))
+                else if (!string.IsNullOrEmpty(agencyId) && initAgencyId.Equals(initRepresentationId))
                 {
                     RegisteredRepresentationId = txtAgencyId.Text.ToString();
                 } 
