@@ -854,11 +854,12 @@ namespace GTFSApp.Forms {
                 // EDIT_MODE tells the shared pattern form to edit the selected route.
                 using (RoutePatternForm frm198 = new RoutePatternForm(this.timetableId, this.agencyId, routeId, this.selectServiceId, jpPatternId, GTFSApp.Forms.GTFSFrm110.EDIT_MODE)) {
                     this.Hide();
-                    if (frm198.ShowDialog() == DialogResult.OK) {
+                    frm198.ShowDialog();
+                    this.Show();
+                    if (frm198.DialogResult == DialogResult.OK) {
                         Reload();
                         SetIndex(index, firstIndex);
                     }
-                    this.Show();
                 }
                 logger.Info("END");
             } catch (Exception ex) {
@@ -1015,11 +1016,12 @@ namespace GTFSApp.Forms {
                 // pattern.
                 using (RoutePatternForm frm198 = new RoutePatternForm(this.timetableId, this.agencyId, routeId, this.selectServiceId, jpPatternId, GTFSApp.Forms.GTFSFrm110.EDIT_PETTERN_JP_MODE)) {
                     this.Hide();
-                    if (frm198.ShowDialog() == DialogResult.OK) {
+                    frm198.ShowDialog();
+                    this.Show();
+                    if (frm198.DialogResult == DialogResult.OK) {
                         Reload();
                         SetIndex(index, firstIndex);
                     }
-                    this.Show();
                 }
                 logger.Info("END");
             } catch (Exception ex) {
@@ -1054,11 +1056,12 @@ namespace GTFSApp.Forms {
                 // the selected route.
                 using (RoutePatternForm frm198 = new RoutePatternForm(this.timetableId, this.agencyId, routeId, this.selectServiceId, jpPatternId, GTFSApp.Forms.GTFSFrm110.CREATE_PETTERN_JP_MODE)) {
                     this.Hide();
-                    if (frm198.ShowDialog() == DialogResult.OK) {
+                    frm198.ShowDialog();
+                    this.Show();
+                    if (frm198.DialogResult == DialogResult.OK) {
                         Reload();
                         SetIndex(index, firstIndex);
                     }
-                    this.Show();
                 }
                 logger.Info("END");
             } catch (Exception ex) {
