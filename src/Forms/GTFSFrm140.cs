@@ -432,8 +432,8 @@ namespace GTFSApp.Forms
         {
             // 経路取得
             TRoutes route = GetRoute(TimetableId, RouteId);
-            // The direction is read before the null check on the route, so a route with no trips
-            // fails here rather than showing the "route does not exist" message.
+            // The direction is read before the null check on the route; a route with no trips
+            // reads as "not set".
             string directionId = GetDirectionId(TimetableId, RouteId);
 
             if (route == null)
@@ -547,7 +547,7 @@ namespace GTFSApp.Forms
                 {
                     TTripsAccess tripAccess = new TTripsAccess(conn);
                     // 経路の便からdirectionIdを取得する。経路にまとまらないものはとりあえず最初に見つけた便で比較する。
-                    return tripAccess.SelectForRouteId(timetableId.ToString(), routeId).First().DirectionId;
+                    return tripAccess.SelectForRouteId(timetableId.ToString(), routeId).FirstOrDefault()?.DirectionId ?? string.Empty;
                 }
             }
             catch (Exception ex)
