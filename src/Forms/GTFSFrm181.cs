@@ -349,7 +349,7 @@ namespace GTFSApp.Forms
             if (rdoLocationType0.Checked)
             {
                 //親停留所が選択されている場合だけ停留所IDのチェックを実施
-                if (cmbParentStation.SelectedIndex != 0)
+                if (string.IsNullOrEmpty(stopsId) && cmbParentStation.SelectedIndex != 0)
                 {
                     // 停留所IDの書式チェック
                     // <停留所ID>_<行標柱番号>であること

@@ -228,6 +228,22 @@ namespace GTFSApp.Tests
                 Control<TextBox>(frm, "txtSearch").Text = "病院";
                 Call(frm, "BtnSearch_Click", frm, EventArgs.Empty);
                 Assert.Equal(new object[] { stopId }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["colStopId"].Value));
+
+                // 取り込んだ標柱のIDが「親停留所ID_番号」の形でなくても更新できる
+                using (var conn = new BaseConnection())
+                {
+                    new TStopsAccess(conn).Insert(new TStops { TimetableId = id, StopId = "P9", StopName = "駅前", StopLat = 35.1m, StopLon = 139.1m, LocationType = "0", ParentStation = "S1" });
+                }
+                Control<TextBox>(frm, "txtSearch").Text = "";
+                Call(frm, "BtnSearch_Click", frm, EventArgs.Empty);
+                Select(grid, "colStopId", "P9");
+                messages = AsUser(() => Call(frm, "BtnEdit_Click", frm, EventArgs.Empty), f =>
+                {
+                    if (!(f is GTFSFrm181)) return;
+                    Control<DataGridView>(f, "dgvTrans").Rows.Cast<DataGridViewRow>().Single(r => "ja-Hrkt".Equals(r.Cells["colLanguage"].Value)).Cells["colTranslation"].Value = "えきまえ";
+                    Press(f, "btnSave");
+                });
+                Assert.Equal(new[] { "確認:更新します。\nよろしいですか？", "情報:更新しました。" }, messages);
             }
             using (var conn = new BaseConnection())
             {
