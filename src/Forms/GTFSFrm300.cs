@@ -433,7 +433,8 @@ namespace GTFSApp.Forms
 
                         var next = (XSSFRow)sheet.GetRow(rowIndex + 1);
                         next.Cells[0].SetCellValue(string.Empty);
-                        ExcelUtils.SetMappingDataForRow(next.Cells, GetScheduleForHour(hour, data));
+                        ExcelUtils.SetMappingDataForRow(next.Cells, GetScheduleForHour(hour,
+                            (hour >= 24 && hour - 24 >= startTime) ? new List<SchedulePrint>() : data));
                     }
 
                     row = (XSSFRow)sheet.GetRow(rowIndex);

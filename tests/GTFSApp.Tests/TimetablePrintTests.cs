@@ -32,7 +32,7 @@ namespace GTFSApp.Tests
                 stops.Insert(new TStops { TimetableId = 1, StopId = "S2", StopName = "市役所", LocationType = "1" });
                 stops.Insert(new TStops { TimetableId = 1, StopId = "S1_01", StopName = "駅前[1]", LocationType = "0", ParentStation = "S1" });
                 stops.Insert(new TStops { TimetableId = 1, StopId = "S2_01", StopName = "市役所", LocationType = "0", ParentStation = "S2" });
-                foreach (var (trip, first, last) in new[] { ("T1", "07:05:00", "07:20:00"), ("T2", "08:35:00", "08:50:00") })
+                foreach (var (trip, first, last) in new[] { ("T0", "04:10:00", "04:25:00"), ("T1", "07:05:00", "07:20:00"), ("T2", "08:35:00", "08:50:00") })
                 {
                     new TTripsAccess(conn).Insert(new TTrips { TimetableId = 1, TripId = trip, RouteId = "R1", ServiceId = "平日" });
                     new TStopTimesAccess(conn).Insert(new TStopTimes { TimetableId = 1, TripId = trip, StopId = "S1_01", StopSequence = 1, ArrivalTime = first });
@@ -58,9 +58,9 @@ namespace GTFSApp.Tests
                 Func<int, int, string> cell = (r, c) => sheet.GetRow(r).GetCell(c).StringCellValue;
                 Assert.Equal(new[] { "駅前", "駅前[1]", "駅前線", "市役所", "平日" },
                     new[] { cell(0, 1), cell(1, 1), cell(2, 1), cell(3, 1), cell(4, 1) });
-                // 時刻の行は6行目から04時, 05時, ...
-                Assert.Equal(new[] { "04", " ", "07", "05", "08", "35", "28" },
-                    new[] { cell(6, 1), cell(6, 2), cell(9, 1), cell(9, 2), cell(10, 1), cell(10, 2), cell(30, 1) });
+                // 時刻の行は6行目から04時, 05時, ...。04時の便は28時に重ねて出さない
+                Assert.Equal(new[] { "04", "10", "07", "05", "08", "35", "28", " " },
+                    new[] { cell(6, 1), cell(6, 2), cell(9, 1), cell(9, 2), cell(10, 1), cell(10, 2), cell(30, 1), cell(30, 2) });
                 Assert.Equal("", cell(9, 0));
                 Assert.Equal("市役所_平日", book.GetSheetAt(1).SheetName);
                 Assert.Equal("20", book.GetSheetAt(1).GetRow(9).GetCell(2).StringCellValue);
