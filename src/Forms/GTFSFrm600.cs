@@ -180,6 +180,7 @@ namespace GTFSApp.Forms
         {
             GTFSImporter importer;
             string folderPath = string.Empty;
+            bool isZipMode = rdoZip.Checked;
 
             try
             {
@@ -339,7 +340,7 @@ namespace GTFSApp.Forms
             }finally {
                 // The extracted folder is removed only in zip mode. This runs on success, on
                 // failure and on early return alike.
-                if (rdoZip.Checked){
+                if (isZipMode){
                     // The folder may not exist if extraction failed or no path was set, so it is
                     // checked before deleting.
                     if (Directory.Exists(folderPath))

@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using GTFSApp.Base;
 using GTFSApp.DAO.Table;
 using GTFSApp.DTO.Table;
@@ -50,6 +53,14 @@ namespace GTFSApp.Tests
         public ImportExportTests()
         {
             TestDb.Reset();
+        }
+
+        /// <summary>await の続きを溜めておき、テストのスレッドで動かす</summary>
+        private class Continuations : SynchronizationContext
+        {
+            internal readonly ConcurrentQueue<Action> Queue = new ConcurrentQueue<Action>();
+
+            public override void Post(SendOrPostCallback d, object state) => Queue.Enqueue(() => d(state));
         }
 
         private static string WriteFeed(Dictionary<string, string> feed)
@@ -143,6 +154,37 @@ namespace GTFSApp.Tests
             {
                 Assert.Equal("P1", new TPatternJpAccess(conn).Select(second.ToString(), null).Single().JpPatternId);
             }
+
+            // 画面からフォルダを取り込む：取込中にzipへ切り替えても、利用者のフォルダは消さない
+            string folder = WriteFeed(Feed);
+            using (var frm = new GTFSFrm600(AGENCY))
+            {
+                PeriodJobTests.Control<RadioButton>(frm, "rdoFolder").Checked = true;
+                PeriodJobTests.Control<TextBox>(frm, "txtPath").Text = folder;
+                // 取込の await の続きはここで動かす（MonoのWinFormsは続きを最初にフォームを作ったスレッドへ送る）
+                var context = SynchronizationContext.Current;
+                var continuations = new Continuations();
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                SynchronizationContext.SetSynchronizationContext(continuations);
+                RouteEditorJobTests.AsUser(() =>
+                {
+                    PeriodJobTests.Call(frm, "BtnImport_Click", frm, EventArgs.Empty);
+                    PeriodJobTests.Control<RadioButton>(frm, "rdoZip").Checked = true;
+                    var wait = System.Diagnostics.Stopwatch.StartNew();
+                    while (!PeriodJobTests.Control<Button>(frm, "btnImport").Enabled && wait.Elapsed.TotalSeconds < 30)
+                    {
+                        Application.DoEvents();
+                        while (continuations.Queue.TryDequeue(out Action next))
+                        {
+                            next();
+                        }
+                    }
+                }, result => result.Close());
+                SynchronizationContext.SetSynchronizationContext(context);
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+                Assert.Single(frm.RegisterTimetableIds);
+            }
+            Assert.True(File.Exists(Path.Combine(folder, "agency.txt")));
         }
 
         [Fact]
