@@ -56,6 +56,8 @@ namespace GTFSApp.Forms
         public string DefaultRouteName { get; set; }
         public Dictionary<string, string> _translations = new Dictionary<string, string>();
         public string directionId { get; set; }
+        private string _filledKana;
+        private string _filledEn;
 
         /// <summary>
         /// log4net
@@ -129,11 +131,11 @@ namespace GTFSApp.Forms
                 var translationCell_en = this.GetTranslationCell("en");
                 var translationCell_ja_Hrkt = this.GetTranslationCell("ja-Hrkt");
                 // Auto-fill runs only when the name is non-empty, differs from the preset default,
-                // and both the English and kana cells are still blank, so a translation the user
-                // has typed is never overwritten.
+                // and both the English and kana cells are blank or still hold the auto-filled text,
+                // so a translation the user has typed is never overwritten.
                 if (string.IsNullOrEmpty(this.txtRouteName.Text) || this.txtRouteName.Text.Equals(this.DefaultRouteName) ||
-                    !string.IsNullOrEmpty(translationCell_en.Value?.ToString()) ||
-                    !string.IsNullOrEmpty(translationCell_ja_Hrkt.Value?.ToString()))
+                    (!string.IsNullOrEmpty(translationCell_en.Value?.ToString()) && translationCell_en.Value?.ToString() != this._filledEn) ||
+                    (!string.IsNullOrEmpty(translationCell_ja_Hrkt.Value?.ToString()) && translationCell_ja_Hrkt.Value?.ToString() != this._filledKana))
                 {
                     return;
                 }
@@ -143,6 +145,8 @@ namespace GTFSApp.Forms
                 string kanaName = StringUtils.GetConvertKana(this.txtRouteName.Text);
                 translationCell_ja_Hrkt.Value = kanaName;
                 translationCell_en.Value = StringUtils.GetConvertAlphabet(kanaName);
+                this._filledKana = translationCell_ja_Hrkt.Value?.ToString();
+                this._filledEn = translationCell_en.Value?.ToString();
                 logger.Info($"END");
 
             }
@@ -380,6 +384,8 @@ namespace GTFSApp.Forms
             string kanaName = StringUtils.GetConvertKana(this.txtRouteName.Text);
             this.GetTranslationCell("ja-Hrkt").Value = kanaName;
             this.GetTranslationCell("en").Value = StringUtils.GetConvertAlphabet(kanaName);
+            this._filledKana = this.GetTranslationCell("ja-Hrkt").Value?.ToString();
+            this._filledEn = this.GetTranslationCell("en").Value?.ToString();
 
             return true;
         }
