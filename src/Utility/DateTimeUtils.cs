@@ -205,7 +205,7 @@ namespace GTFSApp.Utility
             }
             else if (format.Equals("HHmm"))
             {
-                pattern = @"(?<HH>\d{1,2})(?<mm>\d{1,2})";
+                pattern = @"(?<HH>\d{1,2}):?(?<mm>\d{1,2})";
                 if (System.Text.RegularExpressions.Regex.IsMatch(time, pattern) == false) { return false; }
                 var match = System.Text.RegularExpressions.Regex.Match(time, pattern);
                 int t1 = (int.Parse(match.Groups["HH"].Value) - 24);

@@ -105,14 +105,14 @@ namespace GTFSApp.Tests
         [Fact]
         public void Register_WritesTheRouteItsTripsAndTheirStopTimes()
         {
-            // 便2は市役所に停まらない
-            Assert.Equal(new[] { "確認:登録します。\nよろしいですか？", "情報:登録しました。" }, PasteAndRegister("駅前 1番\t7:00\t8:00", "市役所\t7:10\t", "病院\t7:20\t8:15"));
+            // 便2は市役所に停まらない。便3は24時過ぎ
+            Assert.Equal(new[] { "確認:登録します。\nよろしいですか？", "情報:登録しました。" }, PasteAndRegister("駅前 1番\t7:00\t8:00\t24:30", "市役所\t7:10\t\t24:40", "病院\t7:20\t8:15\t24:50"));
 
             using (var conn = new BaseConnection())
             {
                 Assert.Equal("駅前 1番～病院", new TRoutesAccess(conn).Select(id.ToString(), "R1", null).Single().RouteLongName);
                 var trips = new TTripsAccess(conn).SelectForRouteId(id.ToString(), "R1");
-                Assert.Equal(new[] { "R1_平日_0700", "R1_平日_0800" }, trips.Select(t => t.TripId));
+                Assert.Equal(new[] { "R1_平日_0700", "R1_平日_0800", "R1_平日_2430" }, trips.Select(t => t.TripId));
                 Assert.All(trips, t => Assert.Equal("平日", t.ServiceId));
                 string StopTimes(string tripId) => string.Join(" ", new TStopTimesAccess(conn).Select(id.ToString(), tripId).OrderBy(st => st.StopSequence)
                     .Select(st => $"{st.StopSequence}:{st.StopId}:{st.ArrivalTime}:{st.PickupType}{st.DropOffType}"));
