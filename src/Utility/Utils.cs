@@ -63,7 +63,7 @@ namespace GTFSApp.Utility
                     {
                         pi.SetValue(dst, str);
                     }
-                    else if (pi.PropertyType == typeof(decimal))
+                    else if (pi.PropertyType == typeof(decimal) && !src.IsDBNull(i))
                     {
                         pi.SetValue(dst, decimal.Parse(str));
                     }
