@@ -28,7 +28,7 @@ namespace GTFSApp.Base
         /// 貼り付けメソッド
         /// </summary>
         /// <param name="dgv">貼り付け先</param>
-        public void PasteToClipboard(DataGridView dgv)
+        public void PasteFromClipboard(DataGridView dgv)
         {
             IDataObject dataObj = Clipboard.GetDataObject();
             if (dataObj == null || !dataObj.GetDataPresent(DataFormats.Text))

@@ -224,7 +224,7 @@ namespace GTFSApp.Tests
                 // 貼り付けは選択したセルの左上（最小の行・列）から始まる
                 Select(frm, ("colTrip2", 1), ("colTrip1", 2));
                 Clipboard.SetText(string.Join(Environment.NewLine, "7:50\t8:15", "8:05\t8:30"));
-                frm.PasteToClipboard(frm.SelectedDGV);
+                frm.PasteFromClipboard(frm.SelectedDGV);
                 Assert.Equal("S1 07:30 08:00 | S2 7:50 8:15 | S3 8:05 8:30", Grid(frm));
 
                 Handler(frm, "BtnClearTrip_Click");
