@@ -76,7 +76,7 @@ namespace GTFSApp.Forms
         /// </summary>
         /// <param name="sender">送信元オブジェクト</param>
         /// <param name="e">イベント </param>
-        private void GTFSFrm201_Load(object sender, EventArgs e)
+        private void GTFSFrm200_Load(object sender, EventArgs e)
         {
             try
             {
@@ -540,14 +540,14 @@ namespace GTFSApp.Forms
             else
             {
                 int row = 0;
-                foreach (ShapesInfo sgList in shapeList)
+                foreach (ShapesInfo shape in shapeList)
                 {
                     // 行番号
                     row++;
                     string detailrow = string.Format(MSG_DETAIL_ROW_NUM, row);
 
                     // 緯度・経度のいずれかに入力が無い場合
-                    if (string.IsNullOrEmpty(sgList.ShapePtLat) || (string.IsNullOrEmpty(sgList.ShapePtLon)))
+                    if (string.IsNullOrEmpty(shape.ShapePtLat) || (string.IsNullOrEmpty(shape.ShapePtLon)))
                     {
                         // 緯度・経度を入力してください。
                         errMsgList.Add(($"{ "緯度・経度" }を入力してください。") + detailrow);
@@ -556,14 +556,14 @@ namespace GTFSApp.Forms
                     }
 
                     // 緯度が-90～90の範囲でない場合
-                    if (!NumberUtils.IsInRange(sgList.ShapePtLat, -90, 90))
+                    if (!NumberUtils.IsInRange(shape.ShapePtLat, -90, 90))
                     {
                         // 緯度は-90～90の範囲で入力してください。
                         errMsgList.Add(($"{ "緯度" }は{ -90 }～{ 90 }の範囲で入力してください。") + detailrow);
                     }
 
                     // 経度が-180～180の範囲でない場合
-                    if (!NumberUtils.IsInRange(sgList.ShapePtLon, -180, 180))
+                    if (!NumberUtils.IsInRange(shape.ShapePtLon, -180, 180))
                     {
                         // 経度は-180～180の範囲で入力してください。
                         errMsgList.Add(($"{ "経度" }は{ -180 }～{ 180 }の範囲で入力してください。")  + detailrow);
@@ -691,16 +691,16 @@ namespace GTFSApp.Forms
         /// </summary>
         private string GetKMLFilePath()
         {
-            OpenFileDialog ofdSave = new OpenFileDialog
+            OpenFileDialog ofdOpen = new OpenFileDialog
             {
                 Filter = FOLDER_FILTER,
                 Title = FOLDER_TITLE,
                 RestoreDirectory = true
             };
 
-            if (ofdSave.ShowDialog() == DialogResult.OK)
+            if (ofdOpen.ShowDialog() == DialogResult.OK)
             {
-                return ofdSave.FileName;
+                return ofdOpen.FileName;
             }
 
             return string.Empty;
@@ -1195,7 +1195,7 @@ namespace GTFSApp.Forms
             this.Name = "GTFSFrm200";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "描画データ登録";
-            this.Load += new System.EventHandler(this.GTFSFrm201_Load);
+            this.Load += new System.EventHandler(this.GTFSFrm200_Load);
             this.pnlUp.ResumeLayout(false);
             this.pnlUp.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dgvShapes)).EndInit();

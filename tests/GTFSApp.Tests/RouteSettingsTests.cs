@@ -158,7 +158,7 @@ namespace GTFSApp.Tests
                 .Select(p => $"{p.ShapePtSeq}:{p.ShapePtLat},{p.ShapePtLon}"));
             using (GTFSFrm200 frm = new GTFSFrm200(id, "R1", ""))
             {
-                Call(frm, "GTFSFrm201_Load", frm, EventArgs.Empty);
+                Call(frm, "GTFSFrm200_Load", frm, EventArgs.Empty);
                 Control<TextBox>(frm, "txtPath").Text = kml;
                 Call(frm, "BtnImport_Click", frm, EventArgs.Empty);
                 // 2点目を直す
@@ -173,7 +173,7 @@ namespace GTFSApp.Tests
 
             using (GTFSFrm200 frm = new GTFSFrm200(id, "R1", ""))
             {
-                Call(frm, "GTFSFrm201_Load", frm, EventArgs.Empty);
+                Call(frm, "GTFSFrm200_Load", frm, EventArgs.Empty);
                 Assert.Equal("1:35.1,139.1 2:35.2,139.25 3:35.3,139.3", Points(frm));
                 // 貼り付け（コピーボタンと同じ「順序,緯度,経度」も可）で置き換え、緯度の範囲外は登録しない
                 Clipboard.SetText("35.4,139.4\r\n9,95.0,139.5\r\n");
