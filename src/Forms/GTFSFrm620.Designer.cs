@@ -34,7 +34,7 @@ namespace GTFSApp.Forms
             this.pnlBody = new System.Windows.Forms.Panel();
             this.btnReference = new System.Windows.Forms.Button();
             this.txtPath = new System.Windows.Forms.TextBox();
-            this.lblGtfs = new System.Windows.Forms.Label();
+            this.lblCsv = new System.Windows.Forms.Label();
             this.pnlHeader = new System.Windows.Forms.Panel();
             this.lblDetail = new System.Windows.Forms.Label();
             this.lblOverview = new System.Windows.Forms.Label();
@@ -67,7 +67,7 @@ namespace GTFSApp.Forms
             this.pnlBody.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.pnlBody.Controls.Add(this.btnReference);
             this.pnlBody.Controls.Add(this.txtPath);
-            this.pnlBody.Controls.Add(this.lblGtfs);
+            this.pnlBody.Controls.Add(this.lblCsv);
             this.pnlBody.Location = new System.Drawing.Point(12, 101);
             this.pnlBody.Name = "pnlBody";
             this.pnlBody.Size = new System.Drawing.Size(524, 133);
@@ -91,14 +91,14 @@ namespace GTFSApp.Forms
             this.txtPath.Size = new System.Drawing.Size(312, 19);
             this.txtPath.TabIndex = 1;
             // 
-            // lblGtfs
+            // lblCsv
             // 
-            this.lblGtfs.AutoSize = true;
-            this.lblGtfs.Location = new System.Drawing.Point(36, 25);
-            this.lblGtfs.Name = "lblGtfs";
-            this.lblGtfs.Size = new System.Drawing.Size(62, 12);
-            this.lblGtfs.TabIndex = 0;
-            this.lblGtfs.Text = "CSVファイル";
+            this.lblCsv.AutoSize = true;
+            this.lblCsv.Location = new System.Drawing.Point(36, 25);
+            this.lblCsv.Name = "lblCsv";
+            this.lblCsv.Size = new System.Drawing.Size(62, 12);
+            this.lblCsv.TabIndex = 0;
+            this.lblCsv.Text = "CSVファイル";
             // 
             // pnlHeader
             // 
@@ -160,7 +160,7 @@ namespace GTFSApp.Forms
         private System.Windows.Forms.Panel pnlBody;
         private System.Windows.Forms.Button btnReference;
         private System.Windows.Forms.TextBox txtPath;
-        private System.Windows.Forms.Label lblGtfs;
+        private System.Windows.Forms.Label lblCsv;
         private System.Windows.Forms.Panel pnlHeader;
         private System.Windows.Forms.Label lblDetail;
         private System.Windows.Forms.Label lblOverview;

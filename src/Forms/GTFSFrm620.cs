@@ -152,7 +152,7 @@ namespace GTFSApp.Forms
         /// <returns>エラーメッセージ表示用テーブル</returns>
         private DataTable CreateDataTable()
         {
-            // These column names must match the keys set in AddErrorMEssage and the columns that
+            // These column names must match the keys set in AddErrorMessage and the columns that
             // GTFSFrm601 shows.
             DataTable dt = new DataTable()
             {
@@ -209,7 +209,7 @@ namespace GTFSApp.Forms
                 List<string> cols = new List<string>() { "StopId", "PillarId", "StopCode", "StopName", "PillarName", "StopLat", "StopLon", "ShortName", "EnglishName", "KanaName" };
                 // True only while the first line is read. That line is treated as the header: it
                 // is checked for column count, but it is never mapped or validated.
-                var isNotHeader = true;
+                var isHeader = true;
                 using (TextFieldParser csvFile = new TextFieldParser(this.txtPath.Text, Encoding.GetEncoding("UTF-8")))
                 {
                     // The row type is resolved from its name string. ENTITY_REFERENCE must name
@@ -224,21 +224,21 @@ namespace GTFSApp.Forms
                     var index = 1;
                     while (!csvFile.EndOfData)
                     {
-                        var recode = Activator.CreateInstance(t);
+                        var record = Activator.CreateInstance(t);
 
                         var vals = csvFile.ReadFields();
                         // A row with the wrong field count is reported and dropped. Reading
                         // continues, so every bad line in the file is listed in one pass.
                         if (vals.Length != cols.Count)
                         {
-                            AddErrorMEssage(dt, txtPath.Text, index.ToString(), "", "フォーマットが違います(カンマ数)");
+                            AddErrorMessage(dt, txtPath.Text, index.ToString(), "", "フォーマットが違います(カンマ数)");
                         }
                         else
                         {
                             for (int i = 0; i < vals.Length; i++)
                             {
                                 var v = vals[i];
-                                if (!isNotHeader)
+                                if (!isHeader)
                                 {
                                     // The property is found by the column name at the same
                                     // position. The order of cols therefore fixes the CSV column
@@ -248,22 +248,22 @@ namespace GTFSApp.Forms
                                                                .ToArray();
                                     if (pis.Length != 0)
                                     {
-                                        pis[0].SetValue(recode, v);
+                                        pis[0].SetValue(record, v);
                                     }
                                 }
                             }
 
-                            if (!isNotHeader)
+                            if (!isHeader)
                             {
                                 // The row is added even when it has errors. Nothing is written
                                 // unless the error table stays empty, so invalid rows never reach
                                 // the database.
-                                IsRequiredData(txtPath.Text, index, recode, dt);
-                                csvList.Add((StopsCsvExportInfo)recode);
+                                IsRequiredData(txtPath.Text, index, record, dt);
+                                csvList.Add((StopsCsvExportInfo)record);
                             }
                         }
 
-                        isNotHeader = false;
+                        isHeader = false;
                         index++;
                     }
                 }
@@ -327,7 +327,7 @@ namespace GTFSApp.Forms
             // StopId
             if (string.IsNullOrEmpty(entity.StopId))
             {
-                this.AddErrorMEssage(dt
+                this.AddErrorMessage(dt
                                    , fileName
                                    , rowIdx.ToString()
                                    , StringUtils.ToSnakeCase(nameof(StopsCsvExportInfo.StopId)),
@@ -337,7 +337,7 @@ namespace GTFSApp.Forms
             // StopName
             if (string.IsNullOrEmpty(entity.StopName))
             {
-                this.AddErrorMEssage(dt
+                this.AddErrorMessage(dt
                                    , fileName
                                    , rowIdx.ToString()
                                    , StringUtils.ToSnakeCase(nameof(StopsCsvExportInfo.StopName)),
@@ -347,7 +347,7 @@ namespace GTFSApp.Forms
             // StopLat
             if (string.IsNullOrEmpty(entity.StopLat))
             {
-                this.AddErrorMEssage(dt
+                this.AddErrorMessage(dt
                                    , fileName
                                    , rowIdx.ToString()
                                    , StringUtils.ToSnakeCase(nameof(StopsCsvExportInfo.StopLat)),
@@ -357,7 +357,7 @@ namespace GTFSApp.Forms
             // therefore cannot make decimal.Parse throw during the save.
             if (!string.IsNullOrEmpty(entity.StopLat) && !decimal.TryParse(entity.StopLat, out decimal _))
             {
-                this.AddErrorMEssage(dt
+                this.AddErrorMessage(dt
                                    , fileName
                                    , rowIdx.ToString()
                                    , StringUtils.ToSnakeCase(nameof(StopsCsvExportInfo.StopLat)),
@@ -367,7 +367,7 @@ namespace GTFSApp.Forms
             // StopLon
             if (string.IsNullOrEmpty(entity.StopLon))
             {
-                this.AddErrorMEssage(dt
+                this.AddErrorMessage(dt
                                    , fileName
                                    , rowIdx.ToString()
                                    , StringUtils.ToSnakeCase(nameof(StopsCsvExportInfo.StopLon)),
@@ -375,7 +375,7 @@ namespace GTFSApp.Forms
             }
             if (!string.IsNullOrEmpty(entity.StopLon) && !decimal.TryParse(entity.StopLon, out decimal _))
             {
-                this.AddErrorMEssage(dt
+                this.AddErrorMessage(dt
                                    , fileName
                                    , rowIdx.ToString()
                                    , StringUtils.ToSnakeCase(nameof(StopsCsvExportInfo.StopLon)),
@@ -391,7 +391,7 @@ namespace GTFSApp.Forms
         /// <param name="lineNo">行番号</param>
         /// <param name="column">カラム名</param>
         /// <param name="message">メッセージ</param>
-        private void AddErrorMEssage(DataTable dt
+        private void AddErrorMessage(DataTable dt
                                    , string fileName
                                    , string lineNo
                                    , string column
@@ -420,7 +420,7 @@ namespace GTFSApp.Forms
 
                 try
                 {
-                    TStopsAccess sd = new TStopsAccess(conn);
+                    TStopsAccess stopsAccess = new TStopsAccess(conn);
                     var stopList = entities.Cast<StopsCsvExportInfo>();
                     // Rows with no PillarId are stops that will be saved as their own records. A
                     // pole whose StopId matches one of them needs no generated parent. The query
@@ -429,7 +429,7 @@ namespace GTFSApp.Forms
                     // StopIds of parents created during this run. This keeps two poles of the same
                     // stop from inserting the parent twice before the transaction commits. A
                     // parent is created only if no CSV stop row has that id, it was not created
-                    // earlier in this run, and the timetable has no row with that id (isImported
+                    // earlier in this run, and the timetable has no row with that id (isNotImported
                     // is true when the select returns nothing). The parent takes the name and
                     // coordinates of the first pole that triggers it.
                     var haveParentStationIds = new List<string>();
@@ -439,11 +439,11 @@ namespace GTFSApp.Forms
                         // An empty PillarId makes the row a stop ("1"), keyed by StopId. Otherwise
                         // it is a pole ("0"), keyed by PillarId, with StopId as its parent.
                         string locationType = string.IsNullOrEmpty(stopCsv.PillarId) ? TYPE_STOP : TYPE_POLE;
-                        string lblStopId = locationType == TYPE_STOP ? stopCsv.StopId : stopCsv.PillarId;
-                        string lblStopCode = locationType == TYPE_STOP ? "" : stopCsv.StopCode;
+                        string stopId = locationType == TYPE_STOP ? stopCsv.StopId : stopCsv.PillarId;
+                        string stopCode = locationType == TYPE_STOP ? "" : stopCsv.StopCode;
                         // A pole uses PillarName, unless its PillarId equals its StopId. In that
                         // case it keeps StopName and gets no parent station.
-                        string lblStopName = locationType == TYPE_POLE && stopCsv.StopId != stopCsv.PillarId ? stopCsv.PillarName : stopCsv.StopName;
+                        string stopName = locationType == TYPE_POLE && stopCsv.StopId != stopCsv.PillarId ? stopCsv.PillarName : stopCsv.StopName;
 
                         // A missing pole code is numbered within its stop. It counts the poles of
                         // the same StopId that already have a code, then adds one. The assigned
@@ -457,20 +457,20 @@ namespace GTFSApp.Forms
                                                         .Where(p => !string.IsNullOrEmpty(p.PillarId))
                                                         .Where(p => !string.IsNullOrEmpty(p.StopCode))
                                                         .Count() + 1).ToString();
-                            lblStopCode = stopCsv.StopCode;
+                            stopCode = stopCsv.StopCode;
                         }
 
                         // Existing rows are matched by timetable and the resolved id, whether that
                         // id is the pole id or the stop id.
-                        var wkList = sd.Select(timetableId.ToString(), lblStopId);
+                        var wkList = stopsAccess.Select(timetableId.ToString(), stopId);
                         if (wkList.Count() == 0)
                         {
                             TStops entity = new TStops()
                             {
                                 TimetableId = timetableId,
-                                StopId = lblStopId,
-                                StopCode = lblStopCode,
-                                StopName = lblStopName,
+                                StopId = stopId,
+                                StopCode = stopCode,
+                                StopName = stopName,
                                 StopLat = decimal.Parse(stopCsv.StopLat),
                                 StopLon = decimal.Parse(stopCsv.StopLon),
                                 ZoneId = "",
@@ -478,10 +478,10 @@ namespace GTFSApp.Forms
                                 ParentStation = locationType == TYPE_POLE && stopCsv.StopId != stopCsv.PillarId ? stopCsv.StopId : ""
                             };
                             // 登録処理
-                            sd.Insert(entity);
+                            stopsAccess.Insert(entity);
 
                             // 停留所名英語・カナ（停留所統合対応）
-                            UpdateTranslations(conn, timetableId, lblStopId, stopCsv);
+                            UpdateTranslations(conn, timetableId, stopId, stopCsv);
                         }
                         else
                         {
@@ -491,9 +491,9 @@ namespace GTFSApp.Forms
                             TStops entity = new TStops()
                             {
                                 TimetableId = timetableId,
-                                StopId = lblStopId,
-                                StopCode = lblStopCode,
-                                StopName = lblStopName,
+                                StopId = stopId,
+                                StopCode = stopCode,
+                                StopName = stopName,
                                 StopLat = decimal.Parse(stopCsv.StopLat),
                                 StopLon = decimal.Parse(stopCsv.StopLon),
                                 ZoneId = wkList[0].ZoneId,
@@ -501,10 +501,10 @@ namespace GTFSApp.Forms
                                 ParentStation = wkList[0].ParentStation
                             };
                             // 更新処理
-                            sd.Update(entity);
+                            stopsAccess.Update(entity);
 
                             // 停留所名英語・カナ（停留所統合対応）
-                            UpdateTranslations(conn, timetableId, lblStopId, stopCsv);
+                            UpdateTranslations(conn, timetableId, stopId, stopCsv);
                         }
 
                         // 親停留所も作る。
@@ -519,9 +519,9 @@ namespace GTFSApp.Forms
                             // 処理済みでないか
                             var isExported = haveParentStationIds.Contains(parentStationId);
                             // 他の時刻表でインポートされていないか
-                            var isImported = sd.Select(timetableId.ToString(), parentStationId).Count == 0;
+                            var isNotImported = stopsAccess.Select(timetableId.ToString(), parentStationId).Count == 0;
                             // 親停留所があるか
-                            if (!isExists && !isExported && isImported)
+                            if (!isExists && !isExported && isNotImported)
                             {
                                 // 親停留所を作る
                                 TStops pStop = new TStops()
@@ -537,7 +537,7 @@ namespace GTFSApp.Forms
                                     ParentStation = ""
                                 };
                                 // 登録処理
-                                sd.Insert(pStop);
+                                stopsAccess.Insert(pStop);
                                 // Recorded so that later poles of the same stop skip the parent
                                 // insert.
                                 haveParentStationIds.Add(stopCsv.StopId);
@@ -572,14 +572,14 @@ namespace GTFSApp.Forms
         /// <param name="stopCsv">停留所データ</param>
         private void UpdateTranslations(BaseConnection conn, decimal timetableId, string stopId, StopsCsvExportInfo stopCsv)
         {
-            TTranslationsAccess pd = new TTranslationsAccess(conn);
+            TTranslationsAccess translationsAccess = new TTranslationsAccess(conn);
 
             // stop_idを持つ翻訳情報はタイプにかかわらず更新する。
-            pd.Delete(timetableId, TTranslationsAccess.TableName.Stops, TTranslationsAccess.FieldName.StopName, stopId, null);
+            translationsAccess.Delete(timetableId, TTranslationsAccess.TableName.Stops, TTranslationsAccess.FieldName.StopName, stopId, null);
 
             foreach (var translation in CreateTranslations(stopCsv, stopId))
             {
-                pd.Insert(translation);
+                translationsAccess.Insert(translation);
             }
         }
 
