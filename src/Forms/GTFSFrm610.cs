@@ -202,8 +202,8 @@ namespace GTFSApp.Forms
                     TRoutesAccess routesAcs = new TRoutesAccess(conn);
                     TTripsAccess tripsAcs = new TTripsAccess(conn);
                     TStopTimesAccess stopTimesAcs = new TStopTimesAccess(conn);
-                    TCalendarAccess commandsAcs = new TCalendarAccess(conn);
-                    TCalendarDatesAccess commandDatesAcs = new TCalendarDatesAccess(conn);
+                    TCalendarAccess calendarsAcs = new TCalendarAccess(conn);
+                    TCalendarDatesAccess calendarDatesAcs = new TCalendarDatesAccess(conn);
                     TFareAttributesAccess fareAttributesAcs = new TFareAttributesAccess(conn);
                     TFareRulesAccess fareRulesAcs = new TFareRulesAccess(conn);
                     TShapesAccess shapesAcs = new TShapesAccess(conn);
@@ -261,10 +261,10 @@ namespace GTFSApp.Forms
                     // ダイヤ情報を基に、対象ダイヤを取得する。
 
                     // 運行区分/運行日情報
-                    calendars = commandsAcs.Select(timetableId.ToString(), null);
+                    calendars = calendarsAcs.Select(timetableId.ToString(), null);
 
                     // 運行区分/運行日情報（例外）
-                    calendarDates = commandDatesAcs.Select(timetableId.ToString(), null);
+                    calendarDates = calendarDatesAcs.Select(timetableId.ToString(), null);
 
                     // 停留所・標柱情報
                     stops = stopsAcs.Select(timetableId.ToString(), null);
