@@ -27,7 +27,7 @@ namespace GTFSApp.Forms
         /// <summary>
         /// テキストファイル検索パターン
         /// </summary>
-        private const string REGEX_TXT = "*.txt";
+        private const string TXT_SEARCH_PATTERN = "*.txt";
 
         /// <summary>
         /// GTFSエンティティ参照型名称パス
@@ -207,7 +207,7 @@ namespace GTFSApp.Forms
 
                     // The archive is extracted to a folder, and the import reads from that folder.
                     // The finally block deletes it in zip mode.
-                    folderPath = FileUtils.Decompress((string)this.txtPath.Text);
+                    folderPath = FileUtils.Decompress(this.txtPath.Text);
                 }
                 else
                 {
@@ -301,7 +301,7 @@ namespace GTFSApp.Forms
 
                         List<TRoutes> lstTroutes = routesAccess.Select(timetableId.ToString());
                         
-                        List<string> strings =
+                        List<string> routeNames =
                             lstTroutes.Select(g => g.RouteLongName).ToList();
 
                         // An empty feed version is shown as a placeholder, so the message never
@@ -312,10 +312,10 @@ namespace GTFSApp.Forms
 
                         //カラムを追加
                         dataTable.Columns.Add("RouteName");
-                        foreach (string str in strings)
+                        foreach (string routeName in routeNames)
                         {
                             DataRow rowEntity = dataTable.NewRow();
-                            rowEntity["RouteName"] = str;
+                            rowEntity["RouteName"] = routeName;
                             dataTable.Rows.Add(rowEntity);
                         }
                         var frm = new GTFSFrm602() { Result = dataTable, ResultMessage = message };
@@ -616,7 +616,7 @@ namespace GTFSApp.Forms
 
                 // Only the first feed_info row and the first agency define the timetable. Any
                 // further feed_info rows are ignored.
-                TTimetable ttimetable = this.ResisterTimetable(conn, agency.AgencyId, feedInfo);
+                TTimetable ttimetable = this.RegistTimetable(conn, agency.AgencyId, feedInfo);
 
                 // The first agency's ID becomes the representation ID of every agency row in the
                 // feed.
@@ -658,7 +658,7 @@ namespace GTFSApp.Forms
         /// Creates or replaces the timetable row for one feed period and returns it with its ID
         /// set.
         /// </summary>
-        private TTimetable ResisterTimetable(BaseConnection conn, string representationId, FeedInfo feedInfo)
+        private TTimetable RegistTimetable(BaseConnection conn, string representationId, FeedInfo feedInfo)
         {
             TTimetableAccess ttimetableAccess = new TTimetableAccess(conn);
 
@@ -1239,10 +1239,10 @@ namespace GTFSApp.Forms
                                                         group t by t.TripHeadsign into g
                                                         select g.Key);
 
-                foreach (var str in translationsLookUp.Where(g => tripHeadsignList.Contains(g.Key)))
+                foreach (var translationGroup in translationsLookUp.Where(g => tripHeadsignList.Contains(g.Key)))
                 {
                     transV3List.AddRange(
-                        str.ToList().Select(
+                        translationGroup.ToList().Select(
                             item => new TTranslationsV3()
                             {
                                 TimetableId = timetableId,
@@ -1262,10 +1262,10 @@ namespace GTFSApp.Forms
                                                         group t by t.StopHeadsign into g
                                                         select g.Key);
 
-                foreach (var str in translationsLookUp.Where(g => stopHeadsignList.Contains(g.Key)))
+                foreach (var translationGroup in translationsLookUp.Where(g => stopHeadsignList.Contains(g.Key)))
                 {
                     transV3List.AddRange(
-                        str.ToList().Select(
+                        translationGroup.ToList().Select(
                             item => new TTranslationsV3()
                             {
                                 TimetableId = timetableId,
@@ -1317,7 +1317,7 @@ namespace GTFSApp.Forms
                 List<TStops> tStopsList = tStopsAccess.Select(timetableId.ToString(), null);
                 // Only stops with location type "0" and an empty name are numbered. Named stops
                 // and stations keep the name they were given in the feed.
-                foreach (var tstops in tStopsList.Where(w => w.LocationType.Equals("0") && string.IsNullOrEmpty(w.StopName))) //LocationType=0
+                foreach (var tstops in tStopsList.Where(w => w.LocationType.Equals(LOCATION_TYPE_POLE) && string.IsNullOrEmpty(w.StopName))) //LocationType=0
                 {
                     // Counts the other stops under the same parent station that already have a
                     // name, then adds one for this stop. Each number assigned here is written back
@@ -1645,7 +1645,7 @@ namespace GTFSApp.Forms
                 new List<DTO.GTFS.StopTimes>();
 
             // Rows are grouped by trip_id, so numbering never carries from one trip into the next.
-            foreach (var groped in stopTimes.GroupBy(group => group.TripId))
+            foreach (var tripStopTimes in stopTimes.GroupBy(group => group.TripId))
             {
 
                 // Insert処理の前にstop_sequenceの存在チェックをし、存在しないものをId,時間順に採番処理をする。
@@ -1653,7 +1653,7 @@ namespace GTFSApp.Forms
                 // Sorts the rows in one trip. Rows with a stop_sequence come before rows without
                 // one. Rows with a sequence are sorted by its numeric value. Ties, and rows
                 // without a sequence, are sorted by the arrival time string.
-                foreach (var entity in groped.OrderBy(d => string.IsNullOrEmpty(d.StopSequence))
+                foreach (var entity in tripStopTimes.OrderBy(d => string.IsNullOrEmpty(d.StopSequence))
                     .ThenBy(d =>
                     {
                         int number;
