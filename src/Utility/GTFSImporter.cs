@@ -21,7 +21,7 @@ namespace GTFSApp.Utility
         private readonly ILog logger =
             LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
-        private const string REGEX_TXT = "*.txt";
+        private const string TXT_SEARCH_PATTERN = "*.txt";
 
         private const string GTFS_ENTITY_REFERENCE = "GTFSApp.DTO.GTFS.{0}";
 
@@ -51,7 +51,7 @@ namespace GTFSApp.Utility
         {
             // This is a suffix match, so any other .txt file whose name ends with the same text
             // also matches, and SingleOrDefault then throws. No matching file returns null.
-            var path = Directory.GetFiles(folderPath, REGEX_TXT).SingleOrDefault(p => p.EndsWith(GTFSEnums.GTFSFile.Agency.GetDescription()));
+            var path = Directory.GetFiles(folderPath, TXT_SEARCH_PATTERN).SingleOrDefault(p => p.EndsWith(GTFSEnums.GTFSFile.Agency.GetDescription()));
             if (path == null)
             {
                 return null;
@@ -91,7 +91,7 @@ namespace GTFSApp.Utility
         {
             // Same lookup as ReadAgencyId. No matching file returns null, while a file with only a
             // header returns an empty list.
-            var path = Directory.GetFiles(folderPath, REGEX_TXT).SingleOrDefault(p => p.EndsWith(GTFSEnums.GTFSFile.Agency.GetDescription()));
+            var path = Directory.GetFiles(folderPath, TXT_SEARCH_PATTERN).SingleOrDefault(p => p.EndsWith(GTFSEnums.GTFSFile.Agency.GetDescription()));
             if (path == null)
             {
                 return null;
@@ -126,7 +126,7 @@ namespace GTFSApp.Utility
         /// </summary>
         public async Task<bool> ImportAsync(IProgress<GTFSImporter.ProgressReport> progress)
         {
-            var paths = Directory.GetFiles(FolderPath, REGEX_TXT);
+            var paths = Directory.GetFiles(FolderPath, TXT_SEARCH_PATTERN);
 
             // If a required file is missing, nothing is parsed and ImportedGTFS stays empty. The
             // missing-file messages are the only entries in ErrorLogs.
@@ -240,7 +240,7 @@ namespace GTFSApp.Utility
                 parser.TextFieldType = FieldType.Delimited;
                 parser.SetDelimiters(",");
 
-                var propList = new Dictionary<PropertyInfo, int>();
+                var columnIndexes = new Dictionary<PropertyInfo, int>();
 
                 // 追加(errorメッセージ用)
                 var lineNo = 1;
@@ -267,7 +267,7 @@ namespace GTFSApp.Utility
                                 // Header positions are captured once, so extra columns and any
                                 // column order are accepted. Each data row is then read by those
                                 // same positions.
-                                propList[pi] = idx;
+                                columnIndexes[pi] = idx;
                             }
                         }
                         isFirstLine = false;
@@ -276,11 +276,11 @@ namespace GTFSApp.Utility
                     else
                     {
                         // インスタンスのプロパティに値を設定
-                        foreach (PropertyInfo pi in propList.Keys)
+                        foreach (PropertyInfo pi in columnIndexes.Keys)
                         {
                             // The raw field text is assigned directly, so every mapped DTO
                             // property must be a string.
-                            pi.SetValue(dto, row[propList[pi]]);
+                            pi.SetValue(dto, row[columnIndexes[pi]]);
                         }
 
 
