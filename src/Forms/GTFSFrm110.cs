@@ -640,13 +640,13 @@ namespace GTFSApp.Forms {
                     GTFSAccess190 dao = new GTFSAccess190(conn);
                     // The shape ID is read before any rows of the route are deleted in this
                     // transaction.
-                    string sirapeId = dao.GetShapesIdForRouteId(timetableId.ToString(), routeId, jpPatternId);
+                    string shapeId = dao.GetShapesIdForRouteId(timetableId.ToString(), routeId, jpPatternId);
                     // Shapesを削除を実施します
-                    if (!string.IsNullOrEmpty(sirapeId)) {
+                    if (!string.IsNullOrEmpty(shapeId)) {
                         TShapesAccess daoShapes = new TShapesAccess(conn);
                         TShapes dtoShapes = new TShapes {
                             TimetableId = timetableId,
-                            ShapeId = sirapeId
+                            ShapeId = shapeId
                         };
                         daoShapes.Delete(dtoShapes);
                     }
