@@ -52,7 +52,7 @@ namespace GTFSApp.Forms
         /// <summary>
         /// 運賃の組み立て情報*
         /// </summary>
-        private List<TFareAttributes> fareAttrinutes = new List<TFareAttributes>();
+        private List<TFareAttributes> fareAttributes = new List<TFareAttributes>();
 
         /// <summary>
         /// 時刻表ID
@@ -300,7 +300,7 @@ namespace GTFSApp.Forms
                     // 運賃ルールはゾーンIDを持つので、時刻表内でそのゾーンの停留所IDに置き換える
                     string originId = stopInfos.Find(s => !string.IsNullOrEmpty(s.ZoneId) && s.ZoneId == tFareRules.OriginId)?.StopId;      // 乗車口のStopId
                     string destinationId = stopInfos.Find(s => !string.IsNullOrEmpty(s.ZoneId) && s.ZoneId == tFareRules.DestinationId)?.StopId;    // 降車口のStopId
-                    string FareId = tFareRules.FareId;  // フェアID
+                    string fareId = tFareRules.FareId;  // フェアID
                     // 乗車口停留所が、時刻表内に存在するか
                     int originIndex = stopInfos.FindIndex(stopInfo => stopInfo.StopId == originId);
                     // 降車口停留所が、時刻表内に存在するか
@@ -329,7 +329,7 @@ namespace GTFSApp.Forms
 
                         // 反映先の運賃を取得
                         string addPrice = NumberUtils.NumberCommaAdd(
-                            fareAttrinutes.Find(fareAttrinute => fareAttrinute.FareId == FareId).Price.ToString()
+                            fareAttributes.Find(fareAttribute => fareAttribute.FareId == fareId).Price.ToString()
                             );
 
                         // 運賃を反映する
@@ -485,10 +485,10 @@ namespace GTFSApp.Forms
                 // can be seen.
                 List<TFareRules> fareRulesList = fareRulesAccess.Select(this.TimetableId.ToString(), null, null, null, null);
 
-                foreach (TFareAttributes fareAttributes in fareAttributesList)
+                foreach (TFareAttributes fareAttribute in fareAttributesList)
                 {
                     // string.Equals tolerates a null RouteId. r.FareId must not be null here.
-                    if (fareRulesList.Where(r => !string.Equals(r.RouteId, this.RouteId) && r.FareId.Equals(fareAttributes.FareId)).Count() > 0)
+                    if (fareRulesList.Where(r => !string.Equals(r.RouteId, this.RouteId) && r.FareId.Equals(fareAttribute.FareId)).Count() > 0)
                     {
                         return true;
                     }
@@ -686,7 +686,7 @@ namespace GTFSApp.Forms
         private void RegistTFareAttribute(BaseConnection conn)
         {
             // One payment timing applies to every individual fare of this route.
-            string paymentPethod = this.cmbPaymentIndividual.SelectedValue.ToString();
+            string paymentMethod = this.cmbPaymentIndividual.SelectedValue.ToString();
             TFareAttributesAccess fareAttributesAccess = new TFareAttributesAccess(conn);
 
             // 表示されている全金額に対し、
@@ -700,13 +700,13 @@ namespace GTFSApp.Forms
                 // Creates an attribute only when none is cached with the same price text, the same
                 // payment timing and no transfers. Uniform attributes, which carry transfers, are
                 // never reused for individual fares.
-                if (fareAttrinutes.Where(v => v.Price.ToString().Equals(price.ToString()))
-                                  .Where(v => v.PaymentMethod.Equals(paymentPethod))
+                if (fareAttributes.Where(v => v.Price.ToString().Equals(price.ToString()))
+                                  .Where(v => v.PaymentMethod.Equals(paymentMethod))
                                   .Where(v => string.IsNullOrEmpty(v.Transfers)).Count() == 0)
                 {
                     // 運賃IDを作成
                     // FareId:運賃タイプ＋運賃＋支払いタイミング
-                    string fareId = $"{FareType.Individual.GetDescription()}_{price}_{paymentPethod}";
+                    string fareId = $"{FareType.Individual.GetDescription()}_{price}_{paymentMethod}";
 
                     // DTOのインスタンスを作成する
                     TFareAttributes tFareAttributes = new TFareAttributes
@@ -714,7 +714,7 @@ namespace GTFSApp.Forms
                         TimetableId = this.TimetableId,
                         FareId = fareId,
                         Price = price,
-                        PaymentMethod = paymentPethod
+                        PaymentMethod = paymentMethod
                     };
 
                     // DBから、作成したFareIDを検索する。
@@ -729,7 +729,7 @@ namespace GTFSApp.Forms
                     }
 
                     // 画面変数にも設定する
-                    fareAttrinutes.Add(tFareAttributes);
+                    fareAttributes.Add(tFareAttributes);
                 }
             }
         }
@@ -773,7 +773,7 @@ namespace GTFSApp.Forms
                         {
                             // Resolves the price to a FareId by the same three conditions used in
                             // RegistTFareAttribute, so an attribute created there is found here.
-                            string fareId = this.fareAttrinutes.Where(s => s.Price.ToString().Equals(price.ToString()))
+                            string fareId = this.fareAttributes.Where(s => s.Price.ToString().Equals(price.ToString()))
                                                                .Where(v => v.PaymentMethod.Equals(paymentMethod))
                                                                .Where(v => string.IsNullOrEmpty(v.Transfers))?.FirstOrDefault()?.FareId;
 
@@ -818,7 +818,7 @@ namespace GTFSApp.Forms
 
                     // Parsing uses the typed text (FormattedValue), not the committed value.
                     // Negative values and non-numbers keep the user in the cell through e.Cancel.
-                    if (!decimal.TryParse(e.FormattedValue?.ToString(), out decimal ama) || ama < 0)
+                    if (!decimal.TryParse(e.FormattedValue?.ToString(), out decimal price) || price < 0)
                     {
                         this.ShowError($"{"運賃"}には0以上の数値を入力してください。");
                         e.Cancel = true;
@@ -829,7 +829,7 @@ namespace GTFSApp.Forms
                     {
                         // The row being edited is skipped, so re-entering the same value in the
                         // same row is accepted. Other rows are compared with commas removed.
-                        if (row.Index != e.RowIndex && string.Equals(NumberUtils.NumberCommaRemoval(row.Cells[this.colPrice.Name].Value.ToString()), ama.ToString()))
+                        if (row.Index != e.RowIndex && string.Equals(NumberUtils.NumberCommaRemoval(row.Cells[this.colPrice.Name].Value.ToString()), price.ToString()))
                         {
                             this.ShowError("運賃に同じ金額は設定できません。");
                             e.Cancel = true;
@@ -969,10 +969,10 @@ namespace GTFSApp.Forms
 
                 // 運賃を取得
                 TFareAttributesAccess tFareAttributesAccess = new TFareAttributesAccess(conn);
-                this.fareAttrinutes = tFareAttributesAccess.Select(this.TimetableId.ToString(), null);
+                this.fareAttributes = tFareAttributesAccess.Select(this.TimetableId.ToString(), null);
 
                 // Sorted by price so the fare list on screen is shown in ascending price order.
-                this.fareAttrinutes = this.fareAttrinutes.OrderBy(f => f.Price).ToList();
+                this.fareAttributes = this.fareAttributes.OrderBy(f => f.Price).ToList();
 
                 // 三角テーブル
                 this.dgvTriangularTable.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.None;
@@ -1034,30 +1034,30 @@ namespace GTFSApp.Forms
         {
             //// 個別運賃
             // 支払いタイミング
-            List<ComboBoxItem> cbItems1 = new List<ComboBoxItem>
+            List<ComboBoxItem> paymentIndividualItems = new List<ComboBoxItem>
                                         {
                                             new ComboBoxItem { InnerValue = PaymentMethod.AfterBoarding.GetValue(), DisplayValue = PaymentMethod.AfterBoarding.GetDescription() },
                                             new ComboBoxItem { InnerValue = PaymentMethod.BeforeBoarding.GetValue(), DisplayValue = PaymentMethod.BeforeBoarding.GetDescription() }
                                         };
 
-            this.cmbPaymentIndividual.DataSource = cbItems1;
+            this.cmbPaymentIndividual.DataSource = paymentIndividualItems;
             this.cmbPaymentIndividual.ValueMember = "InnerValue";    // 内部値を対象とする項目名
             this.cmbPaymentIndividual.DisplayMember = "DisplayValue";   // 内部値に対応して表示する値に対象とする項目名
 
             // 均一
             // 支払いタイミング
-            List<ComboBoxItem> cbItems2 = new List<ComboBoxItem>
+            List<ComboBoxItem> paymentUniformItems = new List<ComboBoxItem>
                                         {
                                             new ComboBoxItem { InnerValue = PaymentMethod.AfterBoarding.GetValue(), DisplayValue = PaymentMethod.AfterBoarding.GetDescription() },
                                             new ComboBoxItem { InnerValue = PaymentMethod.BeforeBoarding.GetValue(), DisplayValue = PaymentMethod.BeforeBoarding.GetDescription() }
                                         };
 
-            this.cmbPaymentUniform.DataSource = cbItems2;
+            this.cmbPaymentUniform.DataSource = paymentUniformItems;
             this.cmbPaymentUniform.ValueMember = "InnerValue";    // 内部値を対象とする項目名
             this.cmbPaymentUniform.DisplayMember = "DisplayValue";   // 内部値に対応して表示する値に対象とする項目名
 
             // 乗換
-            List<ComboBoxItem> cbItems3 = new List<ComboBoxItem>
+            List<ComboBoxItem> transferItems = new List<ComboBoxItem>
                                         {
                                             new ComboBoxItem { InnerValue = TransferKbn.NotTransfer.GetValue(), DisplayValue = TransferKbn.NotTransfer.GetDescription() },
                                             new ComboBoxItem { InnerValue = TransferKbn.OnceTransfer.GetValue(), DisplayValue = TransferKbn.OnceTransfer.GetDescription() },
@@ -1065,15 +1065,15 @@ namespace GTFSApp.Forms
                                             new ComboBoxItem { InnerValue = TransferKbn.UnlimitedTransfer.GetValue(), DisplayValue = TransferKbn.UnlimitedTransfer.GetDescription() },
                                         };
 
-            this.cmbTransfer.DataSource = cbItems3;
+            this.cmbTransfer.DataSource = transferItems;
             this.cmbTransfer.ValueMember = "InnerValue";    // 内部値を対象とする項目名
             this.cmbTransfer.DisplayMember = "DisplayValue";   // 内部値に対応して表示する値に対象とする項目名
 
 
             // 既存運賃 適用
-            List<ComboBoxItem> cbItems4 = getCmbExistingFareItemList();
+            List<ComboBoxItem> existingFareItems = getCmbExistingFareItemList();
 
-            this.cmbExistingFare.DataSource = cbItems4;
+            this.cmbExistingFare.DataSource = existingFareItems;
             this.cmbExistingFare.ValueMember = "InnerValue";    // 内部値を対象とする項目名
             this.cmbExistingFare.DisplayMember = "DisplayValue";   // 内部値に対応して表示する値に対象とする項目名
         }
@@ -1086,14 +1086,14 @@ namespace GTFSApp.Forms
         {
             // With no attributes the grid starts empty but still bound, so BtnAddFare_Click's cast
             // to BindingList works.
-            if (this.fareAttrinutes.Count == 0) { return new BindingList<FareInfo>(); }
+            if (this.fareAttributes.Count == 0) { return new BindingList<FareInfo>(); }
 
             List<FareInfo> dataList = new List<FareInfo>();
 
             // 金額単位にDTO作成
-            foreach (var price in this.fareAttrinutes.GroupBy(g => g.Price))
+            foreach (var priceGroup in this.fareAttributes.GroupBy(g => g.Price))
             {
-                dataList.Add(new FareInfo { Price = price.Key });
+                dataList.Add(new FareInfo { Price = priceGroup.Key });
             }
 
             return new BindingList<FareInfo>(dataList);
@@ -1158,7 +1158,7 @@ namespace GTFSApp.Forms
 
                     // 乗降の組み合わせから運賃取得
                     var rule = rules.Where(r => !string.IsNullOrEmpty(getOn) && string.Equals(r.OriginId, getOn) && !string.IsNullOrEmpty(getOff) && string.Equals(r.DestinationId, getOff)).FirstOrDefault();
-                    var atts = this.fareAttrinutes.Where(fa => !string.IsNullOrEmpty(rule?.FareId) && rule.FareId == fa.FareId).FirstOrDefault();
+                    var atts = this.fareAttributes.Where(fa => !string.IsNullOrEmpty(rule?.FareId) && rule.FareId == fa.FareId).FirstOrDefault();
 
                     // Shown with separators ("#,0"), matching what the apply buttons write.
                     row.Cells[columnName].Value = atts?.Price.ToString("#,0");
@@ -1298,7 +1298,7 @@ namespace GTFSApp.Forms
                     decimal price = decimal.Parse(this.txtUniformFare.Text);
                     // Reuses a cached attribute with the same price text, payment timing and
                     // transfer value, so the same uniform fare is shared across routes.
-                    string fareId = this.fareAttrinutes.Where(s => s.Price.ToString().Equals(price.ToString()))
+                    string fareId = this.fareAttributes.Where(s => s.Price.ToString().Equals(price.ToString()))
                                                                .Where(v => v.PaymentMethod.Equals(this.cmbPaymentUniform.SelectedValue.ToString()))
                                                                .Where(v => v.Transfers.Equals(this.cmbTransfer.SelectedValue.ToString()))?.FirstOrDefault()?.FareId;
 
