@@ -333,7 +333,7 @@ namespace GTFSApp.Forms
             if (latitudeValue == null 
                 || !(NumberUtils.IsInRange(latitudeValue.ToString(), -90, 90)))
             {
-                errorMessage.Add($"{latitudeHeader}は{-90}～{90}の範囲で入力してください。" ?? "");
+                errorMessage.Add($"{latitudeHeader}は{-90}～{90}の範囲で入力してください。");
             }
             // (-180～180)
             var longitudeValue = row.Cells[DGV_COL_NAME_LONGITUDE].Value;
@@ -341,7 +341,7 @@ namespace GTFSApp.Forms
             if (longitudeValue == null
                 || !(NumberUtils.IsInRange(longitudeValue.ToString(), -180, 180)))
             {
-                errorMessage.Add($"{longitudeHeader}は{-180}～{180}の範囲で入力してください。"??"");
+                errorMessage.Add($"{longitudeHeader}は{-180}～{180}の範囲で入力してください。");
             }
             // 標柱IDのチェック
             var stopId = txtStopId.Text;
@@ -353,9 +353,9 @@ namespace GTFSApp.Forms
                 {
                     // 停留所IDの書式チェック
                     // <停留所ID>_<行標柱番号>であること
-                    if (!cheakStopIdFormat(stopId))
+                    if (!CheckStopIdFormat(stopId))
                     {
-                        errorMessage.Add("標柱IDの入力内容を確認してください。".ToString());
+                        errorMessage.Add("標柱IDの入力内容を確認してください。");
                         this.txtStopId.Focus();
                     }
                 }
@@ -366,7 +366,7 @@ namespace GTFSApp.Forms
                     // 停留所IDの存在チェック
                     if (this.existsStopId(stopId))
                     {
-                        errorMessage.Add("既に使用されている標柱IDが入力されています。".ToString());
+                        errorMessage.Add("既に使用されている標柱IDが入力されています。");
                         this.txtStopId.Focus();
                     }
                 }
@@ -380,7 +380,7 @@ namespace GTFSApp.Forms
         /// </summary>
         /// <param name="stopId">停留所ID</param>
         /// <returns>正しい(true)/正しくない(false)</returns>
-        private bool cheakStopIdFormat(string stopId)
+        private bool CheckStopIdFormat(string stopId)
         {
             // SelectedValue is the parent's StopId. This method is called only when the combo
             // index is not 0, so the "no parent" empty value never reaches this point.
@@ -576,8 +576,7 @@ namespace GTFSApp.Forms
                             var num = this.GetNewAddNumber(this.timetableId, this.SelectedParentStation); ;
                             // GetNewAddNumber already includes the "_" separator when the existing
                             // children use it, so no separator is added here.
-                            var poleIDSelectedParent = this.SelectedParentStation + num;
-                            poleID = poleIDSelectedParent;
+                            poleID = this.SelectedParentStation + num;
                             stops.StopId = poleID;
                         }
                         // The parent is written into the hidden grid cell because the
@@ -793,8 +792,8 @@ namespace GTFSApp.Forms
         /// TStopsへの登録（トランザクション制御）
         /// </summary>
         /// <param name="stops">停留所情報 </param>
-        /// <param name="tranlatinos">停留所翻訳情報</param>
-        private void InsertRecords(TStops stops, List<TTranslationsV3> tranlatinos)
+        /// <param name="translations">停留所翻訳情報</param>
+        private void InsertRecords(TStops stops, List<TTranslationsV3> translations)
         {
             // TStopsとTTranslationsに登録
             using (var conn = new BaseConnection())
@@ -811,9 +810,9 @@ namespace GTFSApp.Forms
                     tStopAccess.Insert(stops);
 
                     // TTranslationsに登録
-                    foreach (var translations in tranlatinos)
+                    foreach (var translation in translations)
                     {
-                        translationAccess.Insert(translations);
+                        translationAccess.Insert(translation);
                     }
                     tran.Commit();
                 }
@@ -1313,7 +1312,7 @@ namespace GTFSApp.Forms
                     var suffixList = new List<int>();
                     // digits starts at 1, so the number is never padded below one character.
                     int digits = 1;
-                    bool containedSepalator = true;
+                    bool containsSeparator = true;
 
                     foreach (var stop in stops)
                     {
@@ -1323,7 +1322,7 @@ namespace GTFSApp.Forms
                         {
                             string[] lastStopsId = stop.StopId.Split('_');
                             suffix = lastStopsId[lastStopsId.Length - 1];
-                            containedSepalator = true;
+                            containsSeparator = true;
                         }
                         else
                         {
@@ -1339,7 +1338,7 @@ namespace GTFSApp.Forms
                             // the parent ID text. For example, parent "S1" and child "S12" give
                             // suffix "2".
                             suffix = stop.StopId.Replace(parentStation, "");
-                            containedSepalator = false;
+                            containsSeparator = false;
                         }
 
                         if (suffix.Length > digits)
@@ -1370,7 +1369,7 @@ namespace GTFSApp.Forms
                     // Padding uses the longest suffix seen, so children "S1_01" and "S1_02" give
                     // digits 2 and a result of "_03". The separator choice follows only the last
                     // child read in the loop; with no children it stays true, giving "_1".
-                    var result = containedSepalator ? "_" + nextSuffix.ToString().PadLeft(digits, '0') : nextSuffix.ToString().PadLeft(digits, '0');
+                    var result = containsSeparator ? "_" + nextSuffix.ToString().PadLeft(digits, '0') : nextSuffix.ToString().PadLeft(digits, '0');
 
                     return result;
                 }
@@ -1433,7 +1432,7 @@ namespace GTFSApp.Forms
                 if (!string.IsNullOrEmpty(selectParentStation))
                 {
                     // Pre-fills "<parent>_" so the user adds only the pole number in the format
-                    // cheakStopIdFormat requires.
+                    // CheckStopIdFormat requires.
                     txtStopId.Text = selectParentStation + "_"; 
                 }
                 logger.Info("END");
