@@ -137,7 +137,7 @@ namespace GTFSApp.Forms
                         return;
                     }
                 }
-                else if(Settings.Default.tutorialHide && DialogResult.Yes == ShowComfirm(string.Format("チュートリアルを再表示しますか？", new object[] { })))
+                else if(Settings.Default.tutorialHide && DialogResult.Yes == ShowComfirm("チュートリアルを再表示しますか？"))
                 {
                     Settings.Default.tutorialHide = false;
                 }

@@ -341,7 +341,7 @@ namespace GTFSApp.Forms
                     decimal newTimetableId = tTimetableAccess.GetNextTimetableId();
 
                     // ダイヤテーブルの構造体
-                    var insStru = new TTimetable(
+                    var newTimetable = new TTimetable(
                                             timetableId: newTimetableId,
                                             feedVersion: this.txtFeedVersion.Text,
                                             representationId: representationId,
@@ -353,7 +353,7 @@ namespace GTFSApp.Forms
                     bool isFirstTimetable = tTimetableAccess.SelectByRepresentationId(representationId) == null;
 
                     // ダイヤテーブルに登録
-                    tTimetableAccess.Insert(insStru);
+                    tTimetableAccess.Insert(newTimetable);
 
                     // カレンダーテーブルにデフォルトデータをInsert（交通事業者で初めてダイヤを追加する場合）
                     TCalendarAccess tCalendarAccess = new TCalendarAccess(conn);                    
@@ -445,13 +445,13 @@ namespace GTFSApp.Forms
                 TTimetableAccess tTimetableAccess = new TTimetableAccess(conn);
 
                 // ダイヤテーブルの検索
-                var t = tTimetableAccess.Select(timetableId.ToString());
-                if (t.Count == 0)
+                var timetables = tTimetableAccess.Select(timetableId.ToString());
+                if (timetables.Count == 0)
                 {
                     ShowError(string.Format("公開期間が存在しません。\nダイヤID({0})", timetableId.ToString()));
                     return false;
                 }
-                var tTimetable = t[0];
+                var tTimetable = timetables[0];
                 this.txtFeedVersion.Text = tTimetable.FeedVersion;
                 
                 DateTime startDateTime;

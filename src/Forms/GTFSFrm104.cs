@@ -108,10 +108,10 @@ namespace GTFSApp.Forms{
                 errorList.Add(string.Format("{0}を入力してください。", lblToTimetable.Text));
             }
             // 使用不可文字チェック
-            var reg = Path.GetInvalidFileNameChars();
+            var invalidChars = Path.GetInvalidFileNameChars();
             // Rejects any character that is invalid in a file name, which also rejects path
             // separators.
-            if(this.txtFeedVersion.Text.IndexOfAny(reg) >= 0) {
+            if(this.txtFeedVersion.Text.IndexOfAny(invalidChars) >= 0) {
                 errorList.Add(string.Format("{0}に使用できない文字が使われています。\n例( / \\ ? < > : * など)", lblToTimetable.Text));
             }
             // 日付整合性チェック

@@ -343,10 +343,10 @@ namespace GTFSApp.Forms
                     // The same direction is written to every trip of the route, so per-trip values
                     // that differed before are overwritten. With "not set" chosen the direction
                     // becomes an empty string. The trips' headsigns are kept.
-                    foreach (var trips in tripAccess.SelectForRouteId(updRoutes.TimetableId.ToString(), updRoutes.RouteId))
+                    foreach (var trip in tripAccess.SelectForRouteId(updRoutes.TimetableId.ToString(), updRoutes.RouteId))
                     {
-                        trips.DirectionId = directionId;
-                        tripAccess.Update(trips);
+                        trip.DirectionId = directionId;
+                        tripAccess.Update(trip);
                     }
 
                     /* 更新日更新 */
