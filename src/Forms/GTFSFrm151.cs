@@ -25,7 +25,7 @@ namespace GTFSApp.Forms
         /// <summary>
         /// 一覧から除く運行日（表示中の運行日タブ）
         /// </summary>
-        private readonly List<string> headsigns;
+        private readonly List<string> serviceIds;
 
         /// <summary>
         /// 選択した運行日ID（OKで閉じたときに設定）
@@ -37,12 +37,12 @@ namespace GTFSApp.Forms
         /// </summary>
         /// <param name="timetableId">時刻表ID</param>
         /// <param name="direction">方向（呼び出し元はnullを渡す）</param>
-        /// <param name="headsigns">一覧から除く運行日</param>
-        public GTFSFrm151(decimal timetableId, GTFSEnums.DirectionId? direction, List<string> headsigns = null)
+        /// <param name="serviceIds">一覧から除く運行日</param>
+        public GTFSFrm151(decimal timetableId, GTFSEnums.DirectionId? direction, List<string> serviceIds = null)
         {
             InitializeComponent();
             this.timetableId = timetableId;
-            this.headsigns = headsigns;
+            this.serviceIds = serviceIds;
             logger.Info($"パラメータ（timetableId:{timetableId}, direction:{direction}）");
         }
 
@@ -57,7 +57,7 @@ namespace GTFSApp.Forms
 
                 using (BaseConnection conn = new BaseConnection())
                 {
-                    foreach (var c in new GTFSAccess150(conn).GetCalendarList(timetableId, headsigns))
+                    foreach (var c in new GTFSAccess150(conn).GetCalendarList(timetableId, serviceIds))
                     {
                         this.dgvCalendar.Rows.Add(GTFSFrm150.CalendarRow(c).ToArray());
                     }

@@ -712,7 +712,7 @@ namespace GTFSApp.Forms
             DataGridView dgv = dgvs[serviceId];
             // Row sequence numbers start at 1 and follow display order; saving sorts rows by this
             // value.
-            int colNo = 1;
+            int stopSequence = 1;
             foreach (Schedules stop in longTrip)
             {
                 int idx = dgv.Rows.Add();
@@ -722,8 +722,8 @@ namespace GTFSApp.Forms
                 newRow.Cells[COL_PARENT_STATION_NAME].Value = stop.ParentStationName;
                 newRow.Cells[COL_STOP_NAME].Value = stop.StopName;
                 newRow.Cells[COL_STOP_HEADSIGN_NAME].Value = stop.StopHeadsign;
-                newRow.Cells[COL_STOP_SEQUENCE].Value = colNo.ToString();
-                colNo++;
+                newRow.Cells[COL_STOP_SEQUENCE].Value = stopSequence.ToString();
+                stopSequence++;
             }
 
             foreach (var trip in groupedByTrip)
@@ -921,7 +921,7 @@ namespace GTFSApp.Forms
                     return;
                 }
 
-                bool isGroupbyParentStationId = true;
+                bool selectRegisteredPillar = true;
 
                 //標柱がなければ
                 if (string.IsNullOrEmpty(dgv[COL_STOP_ID, e.RowIndex].Value.ToString()))
@@ -931,7 +931,7 @@ namespace GTFSApp.Forms
                         processSelectForm.ShowDialog();
                         if (processSelectForm.DialogResult == DialogResult.OK)
                         {
-                            isGroupbyParentStationId = false;
+                            selectRegisteredPillar = false;
                         }
                         else if (processSelectForm.DialogResult != DialogResult.Yes)
                         {
@@ -941,7 +941,7 @@ namespace GTFSApp.Forms
                 }
 
                 string stopName = SelectedDGV[COL_STOP_NAME, e.RowIndex].Value.ToString();
-                if (isGroupbyParentStationId)
+                if (selectRegisteredPillar)
                 {
                     using (PillarSelectForm form = new PillarSelectForm(TimetableId, stopName))
                     {
@@ -1048,7 +1048,7 @@ namespace GTFSApp.Forms
 
                 //登録対象の運行Idをまとめて取得
                 Dictionary<string, List<TStopTimes>> registServices = new Dictionary<string, List<TStopTimes>>();
-                List<TStopTimes> dump = new List<TStopTimes>();
+                List<TStopTimes> allStopTimes = new List<TStopTimes>();
                 // Every grid is validated and converted before the confirmation. The first failure
                 // returns with nothing saved.
                 foreach (KeyValuePair<string, DataGridView> dgvItem in dgvs)
@@ -1065,12 +1065,12 @@ namespace GTFSApp.Forms
                         return;
                     }
 
-                    dump.AddRange(registServices[dgvItem.Key]);
+                    allStopTimes.AddRange(registServices[dgvItem.Key]);
                 }
 
-                // dump only checks that something will be saved. A grid with stop rows but no
+                // allStopTimes only checks that something will be saved. A grid with stop rows but no
                 // trips still adds its dummy rows, so this fires only when every grid is empty.
-                if (dump.Count == 0)
+                if (allStopTimes.Count == 0)
                 {
                     ShowError(string.Format("{0}を入力してください。", "時刻表"));
                     return;
@@ -1577,16 +1577,16 @@ namespace GTFSApp.Forms
                 // pattern id when one is set. For example, route R1, service WKD and pattern P1
                 // give "R1_WKD_<time>_P1". IsDifficultArrivalTime has already rejected trips with
                 // the same stops and first time, which would produce the same id.
-                string noCommaTime = DateTimeUtils.GetNoCommaTime(g.OrderBy(st => st.StopSequence).FirstOrDefault().ArrivalTime);
+                string noColonTime = DateTimeUtils.GetNoColonTime(g.OrderBy(st => st.StopSequence).FirstOrDefault().ArrivalTime);
 
                 string tripId;
                 if (string.IsNullOrEmpty(jpPatternId))
                 {
-                    tripId = routeId + "_" + serviceId + "_" + noCommaTime;
+                    tripId = routeId + "_" + serviceId + "_" + noColonTime;
                 }
                 else
                 {
-                    tripId = routeId + "_" + serviceId + "_" + noCommaTime + "_" + jpPatternId;
+                    tripId = routeId + "_" + serviceId + "_" + noColonTime + "_" + jpPatternId;
                 }
 
 
@@ -1834,11 +1834,11 @@ namespace GTFSApp.Forms
                 int i = 1;
                 // After a deletion, trip columns are renumbered 1..n. AddTripColumn names the next
                 // column count+1, and MakeTStopTimesFromDataGridView reads colTrip1..colTripN by
-                // name, so gaps would give duplicate names or skip trips. Substring(7) strips the
-                // seven-letter "colTrip" prefix, and the number is sorted numerically, so
+                // name, so gaps would give duplicate names or skip trips. The Substring strips the
+                // "colTrip" prefix, and the number is sorted numerically, so
                 // colTrip10 stays after colTrip9. Example: deleting trip 2 of trips 1..4 leaves 1,
                 // 3, 4, which are renamed 1, 2, 3.
-                foreach (DataGridViewTextBoxColumn col in SelectedDGV.Columns.Cast<DataGridViewTextBoxColumn>().Where(c => c.Name.StartsWith(COL_DGV_TRIPS_START_WITH)).OrderBy(c => decimal.Parse(c.Name.Substring(7))))
+                foreach (DataGridViewTextBoxColumn col in SelectedDGV.Columns.Cast<DataGridViewTextBoxColumn>().Where(c => c.Name.StartsWith(COL_DGV_TRIPS_START_WITH)).OrderBy(c => decimal.Parse(c.Name.Substring(COL_DGV_TRIPS_START_WITH.Length))))
                 {
                     col.Name = string.Format(TARGET_TRIP_NAME, i);
                     col.HeaderText = string.Format(HEADER_TEXT, i);
@@ -1924,9 +1924,9 @@ namespace GTFSApp.Forms
                 if (SelectedDGV.SelectedCells.Count > 0)
                 {
                     //選択セルの行列を求める
-                    IEnumerable<DataGridViewCell> clst = SelectedDGV.SelectedCells.Cast<DataGridViewCell>();
-                    int selectedRowIndex = clst.OrderBy(c => c.RowIndex).First().RowIndex;
-                    int selectedColIndex = clst.OrderBy(c => c.ColumnIndex).First().ColumnIndex;
+                    IEnumerable<DataGridViewCell> selectedCells = SelectedDGV.SelectedCells.Cast<DataGridViewCell>();
+                    int selectedRowIndex = selectedCells.OrderBy(c => c.RowIndex).First().RowIndex;
+                    int selectedColIndex = selectedCells.OrderBy(c => c.ColumnIndex).First().ColumnIndex;
 
                     //下の行から削除（上の行を先に削除すると後続の行番号がずれる）
                     foreach (var selGroup in SelectedDGV.SelectedCells.Cast<DataGridViewCell>().GroupBy(g => g.RowIndex).OrderByDescending(g => g.Key))
@@ -2048,22 +2048,22 @@ namespace GTFSApp.Forms
                 // service grid, so all tabs keep the same stop order.
                 DataGridViewRow selectRow = CloneWithValues(dgvItem.Value.Rows[selectRowIndex]);
                 DataGridViewRow toRow = CloneWithValues(dgvItem.Value.Rows[toRowIndex]);
-                DataGridViewColumnCollection cells = dgvItem.Value.Columns;
+                DataGridViewColumnCollection columns = dgvItem.Value.Columns;
 
                 // Only the stop identity and headsign are swapped. COL_STOP_SEQUENCE, the trip
-                // time cells and their pickup/drop-off tags stay at their row position. Times
+                // time columns and their pickup/drop-off tags stay at their row position. Times
                 // therefore remain tied to the row index, not to the moved stop.
-                dgvItem.Value.Rows[toRowIndex].Cells[COL_STOP_ID].Value = selectRow.Cells[cells[COL_STOP_ID].Index].Value;
-                dgvItem.Value.Rows[toRowIndex].Cells[COL_STOP_NAME].Value = selectRow.Cells[cells[COL_STOP_NAME].Index].Value;
-                dgvItem.Value.Rows[toRowIndex].Cells[COL_PARENT_STATION_ID].Value = selectRow.Cells[cells[COL_PARENT_STATION_ID].Index].Value;
-                dgvItem.Value.Rows[toRowIndex].Cells[COL_PARENT_STATION_NAME].Value = selectRow.Cells[cells[COL_PARENT_STATION_NAME].Index].Value;
-                dgvItem.Value.Rows[toRowIndex].Cells[COL_STOP_HEADSIGN_NAME].Value = selectRow.Cells[cells[COL_STOP_HEADSIGN_NAME].Index].Value;
+                dgvItem.Value.Rows[toRowIndex].Cells[COL_STOP_ID].Value = selectRow.Cells[columns[COL_STOP_ID].Index].Value;
+                dgvItem.Value.Rows[toRowIndex].Cells[COL_STOP_NAME].Value = selectRow.Cells[columns[COL_STOP_NAME].Index].Value;
+                dgvItem.Value.Rows[toRowIndex].Cells[COL_PARENT_STATION_ID].Value = selectRow.Cells[columns[COL_PARENT_STATION_ID].Index].Value;
+                dgvItem.Value.Rows[toRowIndex].Cells[COL_PARENT_STATION_NAME].Value = selectRow.Cells[columns[COL_PARENT_STATION_NAME].Index].Value;
+                dgvItem.Value.Rows[toRowIndex].Cells[COL_STOP_HEADSIGN_NAME].Value = selectRow.Cells[columns[COL_STOP_HEADSIGN_NAME].Index].Value;
 
-                dgvItem.Value.Rows[selectRowIndex].Cells[COL_STOP_ID].Value = toRow.Cells[cells[COL_STOP_ID].Index].Value;
-                dgvItem.Value.Rows[selectRowIndex].Cells[COL_STOP_NAME].Value = toRow.Cells[cells[COL_STOP_NAME].Index].Value;
-                dgvItem.Value.Rows[selectRowIndex].Cells[COL_PARENT_STATION_ID].Value = toRow.Cells[cells[COL_PARENT_STATION_ID].Index].Value;
-                dgvItem.Value.Rows[selectRowIndex].Cells[COL_PARENT_STATION_NAME].Value = toRow.Cells[cells[COL_PARENT_STATION_NAME].Index].Value;
-                dgvItem.Value.Rows[selectRowIndex].Cells[COL_STOP_HEADSIGN_NAME].Value = toRow.Cells[cells[COL_STOP_HEADSIGN_NAME].Index].Value;
+                dgvItem.Value.Rows[selectRowIndex].Cells[COL_STOP_ID].Value = toRow.Cells[columns[COL_STOP_ID].Index].Value;
+                dgvItem.Value.Rows[selectRowIndex].Cells[COL_STOP_NAME].Value = toRow.Cells[columns[COL_STOP_NAME].Index].Value;
+                dgvItem.Value.Rows[selectRowIndex].Cells[COL_PARENT_STATION_ID].Value = toRow.Cells[columns[COL_PARENT_STATION_ID].Index].Value;
+                dgvItem.Value.Rows[selectRowIndex].Cells[COL_PARENT_STATION_NAME].Value = toRow.Cells[columns[COL_PARENT_STATION_NAME].Index].Value;
+                dgvItem.Value.Rows[selectRowIndex].Cells[COL_STOP_HEADSIGN_NAME].Value = toRow.Cells[columns[COL_STOP_HEADSIGN_NAME].Index].Value;
 
             }
         }
@@ -2491,13 +2491,13 @@ namespace GTFSApp.Forms
             {
                 logger.Info("START");
 
-                List<string> headsigns = new List<string>();
+                List<string> serviceIds = new List<string>();
                 foreach (TabPage page in tabSchedules.TabPages)
                 {
-                    headsigns.Add(page.Text);
+                    serviceIds.Add(page.Text);
                 }
 
-                using (ServiceSelectForm form = new ServiceSelectForm(TimetableId, headsigns))
+                using (ServiceSelectForm form = new ServiceSelectForm(TimetableId, serviceIds))
                 {
                     if (form.ShowDialog() != DialogResult.OK)
                     {
@@ -2829,26 +2829,26 @@ namespace GTFSApp.Forms
             {
                 foreach (DataGridViewRow row in dgv.Rows)
                 {
-                    foreach (DataGridViewTextBoxCell col in row.Cells)
+                    foreach (DataGridViewTextBoxCell cell in row.Cells)
                     {
-                        if (col.Tag != null && col.Tag.GetType() == typeof(PickupDropOffType))
+                        if (cell.Tag != null && cell.Tag.GetType() == typeof(PickupDropOffType))
                         {
-                            col.Style.BackColor = System.Drawing.Color.Empty;
-                            PickupDropOffType pickupDropOffType = (PickupDropOffType)col.Tag;
+                            cell.Style.BackColor = System.Drawing.Color.Empty;
+                            PickupDropOffType pickupDropOffType = (PickupDropOffType)cell.Tag;
                             // Colors: no pickup and no drop-off give light red, no pickup only
                             // gives gold, no drop-off only gives light green. Untagged cells keep
                             // their style.
                             if (pickupDropOffType.pickupType == PickupType.NoPickup.GetValue() && pickupDropOffType.dropOffType == DropOffType.NoDropOff.GetValue())
                             {
-                                col.Style.BackColor = System.Drawing.Color.FromArgb(255, 124, 128);
+                                cell.Style.BackColor = System.Drawing.Color.FromArgb(255, 124, 128);
                             }
                             else if (pickupDropOffType.pickupType == PickupType.NoPickup.GetValue())
                             {
-                                col.Style.BackColor = System.Drawing.Color.Gold;
+                                cell.Style.BackColor = System.Drawing.Color.Gold;
                             }
                             else if (pickupDropOffType.dropOffType == DropOffType.NoDropOff.GetValue())
                             {
-                                col.Style.BackColor = System.Drawing.Color.FromArgb(204, 255, 204);
+                                cell.Style.BackColor = System.Drawing.Color.FromArgb(204, 255, 204);
                             }
                         }
                     }

@@ -11,8 +11,8 @@ namespace GTFSApp.Forms
         /// コンストラクタ
         /// </summary>
         /// <param name="timetableId">時刻表ID</param>
-        /// <param name="headsigns">表示中の運行日タブの文字列</param>
-        public ServiceSelectForm(decimal timetableId, List<string> headsigns) : base(timetableId, null, headsigns)
+        /// <param name="serviceIds">表示中の運行日タブの文字列</param>
+        public ServiceSelectForm(decimal timetableId, List<string> serviceIds) : base(timetableId, null, serviceIds)
         {
         }
     }

@@ -87,7 +87,7 @@ namespace GTFSApp.Utility
         /// </summary>
         /// <param name="strTime"></param>
         /// <returns></returns>
-        public static string GetNoCommaTime(this string strTime)
+        public static string GetNoColonTime(this string strTime)
         {
             string outStr;
             if (IsTimeFormat48h(strTime, "HHmm", out outStr))
