@@ -413,11 +413,11 @@ namespace GTFSApp.Forms
         /// <returns></returns>
         private string GetTranslation(string lang)
         {
-            var cell = this.GetTranslationCell(lang).Value;
-            if (cell == null)
+            var value = this.GetTranslationCell(lang).Value;
+            if (value == null)
                 return string.Empty;
 
-            return cell.ToString();
+            return value.ToString();
         }
 
 

@@ -351,19 +351,19 @@ namespace GTFSApp.Forms
 
                 ListBox targetList = this.rdoNonApply.Checked ? this.lstNonApply : this.lstApply;
 
-                int selectedCount = targetList.SelectedIndex;
-                if (selectedCount < 0)
+                int selectedIndex = targetList.SelectedIndex;
+                if (selectedIndex < 0)
                 {
                     return;
                 }
                 else
                 {
-                    targetList.Items.RemoveAt(selectedCount);
+                    targetList.Items.RemoveAt(selectedIndex);
                     // After removal the same index stays selected when an item still sits there.
                     // Otherwise the new last item is selected, and nothing when the list is empty.
-                    if (targetList.Items.Count > selectedCount)
+                    if (targetList.Items.Count > selectedIndex)
                     {
-                        targetList.SelectedIndex = selectedCount;
+                        targetList.SelectedIndex = selectedIndex;
                     }
                     else if (targetList.Items.Count > 0)
                     {
@@ -714,16 +714,16 @@ namespace GTFSApp.Forms
         private bool ExistsOutOfService()
         {
             // サービス関外の運行停止日を取得
-            var nonApplyCount = this.lstNonApply.Items.Cast<string>().Where(e => DateTime.ParseExact(e, "yyyy/MM/dd", null) < this.dtpStartDate.Value
+            var outOfServiceNonApplyDates = this.lstNonApply.Items.Cast<string>().Where(e => DateTime.ParseExact(e, "yyyy/MM/dd", null) < this.dtpStartDate.Value
                                                                                 || this.dtpEndDate.Value < DateTime.ParseExact(e, "yyyy/MM/dd", null)).ToList();
 
             // サービス関外の運行適用日
-            var applyCount = this.lstApply.Items.Cast<string>().Where(e => DateTime.ParseExact(e, "yyyy/MM/dd", null) < this.dtpStartDate.Value
+            var outOfServiceApplyDates = this.lstApply.Items.Cast<string>().Where(e => DateTime.ParseExact(e, "yyyy/MM/dd", null) < this.dtpStartDate.Value
                                                                         || this.dtpEndDate.Value < DateTime.ParseExact(e, "yyyy/MM/dd", null)).ToList();
 
             // True if at least one exception date in either list falls before the service start or
             // after the service end. Empty lists give false.
-            if (nonApplyCount.Count > 0 || applyCount.Count > 0)
+            if (outOfServiceNonApplyDates.Count > 0 || outOfServiceApplyDates.Count > 0)
             {
                 return true;
             }
