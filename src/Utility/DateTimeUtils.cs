@@ -196,8 +196,7 @@ namespace GTFSApp.Utility
                 if (System.Text.RegularExpressions.Regex.IsMatch(time, pattern) == false) { return false; }
                 var match = System.Text.RegularExpressions.Regex.Match(time, pattern);
                 int t1 = (int.Parse(match.Groups["HH"].Value) - 24);
-                string s1 = t1.ToString().PadLeft(2, '0');
-                if (IsTimeFormat(s1 + ":" + match.Groups["mm"].Value + ":" + match.Groups["ss"].Value, format, out d))
+                if (IsTimeFormat(t1.ToString().PadLeft(2, '0') + ":" + match.Groups["mm"].Value + ":" + match.Groups["ss"].Value, format, out d))
                 {
                     st = match.Groups["HH"].Value + ":" + match.Groups["mm"].Value + ":" + match.Groups["ss"].Value;
                     return true;

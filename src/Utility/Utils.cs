@@ -31,8 +31,7 @@ namespace GTFSApp.Utility
             get
             {
                 string location = Assembly.GetExecutingAssembly().Location;
-                string productVersion = FileVersionInfo.GetVersionInfo(location).ProductVersion;
-                return productVersion;
+                return FileVersionInfo.GetVersionInfo(location).ProductVersion;
             }
         }
 
@@ -51,9 +50,9 @@ namespace GTFSApp.Utility
             for (int i = 0; i < src.FieldCount; i++)
             {
                 string fieldName = src.GetName(i);
-                var srcProperties = itemType.GetProperties().Where(p => string.Equals(p.Name, fieldName));
+                var matchingProperties = itemType.GetProperties().Where(p => string.Equals(p.Name, fieldName));
 
-                if (srcProperties.Count() > 0)
+                if (matchingProperties.Count() > 0)
                 {
                     PropertyInfo pi = itemType.GetProperty(fieldName);
 
@@ -83,17 +82,17 @@ namespace GTFSApp.Utility
         /// <returns></returns>
         public static bool StopTimesEquals(List<TStopTimes> src, List<TStopTimes> target)
         {
-            List<TStopTimes> firstStopTimes = src.OrderBy(st => st.StopSequence).ToList<TStopTimes>();
+            List<TStopTimes> srcStopTimes = src.OrderBy(st => st.StopSequence).ToList<TStopTimes>();
             List<TStopTimes> targetStopTimes = target.OrderBy(st => st.StopSequence).ToList<TStopTimes>();
 
-            if (firstStopTimes.Count != targetStopTimes.Count)
+            if (srcStopTimes.Count != targetStopTimes.Count)
             {
                 return false;
             }
 
             for (int i = 0; i < src.Count(); i++)
             {
-                if (string.Equals(firstStopTimes[i].StopId, targetStopTimes[i].StopId) == false)
+                if (string.Equals(srcStopTimes[i].StopId, targetStopTimes[i].StopId) == false)
                 {
                     return false;
                 }
