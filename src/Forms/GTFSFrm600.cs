@@ -192,7 +192,7 @@ namespace GTFSApp.Forms
                 /// <summary>
                 /// 画面Itemのチェック操作
                 /// </summary>
-                if (rdoZip.Checked)
+                if (isZipMode)
                 {
                     // 入力チェック
                     if ( String.Equals( ".zip", Path.GetExtension(txtPath.Text).ToLower() ) != true ) {
