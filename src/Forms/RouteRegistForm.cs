@@ -143,10 +143,8 @@ namespace GTFSApp.Forms
                 // The English cell is built from the kana reading rather than from the name, so it
                 // depends on the kana conversion having run first.
                 string kanaName = StringUtils.GetConvertKana(this.txtRouteName.Text);
-                translationCell_ja_Hrkt.Value = kanaName;
-                translationCell_en.Value = StringUtils.GetConvertAlphabet(kanaName);
-                this._filledKana = translationCell_ja_Hrkt.Value?.ToString();
-                this._filledEn = translationCell_en.Value?.ToString();
+                translationCell_ja_Hrkt.Value = this._filledKana = kanaName;
+                translationCell_en.Value = this._filledEn = StringUtils.GetConvertAlphabet(kanaName);
                 logger.Info($"END");
 
             }
@@ -382,10 +380,8 @@ namespace GTFSApp.Forms
             // throws here unless the translation table holds exactly one "ja-Hrkt" row and exactly
             // one "en" row.
             string kanaName = StringUtils.GetConvertKana(this.txtRouteName.Text);
-            this.GetTranslationCell("ja-Hrkt").Value = kanaName;
-            this.GetTranslationCell("en").Value = StringUtils.GetConvertAlphabet(kanaName);
-            this._filledKana = this.GetTranslationCell("ja-Hrkt").Value?.ToString();
-            this._filledEn = this.GetTranslationCell("en").Value?.ToString();
+            this.GetTranslationCell("ja-Hrkt").Value = this._filledKana = kanaName;
+            this.GetTranslationCell("en").Value = this._filledEn = StringUtils.GetConvertAlphabet(kanaName);
 
             return true;
         }
