@@ -166,22 +166,28 @@ namespace GTFSApp.Tests
                 var continuations = new Continuations();
                 WindowsFormsSynchronizationContext.AutoInstall = false;
                 SynchronizationContext.SetSynchronizationContext(continuations);
-                RouteEditorJobTests.AsUser(() =>
+                try
                 {
-                    PeriodJobTests.Call(frm, "BtnImport_Click", frm, EventArgs.Empty);
-                    PeriodJobTests.Control<RadioButton>(frm, "rdoZip").Checked = true;
-                    var wait = System.Diagnostics.Stopwatch.StartNew();
-                    while (!PeriodJobTests.Control<Button>(frm, "btnImport").Enabled && wait.Elapsed.TotalSeconds < 30)
+                    RouteEditorJobTests.AsUser(() =>
                     {
-                        Application.DoEvents();
-                        while (continuations.Queue.TryDequeue(out Action next))
+                        PeriodJobTests.Call(frm, "BtnImport_Click", frm, EventArgs.Empty);
+                        PeriodJobTests.Control<RadioButton>(frm, "rdoZip").Checked = true;
+                        var wait = System.Diagnostics.Stopwatch.StartNew();
+                        while (!PeriodJobTests.Control<Button>(frm, "btnImport").Enabled && wait.Elapsed.TotalSeconds < 30)
                         {
-                            next();
+                            Application.DoEvents();
+                            while (continuations.Queue.TryDequeue(out Action next))
+                            {
+                                next();
+                            }
                         }
-                    }
-                }, result => result.Close());
-                SynchronizationContext.SetSynchronizationContext(context);
-                WindowsFormsSynchronizationContext.AutoInstall = true;
+                    }, result => result.Close());
+                }
+                finally
+                {
+                    SynchronizationContext.SetSynchronizationContext(context);
+                    WindowsFormsSynchronizationContext.AutoInstall = true;
+                }
                 Assert.Single(frm.RegisterTimetableIds);
             }
             Assert.True(File.Exists(Path.Combine(folder, "agency.txt")));
