@@ -76,7 +76,7 @@ CREATE TABLE t_fare_area (
 CREATE TABLE t_fare_attributes (
     timetable_id       INTEGER,
     fare_id            TEXT,
-    price              INTEGER,
+    price              NUMERIC,
     payment_method     TEXT,
     transfers          TEXT,
     transfer_duration  TEXT,

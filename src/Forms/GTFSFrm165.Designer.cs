@@ -321,7 +321,7 @@ namespace GTFSApp.Forms
             // 
             this.colPrice.DataPropertyName = "Price";
             dataGridViewCellStyle4.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleRight;
-            dataGridViewCellStyle4.Format = "#,0";
+            dataGridViewCellStyle4.Format = "#,0.##";
             dataGridViewCellStyle4.NullValue = null;
             this.colPrice.DefaultCellStyle = dataGridViewCellStyle4;
             this.colPrice.HeaderText = "★運賃";

@@ -633,7 +633,7 @@ namespace GTFSApp.Forms
             // 設定されている運賃情報の整理
             var priceList =
             ((BindingList<FareInfo>)this.dgvFareAttribute.DataSource)
-                                        .Select(s => int.Parse(s.Price.ToString()))
+                                        .Select(s => s.Price)
                                         .ToArray();
 
             // 運賃情報の変更結果を元にDBから運賃情報を選択し、削除
@@ -1160,8 +1160,8 @@ namespace GTFSApp.Forms
                     var rule = rules.Where(r => !string.IsNullOrEmpty(getOn) && string.Equals(r.OriginId, getOn) && !string.IsNullOrEmpty(getOff) && string.Equals(r.DestinationId, getOff)).FirstOrDefault();
                     var atts = this.fareAttributes.Where(fa => !string.IsNullOrEmpty(rule?.FareId) && rule.FareId == fa.FareId).FirstOrDefault();
 
-                    // Shown with separators ("#,0"), matching what the apply buttons write.
-                    row.Cells[columnName].Value = atts?.Price.ToString("#,0");
+                    // Shown with separators ("#,0.##"), matching what the apply buttons write.
+                    row.Cells[columnName].Value = atts?.Price.ToString("#,0.##");
                     row.Cells[columnName].Style.Alignment = DataGridViewContentAlignment.MiddleRight;
                     row.Cells[columnName].Tag = rightStopInfo.StopId;
                 }

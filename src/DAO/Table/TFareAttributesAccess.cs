@@ -536,7 +536,7 @@ namespace GTFSApp.DAO.Table
         /// <param name="timetableId"></param>
         /// <param name="prices"></param>
         /// <returns></returns>
-        public List<TFareAttributes> SelectTargetDelete(string timetableId, int[] prices)
+        public List<TFareAttributes> SelectTargetDelete(string timetableId, decimal[] prices)
         {
             try
             {
