@@ -584,6 +584,10 @@ namespace GTFSApp.Forms
                 // All writes below share one transaction. An exception rolls back zone IDs,
                 // attributes and rules together.
                 SQLiteTransaction transaction = conn.BeginTransaction();
+
+                // 登録失敗時に画面変数を戻すため、ゾーンID未設定の停留所と運賃属性の件数を控える
+                List<StopInfo> noZoneStopInfos = this.stopInfos.Where(s => string.IsNullOrEmpty(s.ZoneId)).ToList();
+                int fareAttributesCount = this.fareAttributes.Count;
                 try
                 {
                     this.OpenProgress();
@@ -606,6 +610,10 @@ namespace GTFSApp.Forms
                 catch (Exception ex)
                 {
                     transaction.Rollback();
+
+                    // ロールバックしたゾーンIDと運賃属性は画面変数からも除き、再登録で作り直す
+                    noZoneStopInfos.ForEach(s => s.ZoneId = null);
+                    this.fareAttributes.RemoveRange(fareAttributesCount, this.fareAttributes.Count - fareAttributesCount);
                     this.logger.Error(ex);
                     // Rethrown so BtnRegist_Click shows the error and the form stays open.
                     throw ex;

@@ -149,6 +149,51 @@ namespace GTFSApp.Tests
         }
 
         [Fact]
+        public void Fare_FractionalFareRegisteredOnRetryAfterAFailedRegistration()
+        {
+            void Sql(string sql)
+            {
+                using (var conn = new BaseConnection())
+                using (var cmd = conn.Connection.CreateCommand())
+                {
+                    cmd.CommandText = sql;
+                    cmd.ExecuteNonQuery();
+                }
+            }
+            // 1回目の登録は運賃ルールの書き込みで失敗させる
+            Sql("CREATE TRIGGER fail_rules BEFORE INSERT ON t_fare_rules BEGIN SELECT RAISE(ABORT, 'disk I/O error'); END");
+            using (GTFSFrm165 frm = new GTFSFrm165(id, "A1", "R1"))
+            {
+                Call(frm, "GTFSFrm165_Load", frm, EventArgs.Empty);
+                var fares = Control<DataGridView>(frm, "dgvFareAttribute");
+                var table = Control<DataGridView>(frm, "dgvTriangularTable");
+                Call(frm, "BtnAddFare_Click", frm, EventArgs.Empty);
+                fares.EditingControl.Text = "150.5";
+                fares.EndEdit();
+                fares.Rows[0].Selected = true;
+                table.ClearSelection();
+                Call(frm, "BtnSelectAllSection_Click", frm, EventArgs.Empty);
+                Call(frm, "BtnFareApply_Click", frm, EventArgs.Empty);
+                Assert.Throws<InvalidOperationException>(() => Call(frm, "BtnRegist_Click", frm, EventArgs.Empty));
+                Sql("DROP TRIGGER fail_rules");
+                Call(frm, "BtnRegist_Click", frm, EventArgs.Empty);
+            }
+
+            // 再登録で停留所のゾーンIDと運賃150.5が書かれ、3区間の規則はそれを指す。開き直しても150.5
+            using (var conn = new BaseConnection())
+            {
+                Assert.Equal("ZS1 ZS2 ZS3", string.Join(" ", new TStopsAccess(conn).Select(id.ToString(), null).Select(s => s.ZoneId).OrderBy(z => z)));
+                Assert.Equal(150.5m, new TFareAttributesAccess(conn).Select(id.ToString(), "IF_150.5_0").Single().Price);
+                Assert.Equal(new[] { "IF_150.5_0", "IF_150.5_0", "IF_150.5_0" }, new TFareRulesAccess(conn).Select(id.ToString(), null, "R1", null, null).Select(r => r.FareId));
+            }
+            using (GTFSFrm165 frm = new GTFSFrm165(id, "A1", "R1"))
+            {
+                Call(frm, "GTFSFrm165_Load", frm, EventArgs.Empty);
+                Assert.Equal("150.5/150.5", $"{Control<DataGridView>(frm, "dgvTriangularTable")["colS3_2", 0].FormattedValue}/{Control<DataGridView>(frm, "dgvFareAttribute")[0, 0].FormattedValue}");
+            }
+        }
+
+        [Fact]
         public void Shape_KmlImportedPointsRegisteredOnTheTripsAndPasteReplacesThem()
         {
             string kml = Path.GetTempFileName();
