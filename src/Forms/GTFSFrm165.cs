@@ -1308,7 +1308,7 @@ namespace GTFSApp.Forms
                     // transfer value, so the same uniform fare is shared across routes.
                     string fareId = this.fareAttributes.Where(s => s.Price.ToString().Equals(price.ToString()))
                                                                .Where(v => v.PaymentMethod.Equals(this.cmbPaymentUniform.SelectedValue.ToString()))
-                                                               .Where(v => v.Transfers.Equals(this.cmbTransfer.SelectedValue.ToString()))?.FirstOrDefault()?.FareId;
+                                                               .Where(v => string.Equals(v.Transfers, this.cmbTransfer.SelectedValue.ToString()))?.FirstOrDefault()?.FareId;
 
                     if (string.IsNullOrEmpty(fareId))
                     {
