@@ -1168,8 +1168,8 @@ namespace GTFSApp.Forms
                     var rule = rules.Where(r => !string.IsNullOrEmpty(getOn) && string.Equals(r.OriginId, getOn) && !string.IsNullOrEmpty(getOff) && string.Equals(r.DestinationId, getOff)).FirstOrDefault();
                     var atts = this.fareAttributes.Where(fa => !string.IsNullOrEmpty(rule?.FareId) && rule.FareId == fa.FareId).FirstOrDefault();
 
-                    // Shown with separators ("#,0.##"), matching what the apply buttons write.
-                    row.Cells[columnName].Value = atts?.Price.ToString("#,0.##");
+                    // Shown with separators, through the same NumberCommaAdd as the apply buttons.
+                    row.Cells[columnName].Value = NumberUtils.NumberCommaAdd(atts?.Price.ToString());
                     row.Cells[columnName].Style.Alignment = DataGridViewContentAlignment.MiddleRight;
                     row.Cells[columnName].Tag = rightStopInfo.StopId;
                 }
